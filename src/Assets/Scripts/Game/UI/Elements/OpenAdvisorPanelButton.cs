@@ -1,0 +1,7 @@
+public class OpenAdvisorPanelButton : ButtonBehaviour
+{
+    protected override void OnClick()
+    {
+        SingletonBehaviour<UIManager>.Instance.ShowTutorialPanel ();
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public static class Symbols
+{
+    public static readonly string Matter = "Matter";
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class TreeParticles : MonoBehaviour 
+{
+	void Start ()
+	{
+	
+	}
+
+	void Update()
+	{
+
+	}
+
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class TileHealthVisualization : Visualization {
+    public TileHealthVisualization(string name)
+        : base(name) {
+    }
+
+    public override bool IsTileAffected(Tile tile) {
+        return true;
+    }
+
+    public override Color GetTileColour(Tile tile) {
+        return VisualizationManager.Instance.GetGoodBadColour(tile.Health);
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class ProduceCapability : ObjectCapability
+{
+	public ProduceCapability(string text, Sprite sprite, string spriteTooltipText)
+		: base(text, sprite, spriteTooltipText)
+	{
+
+	}
+}

@@ -1,0 +1,7 @@
+public class CreditsButton : ButtonBehaviour
+{
+	protected override void OnClick ()
+	{
+		MenuManager.Instance.ShowMenu(MenuType.CreditsMenu);
+	}
+}

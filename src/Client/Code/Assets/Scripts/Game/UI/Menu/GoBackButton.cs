@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class GoBackButton : ButtonBehaviour
+{
+	protected override void OnClick ()
+	{
+		MenuManager.Instance.GoBack();
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class HideMenuButton : ButtonBehaviour
+{
+	protected override void OnClick ()
+	{
+		MenuManager.Instance.HideMenu();
+	}
+}

@@ -1,0 +1,7 @@
+public class MainMenuButton : ButtonBehaviour
+{
+	protected override void OnClick()
+	{
+		SceneLoader.Instance.GoToMainMenu();
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class QuitGameButton : ButtonBehaviour
+{
+	protected override void OnClick()
+	{
+		Application.Quit();
+	}
+}

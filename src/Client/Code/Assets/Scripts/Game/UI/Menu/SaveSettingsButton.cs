@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class SaveSettingsButton : ButtonBehaviour
+{
+	protected override void OnClick()
+	{
+		GameSettings.Instance.SaveSettings();
+	}
+}

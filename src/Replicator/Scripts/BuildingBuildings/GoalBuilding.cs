@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class GoalBuilding : Building {
+   
+   private void Start() {
+      if (SceneLoader.Instance.IsCurrentlyLoading) {
+         return;
+      }
+      MonolithManager.Instance.BuildGoalMonolith();
+   }
+}
