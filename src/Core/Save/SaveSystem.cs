@@ -32,14 +32,7 @@ public static class SaveSystem
         {
             char character = fileContents[i];
 
-            if (character == ' ' || character == '\n' || character == '\t')
-            {
-                continue;
-            }
-            else
-            {
-                sb.Append(character);
-            }
+            sb.Append(character);
 
             if (character == '{')
                 ++scopeLevel;

@@ -16,7 +16,7 @@ public class WorkerHomeSprite : BuildingSprite
 
 	void Update()
 	{
-		if (_home.WorkerState == WorkerFollower.HomeState.WorkerInside)
+		if (_home.WorkerState == WorkerState.AtHome)
 		{
 			_renderer.sprite = _workerInSprite;
 		}

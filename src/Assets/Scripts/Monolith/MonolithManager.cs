@@ -113,7 +113,7 @@ public class MonolithManager : SingletonBehaviour<MonolithManager> {
 		_numMonolithsConnected++;
 		RestoreStability();
 
-		Sound.Play(Sound.SockMonolith, pitchVariance:0f, mixerGroupTag:"AudioSound");
+		Sound.Play(Sound.SockMonolith, tag:"AudioSound");
 
 		if (!GameSession.Instance.IsSandbox && _numMonolithsConnected == _numMonolithsRequired) {
 			UIManager.Instance.ChoiceDialog.Show(
@@ -136,7 +136,7 @@ public class MonolithManager : SingletonBehaviour<MonolithManager> {
 			_numMonolithsConnected++;
 		}
 		RestoreStability();
-		Sound.Play(Sound.SockMonolith, pitchVariance:0f, mixerGroupTag:"AudioSound");
+		Sound.Play(Sound.SockMonolith, tag:"AudioSound");
 
 		if (!GameSession.Instance.IsSandbox && _numMonolithsConnected == _numMonolithsRequired) {
 			UIManager.Instance.ChoiceDialog.Show(

@@ -38,7 +38,7 @@ public class Player : SingletonBehaviour<Player> {
 	}
 
 	public int MatterCap {
-		get { return _matterCap + (int)_globalBonuses[(int)GlobalBonus.IncreasedMatterCamp]; }
+		get { return _matterCap + (int)_globalBonuses[(int)GlobalBonus.MatterCap]; }
 	}
 
 	public int TotalMatterEarned {
@@ -79,13 +79,13 @@ public class Player : SingletonBehaviour<Player> {
 		}
 
 		UIManager.Instance.ResourceDisplay.ShowNotEnoughMatterFeedback();
-		Sound.Play(Sound.DeniedPurchase, mixerGroupTag:"AudioSound");
+		Sound.Play(Sound.DeniedPurchase, tag:"AudioSound");
 		return false;
 	}
 
 	public void GainMatter(int amount) {
 		_totalMatterEarned += amount;
-		_matter = Mathf.Min(_matter + amount, _matterCap + (int)_globalBonuses[(int)GlobalBonus.IncreasedMatterCamp]);
+		_matter = Mathf.Min(_matter + amount, _matterCap + (int)_globalBonuses[(int)GlobalBonus.MatterCap]);
 	}
 
 	public void UnlockAbility(Ability ability) {

@@ -6,6 +6,8 @@ using UnityEngine.Audio;
 /// </summary>
 public class SoundBank : ScriptableObject
 {
+	public const int Event16 = 16, Event17 = 17, Event22 = 22;
+
     [SerializeField] 
     private AudioMixerGroup _outputMixer = null;
 

@@ -78,7 +78,7 @@ public class TechManager : SingletonBehaviour<TechManager>
         });
         _researchedTechnologies++;
 
-        Sound.Play(Sound.Sfx.ResearchComplete, comparisonId: "AudioSound");
+        Sound.Play(Sound.Sfx.ResearchComplete, tag: "AudioSound");
 
         if (!SingletonBehaviour<UIManager>.Instance.IsShowingPopupPanel)
         {

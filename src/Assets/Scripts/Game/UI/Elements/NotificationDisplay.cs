@@ -71,7 +71,7 @@ public class NotificationDisplay : MonoBehaviour
         }
     }
 
-    public void AddNotification(string message, string tooltip, NotificationPriority priority, Vector3? position)
+    public void AddNotification(string message, string tooltip, NotificationPriority priority, Vector3? position = null)
     {
         //remove least important notifications
         if (_notifications.ElementCount >= _maxNotifications) {

@@ -1,0 +1,136 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityStandardAssets.ImageEffects;
+
+// The game scene (JOBS §0.5): the "Managers" unit, the tech tree, the camera rig, the UI (GameUiContent) and the starting
+// island. Created in this order so that the Awakes that need another object's Awake (0.3 "order!") find it done.
+public static class GameSceneContent
+{
+	public static void Build()
+	{
+		Transform tileParent = Make.Go("TileParent", null).transform;
+		Transform buildingParent = Make.Go("BuildingParent", null).transform;
+		Managers(tileParent, buildingParent);
+		TechTree();
+		Camera();
+		GameUiContent.Build();
+		StartingIsland();
+	}
+
+	private static void Managers(Transform tileParent, Transform buildingParent)
+	{
+		GameObject m = Make.Go("Managers", null, typeof(WorldManager), typeof(Player), typeof(TileManager), typeof(BuildingManager), typeof(WorkerManager),
+			typeof(RegionManager), typeof(ServiceManager), typeof(Pathfinder), typeof(MonolithManager), typeof(ScoutManager), typeof(IslandGenerator),
+			typeof(LoadedIslandGenerator), typeof(TechManager), typeof(TutorialManager), typeof(TutorialStepsManager), typeof(KingdomHistoryManager),
+			typeof(MusicManager), typeof(NameManager), typeof(IconManager), typeof(PlayerInput));
+		m.Get<TileManager>().Set("_tilePrefabs", Prefabs.Tiles, "_tileDecorationPrefabs", Prefabs.Decorations, "_tileParent", tileParent);
+		m.Get<BuildingManager>().Set("_buildingPrefabs", Prefabs.Buildings, "_initialAvailableBuildings", new GameObject[0], "_buildingParent", buildingParent);
+		m.Get<WorkerManager>().Set("_workerPrefab", Prefabs.WorkerPrefab, "_advancedworkerPrefab", Prefabs.AdvancedWorkerPrefab);
+		m.Get<MonolithManager>().Set("_monolithPrefabs", Prefabs.Monoliths.GetRange(0, 10), "_numMonolithsRequired", 10, "_numStartingMonoliths", 3,
+			"_monolithDistanceFromLand", new IntRange(3, 6), "_minutesOfStability", 20f, "_notificationPercentages", new[] { 0.5f, 0.25f, 0.1f });
+		m.Get<ScoutManager>().Set("_scoutPrefab", Prefabs.ScoutPrefab, "_scoutingTime", 60f, "_scoutingTimeIncrease", 15f, "_specialScoutingTime", new[] { 90f, 240f },
+			"_guaranteedStartingTileCounts", new[] { 0, 2, 4, 2, 3, 0 });
+		m.Get<IslandGenerator>().Set("_tileTypes", new[] { TileType.Plains, TileType.Plains, TileType.Plains, TileType.Pasture, TileType.Pasture,
+			TileType.DustFields, TileType.DustFields, TileType.Mountains, TileType.Forest, TileType.Forest });
+		m.Get<LoadedIslandGenerator>().Set("_islandData", Array.ConvertAll(HostData.TutorialIslands, Island));
+		m.Get<TutorialManager>().Set("_adviceText", HostData.Advice, "_scienceExplanationText", HostData.ScienceExplanation, "_UnlockedWhenSkipping",
+			Array.ConvertAll(new[] { typeof(DustTree), typeof(GoopTree), typeof(MineralTree), typeof(FruitTree), typeof(House), typeof(Alchemist) }, Prefabs.Find));
+		m.Get<TutorialStepsManager>().Set("TutorialStepList", Array.ConvertAll(HostData.TutorialSteps, step => new TutorialStepsManager.TutorialStepClass
+		{
+			message = step.Message,
+			HUDEnabled = step.Hud ?? new HUDElement[0],
+			BuildingCategoryEnabled = step.Categories ?? new BuildingCategory[0],
+			UnlockedBuildings = Array.ConvertAll(step.Buildings ?? new Type[0], Prefabs.Find),
+		}));
+		m.Get<MusicManager>().Set("_isPlaying", true, "_secondsBetweenJaunts", 60, "_musicDaytimeBank", Bank("MusicDaytime", 90f),
+			"_musicWindsweptBank", Bank("MusicWindswept", 90f), "_musicCrumblingBank", Bank("MusicCrumbling", 90f), "_ambienceBank", Bank("Ambience", 60f));
+		m.Get<NameManager>().Set("_commodityNames", HostData.CommodityNames);
+		m.Get<IconManager>().Set("_consumerIconSprite", Make.Spr("Consumer"), "_producerIconSprite", Make.Spr("Producer"), "_matterIconSprite", Make.Spr("Matter"),
+			"_questionMarkIconSprite", Make.Spr("Question Mark"), "_scienceIconSprite", Make.Spr("Science"), "_destroyToolMouseCursorSprite", new Texture2D(32, 32),
+			"_commoditySprites", Icons<Commodity>(), "_serviceSprites", Icons<Service>(), "_technologyTypeSprites", Icons<TechnologyType>(), "_tileIconSprites", Icons<TileType>());
+	}
+
+	private static Sprite[] Icons<T>() where T : struct, Enum
+	{
+		return Array.ConvertAll(Enum.GetNames(typeof(T)), Make.Spr);
+	}
+
+	public static SoundBank Bank(string name, float seconds)
+	{
+		SoundBank bank = Make.Asset<SoundBank>(name);
+		bank.SetClips(new[] { Make.Clip(name, seconds) });
+		return bank;
+	}
+
+	private static IslandData Island(int[] tiles)
+	{
+		Func<int, int[]> column = c => Make.Each(tiles.Length / 4, i => tiles[i * 4 + c]);
+		return new IslandData { _x = column(0), _y = column(1), _z = column(2), _tileType = column(3) };
+	}
+
+	private static void TechTree()
+	{
+		GameObject tree = Make.Go("TechTree", null, typeof(TechTree));
+		Dictionary<string, Technology> made = new Dictionary<string, Technology>();
+		foreach (var row in HostData.Technologies)
+		{
+			GameObject go = Make.Go(row.Name, tree.transform, typeof(Technology));
+			go.transform.localPosition = new Vector3(0.15f + 0.8f * row.Column, -0.75f * row.Row, 0f);
+			Technology tech = go.Get<Technology>();
+			Technology[] needs = Array.ConvertAll(row.Needs ?? new string[0], n => made[n]);
+			tech.Set("_scienceCost", row.Cost, "_technologyType", row.Type, "_dependencyType", row.Rule, "_dependencies", needs,
+				"_dependencyLines", Array.ConvertAll(needs, n => new DependencyLine(n, tech)));
+			if (row.Text != null)
+			{
+				tech.Set("_description", row.Text);
+			}
+			if (row.Unlocks is Ability)
+			{
+				go.AddComponent<UnlockAbility>().Set("_ability", row.Unlocks);
+			}
+			else if (row.Unlocks is int)
+			{
+				go.AddComponent<IncreaseDiscardableIslandCount>().Set("_additionalTiles", row.Unlocks);
+			}
+			else if (typeof(Monolith).IsAssignableFrom((Type)row.Unlocks))
+			{
+				go.AddComponent<UnlockMonolith>().Set("_monolithPrefab", Prefabs.Find((Type)row.Unlocks));
+			}
+			else
+			{
+				go.AddComponent<UnlockBuilding>().Set("_buildingPrefab", Prefabs.Find((Type)row.Unlocks));
+			}
+			made[row.Name] = tech;
+		}
+	}
+
+	private static void Camera()
+	{
+		GameObject rig = Make.Go("GameCamera", null, typeof(GameCamera), typeof(CameraMousePan), typeof(CameraMouseWheelZoom));
+		rig.transform.position = new Vector3(0f, 0f, -10f);
+		rig.Get<CameraMousePan>().Set("_keyboardPanSpeed", 2f, "_edgeScrollSpeed", 10f, "_edgeScrollMargin", 10f);
+		Make.Go("RenderCamera", rig.transform, typeof(UnityEngine.Camera), typeof(RenderCamera), typeof(OverlayRenderer)).Get<RenderCamera>().Set("_stencilShader", Shader.Find("Stencil"));
+		GameObject effects = Make.Go("EffectsCamera", rig.transform, typeof(UnityEngine.Camera), typeof(EffectsCamera), typeof(BlurOptimized), typeof(DesaturationFilter));
+		effects.Get<EffectsCamera>().Set("_blitMaterial", new Material(Shader.Find("Composite")));
+		effects.Get<DesaturationFilter>().Set("_blitMaterial", new Material(Shader.Find("Desaturate")));
+	}
+
+	// The Collegium on Plains at the origin, surrounded by a ring of tiles.
+	private static void StartingIsland()
+	{
+		HexCoordinate origin = new HexCoordinate(0, 0, 0);
+		Tile(origin, TileType.Plains);
+		HexCoordinate[] ring = origin.GetNeighbours();
+		for (int i = 0; i < ring.Length; i++)
+		{
+			Tile(ring[i], HostData.StartingRing[i]);
+		}
+		UnityEngine.Object.Instantiate(Prefabs.Find(typeof(Capital)), origin.GetCartesian(), Quaternion.identity);
+	}
+
+	private static void Tile(HexCoordinate coordinate, TileType type)
+	{
+		UnityEngine.Object.Instantiate(Prefabs.Tiles[(int)type], coordinate.GetCartesian(), Quaternion.identity);
+	}
+}

@@ -1,0 +1,7 @@
+public enum Ability
+{
+	DeveloperCheats,
+	QuickScouting,
+	SingleTileScouting,
+	MonolithScouting
+}

@@ -1,0 +1,7 @@
+public enum BuildingCategory
+{
+	Resources,
+	Refining,
+	Society,
+	Services
+}

@@ -1,0 +1,6 @@
+public enum BuildingSubcategory
+{
+	Level1,
+	Level2,
+	Level3
+}

@@ -1,0 +1,11 @@
+public enum Commodity
+{
+	Dust,
+	Goop,
+	Minerals,
+	Fruit,
+	RefinedDust,
+	DistilledGoop,
+	Metal,
+	CompactFruit
+}

@@ -1,0 +1,5 @@
+public enum DependencyType
+{
+	RequiresAll,
+	RequiresOne
+}

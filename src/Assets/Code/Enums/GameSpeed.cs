@@ -1,0 +1,7 @@
+public enum GameSpeed
+{
+	Paused,
+	Normal,
+	Fast,
+	Fastest
+}

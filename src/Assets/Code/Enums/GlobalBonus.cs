@@ -1,0 +1,9 @@
+public enum GlobalBonus
+{
+	ProductionTime,
+	MatterGain,
+	MatterCap,
+	ScoutingTime,
+	WorkerSpeed,
+	BuildingDiscount
+}

@@ -1,0 +1,6 @@
+public enum InfoPanelTabType
+{
+	Info,
+	Stats,
+	Zardim
+}

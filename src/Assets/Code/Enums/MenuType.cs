@@ -1,0 +1,10 @@
+public enum MenuType
+{
+	MainMenu,
+	PauseMenu,
+	AboutMenu,
+	CreditsMenu,
+	SaveMenu,
+	LoadMenu,
+	OptionsMenu
+}

@@ -1,0 +1,7 @@
+public enum MonolithBonusLevel
+{
+	Normal,
+	Quarter,
+	Half,
+	Highest
+}

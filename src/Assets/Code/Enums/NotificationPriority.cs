@@ -1,0 +1,8 @@
+public enum NotificationPriority
+{
+	Informative,
+	Normal,
+	Urgent,
+	Disastrous,
+	BlackwatchPlaid
+}

@@ -1,0 +1,5 @@
+public enum OverlayLayer
+{
+	Service,
+	ConstrucionRadius
+}

@@ -1,0 +1,5 @@
+public enum OverviewPanelTabType
+{
+	Workers,
+	Commodities
+}

@@ -1,0 +1,7 @@
+public enum Service
+{
+	Water,
+	Fertilizer,
+	Refrigeration,
+	Power
+}

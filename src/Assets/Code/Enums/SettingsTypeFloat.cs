@@ -1,0 +1,6 @@
+public enum SettingsTypeFloat
+{
+	VolumeMaster,
+	VolumeSounds,
+	VolumeMusic
+}

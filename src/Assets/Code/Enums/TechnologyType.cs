@@ -1,0 +1,7 @@
+public enum TechnologyType
+{
+	Building,
+	Ability,
+	Zardim,
+	Upgrade
+}

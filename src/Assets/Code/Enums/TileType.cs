@@ -1,0 +1,9 @@
+public enum TileType
+{
+	Plains,
+	Pasture,
+	DustFields,
+	Mountains,
+	Forest,
+	Saplings
+}

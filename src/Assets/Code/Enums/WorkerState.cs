@@ -1,0 +1,7 @@
+public enum WorkerState
+{
+	AtHome,
+	FetchingCommodity,
+	DeliveringCommodity,
+	ReturningHome
+}

@@ -1,0 +1,8 @@
+public enum WorldEvent
+{
+	TileChange,
+	BuildingChange,
+	ServiceChange,
+	PopulationChange,
+	CommodityNetworkChange
+}

@@ -1,0 +1,95 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+// Grid of width x height hexes around the origin, stored by row (Z) and offset column; enumerates the occupied cells.
+public class HexGrid<T> : IEnumerable
+{
+	private T[,] _cells;
+	private int _width;
+	private int _height;
+	private HexCoordinate _offset;
+
+	public HexGrid(int width, int height)
+	{
+		_width = width;
+		_height = height;
+		_cells = new T[width, height];
+		_offset = HexCoordinate.FromCartesian(-new Vector2(width * 0.5f, 0.66f * height * 0.5f));
+	}
+
+	public bool IsOnGrid(HexCoordinate coordinate)
+	{
+		int row = GetRow(coordinate);
+		int column = GetColumn(coordinate);
+		return row >= 0 && row < _height && column >= 0 && column < _width;
+	}
+
+	public T GetCell(HexCoordinate coordinate)
+	{
+		return IsOnGrid(coordinate) ? _cells[GetColumn(coordinate), GetRow(coordinate)] : default(T);
+	}
+
+	public void SetCell(HexCoordinate coordinate, T value)
+	{
+		_cells[GetColumn(coordinate), GetRow(coordinate)] = value;
+	}
+
+	public void ClearCell(HexCoordinate coordinate)
+	{
+		SetCell(coordinate, default(T));
+	}
+
+	public bool IsCellEmpty(HexCoordinate coordinate)
+	{
+		return GetCell(coordinate) == null;
+	}
+
+	public List<T> GetNeighbours(HexCoordinate coordinate)
+	{
+		List<T> neighbours = new List<T>();
+		foreach (HexCoordinate neighbour in coordinate.GetNeighbours())
+		{
+			if (!IsCellEmpty(neighbour))
+			{
+				neighbours.Add(GetCell(neighbour));
+			}
+		}
+		return neighbours;
+	}
+
+	public List<T> GetCellsInRadius(HexCoordinate center, int radius)
+	{
+		List<T> cells = new List<T>();
+		foreach (HexCoordinate coordinate in center.GetCoordinatesInRadius(radius))
+		{
+			if (!IsCellEmpty(coordinate))
+			{
+				cells.Add(GetCell(coordinate));
+			}
+		}
+		return cells;
+	}
+
+	public IEnumerator GetEnumerator()
+	{
+		foreach (T cell in _cells)
+		{
+			if (cell != null)
+			{
+				yield return cell;
+			}
+		}
+	}
+
+	private int GetRow(HexCoordinate coordinate)
+	{
+		return coordinate.Z - _offset.Z;
+	}
+
+	private int GetColumn(HexCoordinate coordinate)
+	{
+		int row = GetRow(coordinate);
+		return coordinate.X - _offset.X + (row - (row & 1)) / 2;
+	}
+}

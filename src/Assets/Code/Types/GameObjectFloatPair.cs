@@ -1,0 +1,19 @@
+using System;
+using UnityEngine;
+
+// An inspector-editable (prefab, weight) pair.
+[Serializable]
+public class GameObjectFloatPair
+{
+	[SerializeField] private GameObject _gameObject;
+	[SerializeField] private float _float;
+
+	public GameObject GameObject { get { return _gameObject; } }
+	public float Float { get { return _float; } }
+
+	public GameObjectFloatPair(GameObject gameObject, float value)
+	{
+		_gameObject = gameObject;
+		_float = value;
+	}
+}

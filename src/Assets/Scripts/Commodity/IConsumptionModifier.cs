@@ -1,0 +1,4 @@
+public interface IConsumptionModifier
+{
+	float ModifyConsumption(float inputConsumption);
+}

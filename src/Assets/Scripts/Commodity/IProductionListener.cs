@@ -1,0 +1,5 @@
+public interface IProductionListener
+{
+	void OnProductionStarted(Commodity commodity);
+	void OnProductionCompleted(Commodity commodity);
+}

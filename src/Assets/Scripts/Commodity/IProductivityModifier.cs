@@ -1,0 +1,4 @@
+public interface IProductivityModifier
+{
+	float ModifyProductivity(float inputProductivity);
+}

@@ -1,0 +1,5 @@
+public interface ISelectable
+{
+	void OnSelected();
+	void OnDeselected();
+}

@@ -1,0 +1,4 @@
+public interface IBuildingAttachmentListener
+{
+	void OnBuildingAttached(Building building);
+}

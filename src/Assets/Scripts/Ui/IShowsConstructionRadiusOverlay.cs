@@ -1,0 +1,4 @@
+public interface IShowsConstructionRadiusOverlay
+{
+	int GetConstructionOverlayRadius();
+}

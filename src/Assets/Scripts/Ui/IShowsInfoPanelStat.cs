@@ -1,0 +1,5 @@
+public interface IShowsInfoPanelStat
+{
+	bool ShouldShowInfoPanelStat();
+	InfoPanelStat GetInfoPanelStat();
+}

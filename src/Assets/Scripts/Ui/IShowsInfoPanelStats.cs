@@ -1,0 +1,4 @@
+public interface IShowsInfoPanelStats
+{
+	InfoPanelStat[] GetInfoPanelStats();
+}

@@ -1,0 +1,5 @@
+public interface IShowsPlacementGuide
+{
+	bool ShouldShowPlacementGuide(Tile tile);
+	PlacementGuide GetPlacementGuide(Tile tile);
+}

@@ -1,0 +1,4 @@
+public interface IShowsServiceOverlay
+{
+	Service GetOverlayService();
+}

@@ -1,0 +1,5 @@
+public interface IShowsStatusIcon
+{
+	bool ShouldShowStatusIcon();
+	BuildingStatusIcon GetStatusIcon();
+}

@@ -1,0 +1,6 @@
+// Sound cues (indices of the sound banks in Resources) for UI clicks.
+public static class GameSound
+{
+	public const int ButtonPress = 0;
+	public const int BuildButtonPress = 1;
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+/// <summary>
+/// A single asset in a Resources folder, reachable through 'Instance'.
+/// </summary>
+public class ScriptableObjectSingleton<T> : ScriptableObject where T : ScriptableObjectSingleton<T>
+{
+	private static T _instance;
+
+	public static T Instance
+	{
+		get
+		{
+			if (_instance == null)
+				_instance = Resources.Load<T>(typeof(T).Name);
+			if (_instance == null)
+				_instance = Resources.LoadAll<T>(string.Empty)[0];
+			return _instance;
+		}
+	}
+}

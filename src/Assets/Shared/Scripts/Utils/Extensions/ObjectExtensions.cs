@@ -1,0 +1,7 @@
+public static class ObjectExtensions
+{
+	public static bool IsTypeOf<T>(this object obj)
+	{
+		return obj is T;
+	}
+}

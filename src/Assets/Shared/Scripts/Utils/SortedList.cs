@@ -1,0 +1,62 @@
+using System.Collections;
+using System.Collections.Generic;
+
+// List kept in ascending order by a comparer; equal items keep their insertion order. Resort after the items' keys change.
+public class SortedList<T> : IEnumerable<T>
+{
+	private List<T> _items = new List<T>();
+	private IComparer<T> _comparer;
+
+	public int Count { get { return _items.Count; } }
+
+	public T this[int index] { get { return _items[index]; } }
+
+	public SortedList(IComparer<T> comparer)
+	{
+		_comparer = comparer;
+	}
+
+	public void Add(T item)
+	{
+		int index = _items.Count;
+		while (index > 0 && _comparer.Compare(item, _items[index - 1]) < 0)
+		{
+			index--;
+		}
+		_items.Insert(index, item);
+	}
+
+	public bool Remove(T item)
+	{
+		return _items.Remove(item);
+	}
+
+	public void RemoveAt(int index)
+	{
+		_items.RemoveAt(index);
+	}
+
+	public void Resort()
+	{
+		for (int i = 1; i < _items.Count; i++)
+		{
+			T item = _items[i];
+			int j = i;
+			for (; j > 0 && _comparer.Compare(item, _items[j - 1]) < 0; j--)
+			{
+				_items[j] = _items[j - 1];
+			}
+			_items[j] = item;
+		}
+	}
+
+	public IEnumerator<T> GetEnumerator()
+	{
+		return _items.GetEnumerator();
+	}
+
+	IEnumerator IEnumerable.GetEnumerator()
+	{
+		return GetEnumerator();
+	}
+}

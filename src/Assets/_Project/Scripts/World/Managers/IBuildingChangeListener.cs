@@ -1,0 +1,4 @@
+public interface IBuildingChangeListener
+{
+	void OnBuildingChange();
+}

@@ -1,0 +1,4 @@
+public interface ICommodityNetworkChangeListener
+{
+	void OnCommodityNetworkChange();
+}

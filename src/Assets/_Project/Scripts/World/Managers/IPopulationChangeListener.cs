@@ -1,0 +1,4 @@
+public interface IPopulationChangeListener
+{
+	void OnPopulationChange();
+}

@@ -1,0 +1,4 @@
+public interface IServiceChangeListener
+{
+	void OnServiceChange();
+}

@@ -1,0 +1,4 @@
+public interface ITileChangeListener
+{
+	void OnTileChange();
+}

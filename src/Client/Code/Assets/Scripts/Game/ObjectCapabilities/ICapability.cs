@@ -1,0 +1,4 @@
+public interface ICapability
+{
+	ObjectCapability GetCapability();
+}

@@ -1,0 +1,4 @@
+public interface IMultiCapability
+{
+	ObjectCapability[] GetCapabilities();
+}

@@ -1,0 +1,24 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Base for a UI toggle: reacts to changes of the Toggle on the same GameObject.
+/// </summary>
+public abstract class ToggleBehaviour : MonoBehaviour
+{
+	protected Toggle _toggle;
+
+	public virtual void Awake()
+	{
+		_toggle = GetComponent<Toggle>();
+		_toggle.onValueChanged.AddListener(OnValueChanged);
+	}
+
+	private void OnEnable()
+	{
+		// Whatever the toggle shows when it appears is what applies
+		OnValueChanged(_toggle.isOn);
+	}
+
+	protected abstract void OnValueChanged(bool value);
+}

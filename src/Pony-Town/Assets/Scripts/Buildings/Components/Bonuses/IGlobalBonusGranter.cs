@@ -1,0 +1,4 @@
+public interface IGlobalBonusGranter
+{
+	void GrantGlobalBonus(MonolithBonusLevel level);
+}

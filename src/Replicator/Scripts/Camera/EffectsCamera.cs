@@ -1,0 +1,23 @@
+using UnityEngine;
+
+// The camera that puts the picture on screen: it draws nothing itself but shows the frame the RenderCamera composed,
+// through the image effects on its object (blur, desaturation). UI code converts world points to screen points with it.
+public class EffectsCamera : MonoBehaviour
+{
+	[SerializeField] private Material _blitMaterial;
+
+	private Camera _camera;
+
+	public Camera Camera { get { return _camera; } }
+
+	private void Awake()
+	{
+		_camera = GetComponent<Camera>();
+		_camera.cullingMask = 0;
+	}
+
+	private void OnRenderImage(RenderTexture source, RenderTexture destination)
+	{
+		Graphics.Blit(GameCamera.Instance.RenderCamera.FrameTexture, destination, _blitMaterial);
+	}
+}
