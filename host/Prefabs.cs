@@ -15,6 +15,7 @@ public static partial class Prefabs
 	public static List<GameObject> Monoliths;
 	public static GameObject WorkerPrefab, AdvancedWorkerPrefab, ScoutPrefab, PathSegment;
 	public static GameObject SaveSlotPrefab, NotificationPrefab, StatusIcon, TechnologyButtonPrefab, PlacementGuide, OverviewTabButton, OverviewColumn;
+	public static GameObject StatText, CapabilityRow, FloatingText;
 	public static GameObject BuildingCategoryPrefab, BuildingSubcategoryPrefab, BuildToolPrefab, BuildingPreviewPrefab, IslandPreviewPrefab, IslandToolPrefab;
 
 	// Decorations: name, hangs under the tile.
@@ -34,9 +35,15 @@ public static partial class Prefabs
 		("Saplings", "Young trees: a Forest soon.", 0, 1, 2, new[] { "Sapling" }),
 	};
 
-	public static GameObject Find<T>() where T : Building
+	public static GameObject Find(Type buildingType)
 	{
-		return Buildings.Find(b => b.GetComponent<Building>() is T);
+		return Buildings.Find(b => b.GetComponent(buildingType) != null);
+	}
+
+	// Info and Stats pages, and the Zardim page for Zardims.
+	public static InfoPanelTabType Tabs(bool zardim)
+	{
+		return zardim ? (InfoPanelTabType)EnumMask.Everything : EnumMask.Create(InfoPanelTabType.Info, InfoPanelTabType.Stats);
 	}
 
 	public static void Create()
@@ -73,7 +80,7 @@ public static partial class Prefabs
 		return HeadlessHost.CreatePrefab(type.ToString(), g =>
 		{
 			g.AddComponent<Tile>().Set("_tileType", type);
-			g.Get<SelectableObject>().Set("_icon", Make.Spr(row.Name), "_displayName", row.Name);
+			g.Get<SelectableObject>().Set("_icon", Make.Spr(row.Name), "_displayName", row.Name, "_applicableTabs", Tabs(false));
 			g.Get<Description>().Set("_text", row.Text);
 			GameObject sprite = Make.Go("Sprite", g.transform, typeof(SpriteRenderer));
 			sprite.layer = Layer.Tile;
@@ -172,7 +179,7 @@ public static partial class Prefabs
 			"_dependencyLinePrefab", dependencyLine, "_progressFillImage", Make.Img("Progress", g.transform), "_selectedBorderImage", Make.Img("Border", g.transform),
 			"_iconBackgroundImage", Make.Img("Icon Background", g.transform), "_iconImage", Make.Img("Icon", g.transform), "_typeIconImage", Make.Img("Type Icon", g.transform),
 			"_nameText", g.GetComponentInChildren<Text>(), "_costText", Make.Label("Cost", g.transform, ""),
-			"_completeColour", new Color(0.4f, 0.8f, 0.4f), "_disabledTextColour", Color.gray, "_typeColours", TechTypeColours), typeof(TechnologyButton));
+			"_completeColour", new Color(0.4f, 0.8f, 0.4f), "_disabledTextColour", Color.gray, "_typeColours", HostData.TechTypeColours), typeof(TechnologyButton));
 		OverviewTabButton = ButtonPrefab("Overview Tab Button", "", g => { }, typeof(OverviewPanelTabButton));
 		OverviewColumn = UiPrefab("Commodity Column", g =>
 		{
@@ -194,11 +201,23 @@ public static partial class Prefabs
 		BuildToolPrefab = ButtonPrefab("Build Tool", "", g =>
 		{
 			g.Get<BuildTool>().Set("_buildingPreviewPrefab", BuildingPreviewPrefab, "_iconImage", Make.Img("Icon", g.transform));
+			g.Get<SelectableObject>().Set("_applicableTabs", Tabs(false));
 		}, typeof(BuildTool), typeof(BuildToolSelectableObject), typeof(Description), typeof(Tooltip));
 		BuildingSubcategoryPrefab = UiPrefab("Building Subcategory", g => g.Get<BuildingSubcategoryDisplay>().Set(
 			"_headerText", Make.Label("Header", g.transform, ""), "_toolParent", Make.Ui("Tools", g.transform).transform, "_buildToolPrefab", BuildToolPrefab), typeof(BuildingSubcategoryDisplay));
 		BuildingCategoryPrefab = UiPrefab("Building Category", g => g.Get<BuildingCategoryDisplay>().Set("_subcategoryDisplayPrefab", BuildingSubcategoryPrefab), typeof(BuildingCategoryDisplay));
-		IslandToolPrefab = ButtonPrefab("Island Tool", "Island", g => g.Get<IslandTool>().Set("_islandPreviewPrefab", IslandPreviewPrefab), typeof(IslandTool), typeof(SelectableObject), typeof(Description), typeof(Tooltip));
-		PlacementGuide = UiPrefab("Placement Guide", g => { }, typeof(PlacementGuideDisplay));
+		IslandToolPrefab = ButtonPrefab("Island Tool", "Island", g =>
+		{
+			g.Get<IslandTool>().Set("_islandPreviewPrefab", IslandPreviewPrefab);
+			g.Get<SelectableObject>().Set("_displayName", "Island", "_applicableTabs", InfoPanelTabType.Info);
+			g.Get<Description>().Set("_text", "Place this island: click the map; Space or the rotate buttons turn it.");
+		}, typeof(IslandTool), typeof(SelectableObject), typeof(Description), typeof(Tooltip));
+		PlacementGuide = UiPrefab("Placement Guide", g =>
+		{
+			g.Get<PlacementGuideDisplay>().Set("_text", Make.Label("Text", g.transform, ""), "_iconImage", Make.Img("Icon", g.transform), "_invalidIcon", Make.Img("Invalid", g.transform));
+		}, typeof(PlacementGuideDisplay));
+		StatText = UiPrefab("Stat", g => { }, typeof(Text));
+		FloatingText = UiPrefab("Floating Text", g => { }, typeof(Text));
+		CapabilityRow = UiPrefab("Capability", g => Make.Img("Sprite", g.transform).gameObject.AddComponent<Tooltip>(), typeof(Text));
 	}
 }

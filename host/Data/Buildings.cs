@@ -109,8 +109,6 @@ public static partial class Prefabs
 		(typeof(AdvancedFruitProductionMonolith), typeof(CommodityProductionBonus), "_productionRateBonuses", new[] { 0.2f, 0.3f, 0.4f, 0.5f }, "{0} production +", Commodity.CompactFruit),
 	};
 
-	private const int InitialMonolithCount = 10;
-
 	private static GameObject BuildingPrefab(Type type, BuildingCategory category, BuildingSubcategory level, TileType[] on, int cost, string text, Action<GameObject> parts)
 	{
 		string name = type.Name.SplitCamelCase();
@@ -123,7 +121,7 @@ public static partial class Prefabs
 			g.AddComponent(type);
 			g.Get<Building>().Set("_category", category, "_subcategory", level, "_canBuildOn", Mask(on), "_matterCost", cost);
 			g.Get<Description>().Set("_text", text);
-			g.Get<SelectableObject>().Set("_icon", Make.Spr(name));
+			g.Get<SelectableObject>().Set("_icon", Make.Spr(name), "_applicableTabs", Prefabs.Tabs(typeof(Monolith).IsAssignableFrom(type)));
 			g.AddComponent<ConnectsToRoad>();
 			parts(g);
 			if (g.GetComponentInChildren<BuildingSprite>(true) == null)

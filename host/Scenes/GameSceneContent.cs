@@ -11,14 +11,14 @@ public static class GameSceneContent
 	{
 		Transform tileParent = Make.Go("TileParent", null).transform;
 		Transform buildingParent = Make.Go("BuildingParent", null).transform;
-		Managers(tileParent, buildingParent);
-		TechTree();
-		Camera();
+		AddManagers(tileParent, buildingParent);
+		AddTechTree();
+		AddCameraRig();
 		GameUiContent.Build();
-		StartingIsland();
+		AddStartingIsland();
 	}
 
-	private static void Managers(Transform tileParent, Transform buildingParent)
+	private static void AddManagers(Transform tileParent, Transform buildingParent)
 	{
 		GameObject m = Make.Go("Managers", null, typeof(WorldManager), typeof(Player), typeof(TileManager), typeof(BuildingManager), typeof(WorkerManager),
 			typeof(RegionManager), typeof(ServiceManager), typeof(Pathfinder), typeof(MonolithManager), typeof(ScoutManager), typeof(IslandGenerator),
@@ -33,7 +33,7 @@ public static class GameSceneContent
 			"_guaranteedStartingTileCounts", new[] { 0, 2, 4, 2, 3, 0 });
 		m.Get<IslandGenerator>().Set("_tileTypes", new[] { TileType.Plains, TileType.Plains, TileType.Plains, TileType.Pasture, TileType.Pasture,
 			TileType.DustFields, TileType.DustFields, TileType.Mountains, TileType.Forest, TileType.Forest });
-		m.Get<LoadedIslandGenerator>().Set("_islandData", Array.ConvertAll(HostData.TutorialIslands, Island));
+		m.Get<LoadedIslandGenerator>().Set("_islandData", Array.ConvertAll(HostData.TutorialIslands, IslandDataOf));
 		m.Get<TutorialManager>().Set("_adviceText", HostData.Advice, "_scienceExplanationText", HostData.ScienceExplanation, "_UnlockedWhenSkipping",
 			Array.ConvertAll(new[] { typeof(DustTree), typeof(GoopTree), typeof(MineralTree), typeof(FruitTree), typeof(House), typeof(Alchemist) }, Prefabs.Find));
 		m.Get<TutorialStepsManager>().Set("TutorialStepList", Array.ConvertAll(HostData.TutorialSteps, step => new TutorialStepsManager.TutorialStepClass
@@ -43,8 +43,8 @@ public static class GameSceneContent
 			BuildingCategoryEnabled = step.Categories ?? new BuildingCategory[0],
 			UnlockedBuildings = Array.ConvertAll(step.Buildings ?? new Type[0], Prefabs.Find),
 		}));
-		m.Get<MusicManager>().Set("_isPlaying", true, "_secondsBetweenJaunts", 60, "_musicDaytimeBank", Bank("MusicDaytime", 90f),
-			"_musicWindsweptBank", Bank("MusicWindswept", 90f), "_musicCrumblingBank", Bank("MusicCrumbling", 90f), "_ambienceBank", Bank("Ambience", 60f));
+		m.Get<MusicManager>().Set("_isPlaying", true, "_secondsBetweenJaunts", 60, "_musicDaytimeBank", GameSetup.Bank("MusicDaytime", 90f),
+			"_musicWindsweptBank", GameSetup.Bank("MusicWindswept", 90f), "_musicCrumblingBank", GameSetup.Bank("MusicCrumbling", 90f), "_ambienceBank", GameSetup.Bank("Ambience", 60f));
 		m.Get<NameManager>().Set("_commodityNames", HostData.CommodityNames);
 		m.Get<IconManager>().Set("_consumerIconSprite", Make.Spr("Consumer"), "_producerIconSprite", Make.Spr("Producer"), "_matterIconSprite", Make.Spr("Matter"),
 			"_questionMarkIconSprite", Make.Spr("Question Mark"), "_scienceIconSprite", Make.Spr("Science"), "_destroyToolMouseCursorSprite", new Texture2D(32, 32),
@@ -56,20 +56,13 @@ public static class GameSceneContent
 		return Array.ConvertAll(Enum.GetNames(typeof(T)), Make.Spr);
 	}
 
-	public static SoundBank Bank(string name, float seconds)
-	{
-		SoundBank bank = Make.Asset<SoundBank>(name);
-		bank.SetClips(new[] { Make.Clip(name, seconds) });
-		return bank;
-	}
-
-	private static IslandData Island(int[] tiles)
+	private static IslandData IslandDataOf(int[] tiles)
 	{
 		Func<int, int[]> column = c => Make.Each(tiles.Length / 4, i => tiles[i * 4 + c]);
 		return new IslandData { _x = column(0), _y = column(1), _z = column(2), _tileType = column(3) };
 	}
 
-	private static void TechTree()
+	private static void AddTechTree()
 	{
 		GameObject tree = Make.Go("TechTree", null, typeof(TechTree));
 		Dictionary<string, Technology> made = new Dictionary<string, Technology>();
@@ -105,31 +98,31 @@ public static class GameSceneContent
 		}
 	}
 
-	private static void Camera()
+	private static void AddCameraRig()
 	{
 		GameObject rig = Make.Go("GameCamera", null, typeof(GameCamera), typeof(CameraMousePan), typeof(CameraMouseWheelZoom));
 		rig.transform.position = new Vector3(0f, 0f, -10f);
 		rig.Get<CameraMousePan>().Set("_keyboardPanSpeed", 2f, "_edgeScrollSpeed", 10f, "_edgeScrollMargin", 10f);
-		Make.Go("RenderCamera", rig.transform, typeof(UnityEngine.Camera), typeof(RenderCamera), typeof(OverlayRenderer)).Get<RenderCamera>().Set("_stencilShader", Shader.Find("Stencil"));
-		GameObject effects = Make.Go("EffectsCamera", rig.transform, typeof(UnityEngine.Camera), typeof(EffectsCamera), typeof(BlurOptimized), typeof(DesaturationFilter));
+		Make.Go("RenderCamera", rig.transform, typeof(Camera), typeof(RenderCamera), typeof(OverlayRenderer)).Get<RenderCamera>().Set("_stencilShader", Shader.Find("Stencil"));
+		GameObject effects = Make.Go("EffectsCamera", rig.transform, typeof(Camera), typeof(EffectsCamera), typeof(BlurOptimized), typeof(DesaturationFilter));
 		effects.Get<EffectsCamera>().Set("_blitMaterial", new Material(Shader.Find("Composite")));
 		effects.Get<DesaturationFilter>().Set("_blitMaterial", new Material(Shader.Find("Desaturate")));
 	}
 
 	// The Collegium on Plains at the origin, surrounded by a ring of tiles.
-	private static void StartingIsland()
+	private static void AddStartingIsland()
 	{
 		HexCoordinate origin = new HexCoordinate(0, 0, 0);
-		Tile(origin, TileType.Plains);
+		PlaceTile(origin, TileType.Plains);
 		HexCoordinate[] ring = origin.GetNeighbours();
 		for (int i = 0; i < ring.Length; i++)
 		{
-			Tile(ring[i], HostData.StartingRing[i]);
+			PlaceTile(ring[i], HostData.StartingRing[i]);
 		}
 		UnityEngine.Object.Instantiate(Prefabs.Find(typeof(Capital)), origin.GetCartesian(), Quaternion.identity);
 	}
 
-	private static void Tile(HexCoordinate coordinate, TileType type)
+	private static void PlaceTile(HexCoordinate coordinate, TileType type)
 	{
 		UnityEngine.Object.Instantiate(Prefabs.Tiles[(int)type], coordinate.GetCartesian(), Quaternion.identity);
 	}

@@ -15,7 +15,7 @@ public static class MenuSceneContent
 		fade.color = new Color(0f, 0f, 0f, 0f);
 		manager.Get<MenuManager>().Set("_screenFadeImage", fade);
 
-		Transform main = Menu(canvas, "MainMenu", typeof(MainMenu), MenuType.MainMenu, "Floating Islands");
+		Transform main = AddMenu(canvas, "MainMenu", typeof(MainMenu), MenuType.MainMenu, "Floating Islands");
 		main.GetComponent<MainMenu>().Set("_versionText", Make.Label("VersionText", main, ""));
 		Make.Btn("NewGameButton", main, "New Game", typeof(StartNewGameButton));
 		Make.Btn("SandboxButton", main, "Sandbox", typeof(StartSandboxGameButton));
@@ -31,7 +31,7 @@ public static class MenuSceneContent
 		Make.Btn("IWouldBuyThisButton", main, "I Would Buy This", typeof(IWouldBuyThisButton));
 		Make.Btn("QuitButton", main, "Quit", typeof(QuitGameButton));
 
-		Transform pause = Menu(canvas, "PauseMenu", typeof(Menu), MenuType.PauseMenu, "Paused");
+		Transform pause = AddMenu(canvas, "PauseMenu", typeof(Menu), MenuType.PauseMenu, "Paused");
 		Make.Btn("ResumeButton", pause, "Resume", typeof(HideMenuButton));
 		ShowMenu(pause, "SaveButton", "Save Game", MenuType.SaveMenu);
 		ShowMenu(pause, "LoadButton", "Load Game", MenuType.LoadMenu);
@@ -41,12 +41,12 @@ public static class MenuSceneContent
 
 		foreach (MenuType type in new[] { MenuType.SaveMenu, MenuType.LoadMenu })
 		{
-			Transform menu = Menu(canvas, type.ToString(), typeof(SaveLoadMenu), type, type == MenuType.SaveMenu ? "Save Game" : "Load Game");
+			Transform menu = AddMenu(canvas, type.ToString(), typeof(SaveLoadMenu), type, type == MenuType.SaveMenu ? "Save Game" : "Load Game");
 			menu.GetComponent<SaveLoadMenu>().Set("_saveSlotPrefab", Prefabs.SaveSlotPrefab, "_saveSlotParent", Make.Ui("Slots", menu).transform, "_numSaveSlots", 5);
 			Back(menu);
 		}
 
-		Transform options = Menu(canvas, "OptionsMenu", typeof(OptionsMenu), MenuType.OptionsMenu, "Options");
+		Transform options = AddMenu(canvas, "OptionsMenu", typeof(OptionsMenu), MenuType.OptionsMenu, "Options");
 		foreach (SettingsTypeFloat setting in new[] { SettingsTypeFloat.VolumeMaster, SettingsTypeFloat.VolumeMusic, SettingsTypeFloat.VolumeSounds })
 		{
 			string name = setting.ToString().Substring(6);
@@ -58,17 +58,17 @@ public static class MenuSceneContent
 		Make.Btn("SaveSettingsButton", options, "Save", typeof(SaveSettingsButton));
 		Back(options);
 
-		Transform about = Menu(canvas, "AboutMenu", typeof(AboutMenu), MenuType.AboutMenu, "About");
+		Transform about = AddMenu(canvas, "AboutMenu", typeof(AboutMenu), MenuType.AboutMenu, "About");
 		Make.Label("AboutText", about, "Hold the falling islands together: build, trade, research and reconnect the Zardims.");
 		Back(about);
-		Transform credits = Menu(canvas, "CreditsMenu", typeof(Menu), MenuType.CreditsMenu, "Credits");
+		Transform credits = AddMenu(canvas, "CreditsMenu", typeof(Menu), MenuType.CreditsMenu, "Credits");
 		Make.Label("CreditsText", credits, "Made by the Floating Islands team.");
 		Back(credits);
 
 		Make.Go("MenuScene", null, typeof(MenuScene));
 	}
 
-	private static Transform Menu(Transform canvas, string name, Type type, MenuType menuType, string title)
+	private static Transform AddMenu(Transform canvas, string name, Type type, MenuType menuType, string title)
 	{
 		GameObject menu = Make.Ui(name, canvas, type);
 		((Menu)menu.GetComponent(type)).Set("_menuType", menuType);

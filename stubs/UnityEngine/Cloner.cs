@@ -16,7 +16,7 @@ namespace UnityEngine
 	{
 		private const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
-		internal static Object Instantiate(Object original, Transform parent, bool placed, Vector3 position, Quaternion rotation)
+		internal static Object Instantiate(Object original, bool placed, Vector3 position, Quaternion rotation)
 		{
 			GameObject source = original as GameObject ?? ((Component)original)._gameObject;
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
@@ -27,17 +27,8 @@ namespace UnityEngine
 			{
 				clone = CloneHierarchy(source, map, components);
 				clone._name = source._name + "(Clone)";
-				Transform transform = clone._transform;
-				if (parent != null)
-				{
-					transform._parent = parent;
-					parent._children.Add(transform);
-				}
-				else
-				{
-					transform._localPosition = placed ? position : source._transform.position;
-					transform._localRotation = placed ? rotation : source._transform.rotation;
-				}
+				clone._transform._localPosition = placed ? position : source._transform.position;
+				clone._transform._localRotation = placed ? rotation : source._transform.rotation;
 				foreach (Component component in components)
 				{
 					CopyFields(component, map[component], map);

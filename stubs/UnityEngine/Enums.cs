@@ -9,22 +9,17 @@ namespace UnityEngine
 
 	public enum CursorMode
 	{
-		Auto = 0,
-		ForceSoftware = 1
+		Auto = 0
 	}
 
 	public enum CameraClearFlags
 	{
 		Skybox = 1,
-		SolidColor = 2,
-		Depth = 3,
 		Nothing = 4
 	}
 
 	public enum AudioRolloffMode
 	{
-		Logarithmic = 0,
-		Linear = 1,
-		Custom = 2
+		Logarithmic = 0
 	}
 }

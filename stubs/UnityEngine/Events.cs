@@ -11,11 +11,6 @@ namespace UnityEngine.Events
 	public abstract class UnityEventBase
 	{
 		internal readonly List<Delegate> _listeners = new List<Delegate>();
-
-		public void RemoveAllListeners()
-		{
-			_listeners.Clear();
-		}
 	}
 
 	public class UnityEvent : UnityEventBase
@@ -23,11 +18,6 @@ namespace UnityEngine.Events
 		public void AddListener(UnityAction call)
 		{
 			_listeners.Add(call);
-		}
-
-		public void RemoveListener(UnityAction call)
-		{
-			_listeners.Remove(call);
 		}
 
 		public void Invoke()
@@ -44,11 +34,6 @@ namespace UnityEngine.Events
 		public void AddListener(UnityAction<T0> call)
 		{
 			_listeners.Add(call);
-		}
-
-		public void RemoveListener(UnityAction<T0> call)
-		{
-			_listeners.Remove(call);
 		}
 
 		public void Invoke(T0 arg0)

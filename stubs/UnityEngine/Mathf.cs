@@ -19,7 +19,6 @@ namespace UnityEngine
 		public static int Min(int a, int b) { return a < b ? a : b; }
 		public static float Max(float a, float b) { return a > b ? a : b; }
 		public static int Max(int a, int b) { return a > b ? a : b; }
-		public static float Sign(float f) { return f >= 0f ? 1f : -1f; }
 		public static int FloorToInt(float f) { return (int)System.Math.Floor(f); }
 		public static int CeilToInt(float f) { return (int)System.Math.Ceiling(f); }
 		public static int RoundToInt(float f) { return (int)System.Math.Round(f); }
@@ -47,11 +46,6 @@ namespace UnityEngine
 		public static float InverseLerp(float a, float b, float value)
 		{
 			return a != b ? Clamp01((value - a) / (b - a)) : 0f;
-		}
-
-		public static bool Approximately(float a, float b)
-		{
-			return Abs(b - a) < Max(1E-06f * Max(Abs(a), Abs(b)), Epsilon * 8f);
 		}
 	}
 }

@@ -77,18 +77,12 @@ namespace UnityEngine
 		// At the original's world position and rotation, without a parent.
 		public static T Instantiate<T>(T original) where T : Object
 		{
-			return (T)Cloner.Instantiate(original, null, false, Vector3.zero, Quaternion.identity);
+			return (T)Cloner.Instantiate(original, false, Vector3.zero, Quaternion.identity);
 		}
 
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 		{
-			return (T)Cloner.Instantiate(original, null, true, position, rotation);
-		}
-
-		// Under `parent`, with the original's local position, rotation and scale.
-		public static T Instantiate<T>(T original, Transform parent) where T : Object
-		{
-			return (T)Cloner.Instantiate(original, parent, false, Vector3.zero, Quaternion.identity);
+			return (T)Cloner.Instantiate(original, true, position, rotation);
 		}
 
 		// Components on active scene objects (prefabs are not in the scene).

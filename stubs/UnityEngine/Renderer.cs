@@ -25,11 +25,6 @@ namespace UnityEngine
 				}
 				return _material;
 			}
-			set
-			{
-				_material = value;
-				_ownsMaterial = false;
-			}
 		}
 	}
 

@@ -1,10 +1,9 @@
 // Stand-in for the Unity engine: UnityEngine.Transform (parent/child hierarchy composing position, rotation, scale) and RectTransform.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal Vector3 _localPosition;
 		internal Quaternion _localRotation = Quaternion.identity;
@@ -42,11 +41,6 @@ namespace UnityEngine
 		public Transform GetChild(int index)
 		{
 			return _children[index];
-		}
-
-		public IEnumerator GetEnumerator()
-		{
-			return _children.ToArray().GetEnumerator();
 		}
 
 		public void SetParent(Transform p)
@@ -152,12 +146,10 @@ namespace UnityEngine
 		}
 	}
 
-	// Unity's rect layout: the rect's size is sizeDelta plus the anchors' share of the parent's size, placed around the pivot.
-	// A RectTransform without a RectTransform parent (the canvas) is simply sizeDelta large.
+	// Unity's rect layout with the anchors at the parent's centre (the only anchors used here): a sizeDelta large rect
+	// around the pivot; anchoredPosition is the pivot's position relative to the parent rect's centre.
 	public sealed class RectTransform : Transform
 	{
-		private Vector2 _anchorMin = new Vector2(0.5f, 0.5f);
-		private Vector2 _anchorMax = new Vector2(0.5f, 0.5f);
 		private Vector2 _pivot = new Vector2(0.5f, 0.5f);
 		private Vector2 _sizeDelta = new Vector2(100f, 100f);
 
@@ -165,12 +157,9 @@ namespace UnityEngine
 		{
 		}
 
-		public Vector2 anchorMin { get { return _anchorMin; } set { _anchorMin = value; } }
-		public Vector2 anchorMax { get { return _anchorMax; } set { _anchorMax = value; } }
 		public Vector2 pivot { get { return _pivot; } set { _pivot = value; } }
 		public Vector2 sizeDelta { get { return _sizeDelta; } set { _sizeDelta = value; } }
 
-		// The pivot's position relative to the anchors' reference point.
 		public Vector2 anchoredPosition
 		{
 			get { return (Vector2)_localPosition - AnchorReference; }
@@ -184,7 +173,7 @@ namespace UnityEngine
 		// Bottom left, top left, top right, bottom right.
 		public void GetLocalCorners(Vector3[] fourCornersArray)
 		{
-			Vector2 size = Size;
+			Vector2 size = _sizeDelta;
 			Vector2 min = new Vector2(-_pivot.x * size.x, -_pivot.y * size.y);
 			fourCornersArray[0] = new Vector3(min.x, min.y, 0f);
 			fourCornersArray[1] = new Vector3(min.x, min.y + size.y, 0f);
@@ -201,35 +190,17 @@ namespace UnityEngine
 			}
 		}
 
-		private RectTransform ParentRect { get { return _parent as RectTransform; } }
-
-		private Vector2 Size
-		{
-			get
-			{
-				RectTransform parentRect = ParentRect;
-				if (parentRect == null)
-				{
-					return _sizeDelta;
-				}
-				Vector2 parentSize = parentRect.Size;
-				return new Vector2(parentSize.x * (_anchorMax.x - _anchorMin.x) + _sizeDelta.x, parentSize.y * (_anchorMax.y - _anchorMin.y) + _sizeDelta.y);
-			}
-		}
-
+		// Where the parent rect's centre is in the parent's local space (its origin is its pivot).
 		private Vector2 AnchorReference
 		{
 			get
 			{
-				RectTransform parentRect = ParentRect;
+				RectTransform parentRect = _parent as RectTransform;
 				if (parentRect == null)
 				{
 					return Vector2.zero;
 				}
-				Vector2 parentSize = parentRect.Size;
-				float x = (_anchorMin.x + (_anchorMax.x - _anchorMin.x) * _pivot.x - parentRect._pivot.x) * parentSize.x;
-				float y = (_anchorMin.y + (_anchorMax.y - _anchorMin.y) * _pivot.y - parentRect._pivot.y) * parentSize.y;
-				return new Vector2(x, y);
+				return new Vector2((0.5f - parentRect._pivot.x) * parentRect._sizeDelta.x, (0.5f - parentRect._pivot.y) * parentRect._sizeDelta.y);
 			}
 		}
 
@@ -237,8 +208,6 @@ namespace UnityEngine
 		{
 			base.CopyLocalValues(target);
 			RectTransform rect = (RectTransform)target;
-			rect._anchorMin = _anchorMin;
-			rect._anchorMax = _anchorMax;
 			rect._pivot = _pivot;
 			rect._sizeDelta = _sizeDelta;
 		}

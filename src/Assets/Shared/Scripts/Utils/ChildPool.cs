@@ -66,14 +66,12 @@ public class ChildPool<T> where T : Component
 		SetElementCount(0);
 	}
 
-	// Instantiated from a deactivated prefab so that the clone's Awake/OnEnable wait for its first use.
+	// Awake runs as the clone is made, as in Unity; the element then waits inactive for its first use.
 	private void CreateElement()
 	{
-		bool prefabWasActive = _elementPrefab.activeSelf;
-		_elementPrefab.SetActive(false);
 		GameObject instance = Object.Instantiate(_elementPrefab);
-		_elementPrefab.SetActive(prefabWasActive);
 		instance.transform.SetParent(_parentTransform, false);
+		instance.SetActive(false);
 		_elements.Add(instance.GetComponent<T>());
 	}
 }
