@@ -14,6 +14,7 @@ public static partial class Prefabs
 	public static List<GameObject> Buildings;
 	public static List<GameObject> Monoliths;
 	public static GameObject WorkerPrefab, AdvancedWorkerPrefab, ScoutPrefab, PathSegment;
+	private static SoundBank BuildSound;
 	public static GameObject SaveSlotPrefab, NotificationPrefab, StatusIcon, TechnologyButtonPrefab, PlacementGuide, OverviewTabButton, OverviewColumn;
 	public static GameObject StatText, CapabilityRow, FloatingText;
 	public static GameObject BuildingCategoryPrefab, BuildingSubcategoryPrefab, BuildToolPrefab, BuildingPreviewPrefab, IslandPreviewPrefab, IslandToolPrefab;
@@ -64,6 +65,7 @@ public static partial class Prefabs
 			g.AddComponent<Scout>().Set("_movementDir", new Vector2(1f, 1f), "_flightDistance", 10f, "_flightTime", 3f, "_animation", Make.Animation("Scout", 2), "_animTime", 0.5f);
 		});
 		PathSegment = HeadlessHost.CreatePrefab("Path Segment", g => g.AddComponent<SpriteRenderer>());
+		BuildSound = GameSetup.Bank("Build", 1f);
 		Buildings = new List<GameObject>();
 		foreach (var row in BuildingRows)
 		{
@@ -209,7 +211,7 @@ public static partial class Prefabs
 		IslandToolPrefab = ButtonPrefab("Island Tool", "Island", g =>
 		{
 			g.Get<IslandTool>().Set("_islandPreviewPrefab", IslandPreviewPrefab);
-			g.Get<SelectableObject>().Set("_displayName", "Island", "_applicableTabs", InfoPanelTabType.Info);
+			g.Get<SelectableObject>().Set("_displayName", "Island", "_applicableTabs", EnumMask.Create(InfoPanelTabType.Info));
 			g.Get<Description>().Set("_text", "Place this island: click the map; Space or the rotate buttons turn it.");
 		}, typeof(IslandTool), typeof(SelectableObject), typeof(Description), typeof(Tooltip));
 		PlacementGuide = UiPrefab("Placement Guide", g =>

@@ -183,7 +183,7 @@ public class ScriptPlayer
 		Frames(1);
 	}
 
-	// Every active UI Text under the canvases, as "path: text" with the path of names from the canvas down.
+	// Every active UI Text (and Slider value) under the canvases, as "path: text" with the path of names from the canvas down.
 	public string Show()
 	{
 		StringBuilder text = new StringBuilder();
@@ -194,16 +194,17 @@ public class ScriptPlayer
 			{
 				continue;
 			}
-			foreach (Text label in go.GetComponentsInChildren<Text>())
+			foreach (Behaviour label in go.GetComponentsInChildren<Behaviour>())
 			{
-				if (label.isActiveAndEnabled && !string.IsNullOrEmpty(label.text))
+				string value = label is Text ? ((Text)label).text : label is Slider ? ((Slider)label).value.ToString(CultureInfo.InvariantCulture) : null;
+				if (label.isActiveAndEnabled && !string.IsNullOrEmpty(value))
 				{
 					string path = label.name;
 					for (Transform t = label.transform.parent; t != null && t != go.transform.parent; t = t.parent)
 					{
 						path = t.name + "/" + path;
 					}
-					text.Append(path).Append(": ").AppendLine(label.text.Replace("\n", "\\n"));
+					text.Append(path).Append(": ").AppendLine(value.Replace("\n", "\\n"));
 				}
 			}
 		}

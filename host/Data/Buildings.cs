@@ -93,20 +93,20 @@ public static partial class Prefabs
 	// Zardims: type, bonus component, bonus field, values per MonolithBonusLevel, bonus text, commodity (for commodity bonuses).
 	private static readonly (Type Type, Type Bonus, string Field, float[] Values, string Text, Commodity Commodity)[] MonolithRows =
 	{
-		(typeof(ConstructionMonolith), typeof(BuildingCostBonus), "_buildingCostReductions", new[] { 0.05f, 0.1f, 0.15f, 0.2f }, "Building cost -", 0),
-		(typeof(ProductionMonolith), typeof(GlobalProductionBonus), "_productionRateBonuses", new[] { 0.1f, 0.15f, 0.2f, 0.3f }, "Production +", 0),
-		(typeof(DustProductionMonolith), typeof(CommodityProductionBonus), "_productionRateBonuses", new[] { 0.2f, 0.3f, 0.4f, 0.5f }, "{0} production +", Commodity.Dust),
-		(typeof(GoopProductionMonolith), typeof(CommodityProductionBonus), "_productionRateBonuses", new[] { 0.2f, 0.3f, 0.4f, 0.5f }, "{0} production +", Commodity.Goop),
-		(typeof(MineralProductionMonolith), typeof(CommodityProductionBonus), "_productionRateBonuses", new[] { 0.2f, 0.3f, 0.4f, 0.5f }, "{0} production +", Commodity.Minerals),
-		(typeof(FruitProductionMonolith), typeof(CommodityProductionBonus), "_productionRateBonuses", new[] { 0.2f, 0.3f, 0.4f, 0.5f }, "{0} production +", Commodity.Fruit),
+		(typeof(ConstructionMonolith), typeof(BuildingCostBonus), "_buildingCostReductions", new[] { 0.05f, 0.1f, 0.2f, 0.25f }, "Building cost -", 0),
+		(typeof(ProductionMonolith), typeof(GlobalProductionBonus), "_productionRateBonuses", new[] { 0.1f, 0.2f, 0.25f, 0.35f }, "Production +", 0),
+		(typeof(DustProductionMonolith), typeof(CommodityProductionBonus), "_productionRateBonuses", new[] { 0.2f, 0.25f, 0.4f, 0.5f }, "{0} production +", Commodity.Dust),
+		(typeof(GoopProductionMonolith), typeof(CommodityProductionBonus), "_productionRateBonuses", new[] { 0.2f, 0.25f, 0.4f, 0.5f }, "{0} production +", Commodity.Goop),
+		(typeof(MineralProductionMonolith), typeof(CommodityProductionBonus), "_productionRateBonuses", new[] { 0.2f, 0.25f, 0.4f, 0.5f }, "{0} production +", Commodity.Minerals),
+		(typeof(FruitProductionMonolith), typeof(CommodityProductionBonus), "_productionRateBonuses", new[] { 0.2f, 0.25f, 0.4f, 0.5f }, "{0} production +", Commodity.Fruit),
 		(typeof(MatterMonolith), typeof(MatterGainBonus), "_matterGainBonuses", new[] { 1f, 2, 3, 5 }, "Matter per delivery +", 0),
 		(typeof(StorageMonolith), typeof(MatterCapBonus), "_matterCapBonus", new[] { 25f, 50, 75, 100 }, "Matter storage +", 0),
-		(typeof(SpeedMonolith), typeof(WorkerSpeedBonus), "_bonusSpeeds", new[] { 0.1f, 0.15f, 0.2f, 0.3f }, "Worker speed +", 0),
+		(typeof(SpeedMonolith), typeof(WorkerSpeedBonus), "_bonusSpeeds", new[] { 0.1f, 0.2f, 0.25f, 0.35f }, "Worker speed +", 0),
 		(typeof(ScoutingMonolith), typeof(ScoutingTimeBonus), "_scoutTimeBonuses", new[] { 5f, 10, 15, 20 }, "Scouting time (s) -", 0),
-		(typeof(AdvancedDustProductionMonolith), typeof(CommodityProductionBonus), "_productionRateBonuses", new[] { 0.2f, 0.3f, 0.4f, 0.5f }, "{0} production +", Commodity.RefinedDust),
-		(typeof(AdvancedGoopProductionMonolith), typeof(CommodityProductionBonus), "_productionRateBonuses", new[] { 0.2f, 0.3f, 0.4f, 0.5f }, "{0} production +", Commodity.DistilledGoop),
-		(typeof(AdvancedMineralProductionMonolith), typeof(CommodityProductionBonus), "_productionRateBonuses", new[] { 0.2f, 0.3f, 0.4f, 0.5f }, "{0} production +", Commodity.Metal),
-		(typeof(AdvancedFruitProductionMonolith), typeof(CommodityProductionBonus), "_productionRateBonuses", new[] { 0.2f, 0.3f, 0.4f, 0.5f }, "{0} production +", Commodity.CompactFruit),
+		(typeof(AdvancedDustProductionMonolith), typeof(CommodityProductionBonus), "_productionRateBonuses", new[] { 0.2f, 0.25f, 0.4f, 0.5f }, "{0} production +", Commodity.RefinedDust),
+		(typeof(AdvancedGoopProductionMonolith), typeof(CommodityProductionBonus), "_productionRateBonuses", new[] { 0.2f, 0.25f, 0.4f, 0.5f }, "{0} production +", Commodity.DistilledGoop),
+		(typeof(AdvancedMineralProductionMonolith), typeof(CommodityProductionBonus), "_productionRateBonuses", new[] { 0.2f, 0.25f, 0.4f, 0.5f }, "{0} production +", Commodity.Metal),
+		(typeof(AdvancedFruitProductionMonolith), typeof(CommodityProductionBonus), "_productionRateBonuses", new[] { 0.2f, 0.25f, 0.4f, 0.5f }, "{0} production +", Commodity.CompactFruit),
 	};
 
 	private static GameObject BuildingPrefab(Type type, BuildingCategory category, BuildingSubcategory level, TileType[] on, int cost, string text, Action<GameObject> parts)
@@ -123,6 +123,10 @@ public static partial class Prefabs
 			g.Get<Description>().Set("_text", text);
 			g.Get<SelectableObject>().Set("_icon", Make.Spr(name), "_applicableTabs", Prefabs.Tabs(typeof(Monolith).IsAssignableFrom(type)));
 			g.AddComponent<ConnectsToRoad>();
+			if (cost > 0)
+			{
+				g.AddComponent<BuildingSounds>().Set("_onBuildSounds", BuildSound);
+			}
 			parts(g);
 			if (g.GetComponentInChildren<BuildingSprite>(true) == null)
 			{

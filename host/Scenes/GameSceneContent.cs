@@ -103,13 +103,15 @@ public static class GameSceneContent
 		GameObject rig = Make.Go("GameCamera", null, typeof(GameCamera), typeof(CameraMousePan), typeof(CameraMouseWheelZoom));
 		rig.transform.position = new Vector3(0f, 0f, -10f);
 		rig.Get<CameraMousePan>().Set("_keyboardPanSpeed", 2f, "_edgeScrollSpeed", 10f, "_edgeScrollMargin", 10f);
-		Make.Go("RenderCamera", rig.transform, typeof(Camera), typeof(RenderCamera), typeof(OverlayRenderer)).Get<RenderCamera>().Set("_stencilShader", Shader.Find("Stencil"));
+		GameObject render = Make.Go("RenderCamera", rig.transform, typeof(Camera), typeof(RenderCamera), typeof(OverlayRenderer));
+		render.Get<RenderCamera>().Set("_stencilShader", Shader.Find("Stencil"));
+		Make.Go("Background", render.transform, typeof(MeshRenderer), typeof(BackgroundLayer)).Get<MeshRenderer>().Set("_material", new Material(Shader.Find("Clouds")));
 		GameObject effects = Make.Go("EffectsCamera", rig.transform, typeof(Camera), typeof(EffectsCamera), typeof(BlurOptimized), typeof(DesaturationFilter));
 		effects.Get<EffectsCamera>().Set("_blitMaterial", new Material(Shader.Find("Composite")));
 		effects.Get<DesaturationFilter>().Set("_blitMaterial", new Material(Shader.Find("Desaturate")));
 	}
 
-	// The Collegium on Plains at the origin, surrounded by a ring of tiles.
+	// The Collegium on Plains at the origin, surrounded by a ring of tiles, and a Forest east of the ring (Goop for a first Goop Tree).
 	private static void AddStartingIsland()
 	{
 		HexCoordinate origin = new HexCoordinate(0, 0, 0);
@@ -119,6 +121,7 @@ public static class GameSceneContent
 		{
 			PlaceTile(ring[i], HostData.StartingRing[i]);
 		}
+		PlaceTile(new HexCoordinate(2, -2, 0), TileType.Forest);
 		UnityEngine.Object.Instantiate(Prefabs.Find(typeof(Capital)), origin.GetCartesian(), Quaternion.identity);
 	}
 

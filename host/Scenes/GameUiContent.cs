@@ -29,7 +29,7 @@ public static class GameUiContent
 		GameObject destroy = Make.Btn("DestroyTool", toolbar, "Destroy", typeof(DestroyTool), typeof(SelectableObject), typeof(Description), typeof(Tooltip));
 		destroy.Get<Description>().Set("_text", "Destroys a building and refunds half of its cost. The Collegium and Zardims cannot be destroyed.");
 		destroy.Get<Tooltip>().Set("_text", "Destroy buildings");
-		destroy.Get<SelectableObject>().Set("_icon", Make.Spr("Destroy"), "_applicableTabs", InfoPanelTabType.Info);
+		destroy.Get<SelectableObject>().Set("_icon", Make.Spr("Destroy"), "_applicableTabs", EnumMask.Create(InfoPanelTabType.Info));
 		hudElements[(int)HUDElement.IslandTools] = Make.Btn("IslandDisplayButton", toolbar, "Islands", typeof(IslandDisplayButton), typeof(Tooltip));
 		toolbar.GetComponent<ToolbarDisplay>().Set("_buildingCategoryPrefab", Prefabs.BuildingCategoryPrefab, "_buildingCategoryParent", Make.Ui("Categories", toolbar), "_roadTool", road);
 		hudElements[(int)HUDElement.RoadTool] = road;
@@ -53,7 +53,9 @@ public static class GameUiContent
 		monoliths.Get<MonolithDisplayButton>().Set("_fillImage", Make.Img("Fill", monoliths.transform), "_numMonolithsText", monoliths.GetComponentInChildren<Text>());
 		hudElements[(int)HUDElement.MonolithDisplay] = monoliths;
 		hudElements[(int)HUDElement.Overview] = Make.Btn("OverviewButton", hud, "Overview", typeof(OpenOverviewPanelButton));
-		hudElements[(int)HUDElement.Advisor] = Make.Btn("AdvisorButton", hud, "Help", typeof(OpenAdvisorPanelButton));
+		GameObject advisor = Make.Ui("Advisor", hud);
+		Make.Btn("AdvisorButton", advisor.transform, "Help", typeof(OpenAdvisorPanelButton));
+		hudElements[(int)HUDElement.Advisor] = advisor;
 		GameObject visualizations = Make.Ui("Visualizations", hud);
 		Make.Ui("VisualizationDropdown", visualizations.transform, typeof(Dropdown), typeof(VisualizationDropdown));
 		GameObject selected = Make.Ui("SelectedVisualizationDisplay", visualizations.transform, typeof(SelectedVisualizationDisplay));
@@ -72,8 +74,11 @@ public static class GameUiContent
 		GameObject container = Make.Ui("TooltipContainer", tooltip.transform);
 		Make.Label("TooltipText", container.transform, "");
 		tooltip.Get<TooltipDisplay>().Set("_containerObject", container);
+		AddTestingPanel(canvas);
 
 		AddPopups(Make.Ui("Popups", canvas).transform);
+		// The scene's click list joins the advisor button to AdvisorPanel.Show, which no script calls.
+		Make.Btn("AdvisorPanelButton", advisor.transform, "Advisor").Get<Button>().onClick.AddListener(canvas.GetComponentInChildren<AdvisorPanel>(true).Show);
 		AddTutorialPanel(canvas);
 
 		ui.Get<UIManager>().Set("_hudParent", hud, "_placementGuideDisplayPrefab", Prefabs.PlacementGuide, "_tileSelector", selector,
@@ -193,6 +198,17 @@ public static class GameUiContent
 		GameObject dialog = Make.Ui("ChoiceDialog", popups, typeof(ChoiceDialog));
 		dialog.Get<ChoiceDialog>().Set("_messageText", Make.Label("Message", dialog.transform, ""),
 			"_buttonText", Make.Btn("CloseButton", dialog.transform, "", typeof(HidePopupPanelButton)).GetComponentInChildren<Text>());
+	}
+
+	// The scene's end-edit lists join the two fields to the panel's setters.
+	private static void AddTestingPanel(Transform canvas)
+	{
+		TestingPanel panel = Make.Ui("TestingPanel", canvas, typeof(TestingPanel)).Get<TestingPanel>();
+		InputField zoom = Make.Ui("ZoomInput", panel.transform, typeof(InputField)).Get<InputField>();
+		InputField parallax = Make.Ui("ParallaxInput", panel.transform, typeof(InputField)).Get<InputField>();
+		panel.Set("_zoomInput", zoom, "_paralaxInput", parallax);
+		zoom.onEndEdit.AddListener(text => panel.setZoomFactor());
+		parallax.onEndEdit.AddListener(text => panel.setParalaxFactor());
 	}
 
 	private static void AddTutorialPanel(Transform canvas)

@@ -100,11 +100,12 @@ public class TileManager : SingletonBehaviour<TileManager> {
 	/// Note: this should only be called from the Tile OnDestroy function.
 	/// </remarks>
 	public void DeregisterTile(Tile tile) {
+		_tilesByType[(int)tile.TileType].Remove(tile);
+		_numTiles--;
 		//Don't deregister a tile if it is about to be replaced by another
 		if(!_recentlyReplacedTiles.Contains(tile)) {
 			_tiles.ClearCell(tile.Coordinate);
 			_tileNeighbours.ClearCell(tile.Coordinate);
-			_numTiles--;
 
 			var neighbours = _tiles.GetNeighbours(tile.Coordinate);
 			for(int i = 0; i < neighbours.Count; i++)

@@ -103,12 +103,10 @@ public class TutorialManager : SingletonBehaviour<TutorialManager> {
     public void RestoreTutorialPoint()
     {
         UIManager.Instance.HideHUDElement(HUDElement.InfoPanel);
+        _waitingOnTimer = false;
 
-        for (int i = 0; i < _tutorialStepIndex-1; ++i)
+        for (int i = 0; i < _tutorialStepIndex; ++i)
 			_tutSteps.TutorialStepUnlock((TutorialMilestone) i);
-
-        if(!_skippingTutorial)
-            _tutorialStepIndex--;
     }
 
     private void HideAllHUD()

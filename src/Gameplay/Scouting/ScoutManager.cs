@@ -42,7 +42,6 @@ public class ScoutManager : SingletonBehaviour<ScoutManager>
     private float _currentSpecialScoutTime;
     [SaveField]
     private SpecialScoutingType? _currentSpecialScoutingType;
-    [SaveField]
     private int _numDiscardableTiles;
     [SaveField]
     private int _numIslandsPlaced;

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's UI module: UnityEngine.UI.Toggle, Slider and InputField (state; setting a value raises onValueChanged when it changes).
+// Stand-in for the Unity engine's UI module: UnityEngine.UI.Toggle, Slider and InputField (state; setting a value raises onValueChanged when it changes; onEndEdit is raised by whoever ends the edit).
 using UnityEngine.Events;
 
 namespace UnityEngine.UI
@@ -65,6 +65,13 @@ namespace UnityEngine.UI
 	{
 		[SerializeField] private string _text = string.Empty;
 
+		private readonly SubmitEvent _onEndEdit = new SubmitEvent();
+
 		public string text { get { return _text; } set { _text = value; } }
+		public SubmitEvent onEndEdit { get { return _onEndEdit; } }
+
+		public class SubmitEvent : UnityEvent<string>
+		{
+		}
 	}
 }

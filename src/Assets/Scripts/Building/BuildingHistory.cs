@@ -57,6 +57,7 @@ public class BuildingHistory : BuildingComponent, INonSavable
 			SampleEfficiency();
 			SampleProduction();
 			SampleCommodityHeat();
+			SampleTravelHeat();
 			SampleConsumption();
 
 			yield return new WaitForSeconds(1f);
@@ -163,7 +164,7 @@ public class BuildingHistory : BuildingComponent, INonSavable
 		{
 			result += _commodityRequestDistanceSamples[i];
 		}
-		return result / _commodityRequestDistanceSamples.Count;
+		return result / Mathf.Max(1, _commodityRequestDistanceSamples.Count);
 	}
 
 	public float GetAverageEfficiency()
@@ -178,7 +179,7 @@ public class BuildingHistory : BuildingComponent, INonSavable
 		{
 			result += _efficiencySamples[i];
 		}
-		return result / _efficiencySamples.Count;
+		return result / Mathf.Max(1, _efficiencySamples.Count);
 	}
 
 	public float GetAverageProduction()
@@ -190,7 +191,7 @@ public class BuildingHistory : BuildingComponent, INonSavable
 			{
 				result += _productionSamples[i] ? 1 : 0;
 			}
-			return result / _productionSamples.Count;
+			return result / Mathf.Max(1, _productionSamples.Count);
 		}
 		else
 		{
@@ -209,7 +210,7 @@ public class BuildingHistory : BuildingComponent, INonSavable
 				{
 					result += _consumptionSamples[i][j] ? 1 : 0;
 				}
-				return result / _consumptionSamples[i].Count;
+				return result / Mathf.Max(1, _consumptionSamples[i].Count);
 			}
 		}
 

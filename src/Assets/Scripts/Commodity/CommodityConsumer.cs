@@ -48,7 +48,7 @@ public class CommodityConsumer : CommodityRequester, IProductivityModifier, ISho
 		_currentConsumption = 1f;
 		for (int i = 0; i < _building.ConsumptionModifiers.Length; i++)
 		{
-			_currentConsumption = _building.ConsumptionModifiers[i].ModifyConsumption(_currentProductivity);
+			_currentConsumption = _building.ConsumptionModifiers[i].ModifyConsumption(_currentConsumption);
 		}
 
 		if (_building.Tile.HasService(Service.Refrigeration))

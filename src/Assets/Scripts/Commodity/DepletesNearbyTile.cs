@@ -86,7 +86,7 @@ public class DepletesNearbyTile : BuildingComponent, IProductionListener, ITileC
 				{
 					totalBundles += _depletableTiles[i].BundlesRemaining;
 				}
-				return new InfoPanelStat(_tileType.GetResourceName() + " Remaining", totalBundles.ToString(), (float)totalBundles / (float)(_depletableTiles[0].MaxBundles));
+				return new InfoPanelStat(_tileType.GetResourceName() + " Remaining", totalBundles.ToString(), (float)totalBundles / (float)(_depletableTiles[0].MaxBundles * _depletableTiles.Count));
 		}
 
 		throw new UnityException("This is supposed to be impossible.");

@@ -71,7 +71,7 @@ public class Technology : MonoBehaviour {
 		var unlockBuilding = GetComponent<UnlockBuilding>();
 		if (unlockBuilding != null) {
 			_iconSprite = unlockBuilding.GetBuildingPrefab().GetComponent<SelectableObject>().Icon;
-			_description = unlockBuilding.GetBuildingPrefab().GetComponent<Description>().Text;
+			_description = NameManager.RenamePlaceholders(unlockBuilding.GetBuildingPrefab().GetComponent<Description>().Text);
 		} else {
 			_iconSprite = SingletonBehaviour<IconManager>.Instance.ScienceIconSprite;
 			_description = NameManager.RenamePlaceholders(_description);

@@ -129,9 +129,11 @@ public class Tile : MonoBehaviour {
 	}
 	private void Crumble() {
 		if (_building != null) {
+			if (!BuildingManager.Instance.TryDestroyBuilding(_building)) {
+				return;
+			}
 			_building.BuildingSprite.transform.parent = _tileSprite.transform;
 			_building.BuildingSprite.enabled = false;
-			BuildingManager.Instance.TryDestroyBuilding(_building);
 		}
 		MonolithManager.Instance.AddTileFallen();
 

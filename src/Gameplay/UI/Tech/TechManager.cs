@@ -10,6 +10,7 @@ public class TechManager : SingletonBehaviour<TechManager>
     private int _numScienceBuildings;
     private int _numOperationalScienceBuildings;
     private int _currentMaxResearchRate;
+    [SaveField]
     private int _researchedTechnologies;
 
     public Technology CurrentResearch { get { return _currentResearch; } }

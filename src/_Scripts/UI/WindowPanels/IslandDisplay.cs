@@ -43,7 +43,13 @@ public class IslandDisplay : MonoBehaviour
 		{
 			Island island = scoutManager.GetIslandFromPool(i);
 			_islandTools[i].SetIsland(island);
-			_islandTools[i].GetComponentInChildren<Text>().text = island.NumTiles + " tiles";
+			string tiles = string.Empty;
+			for (int t = 0; t < EnumUtils.GetCount<TileType>(); t++)
+			{
+				int count = island.GetNumTilesOfType((TileType)t);
+				tiles += count == 0 ? string.Empty : (tiles.Length == 0 ? ": " : ", ") + count + " " + ((TileType)t).ToString().SplitCamelCase();
+			}
+			_islandTools[i].GetComponentInChildren<Text>().text = island.NumTiles + " tiles" + tiles;
 		}
 
 		_poolText.text = "Islands: " + scoutManager.NumIslandsInPool + "/" + scoutManager.PoolSize + " (" + scoutManager.GetNumTilesInPool() + " tiles)";

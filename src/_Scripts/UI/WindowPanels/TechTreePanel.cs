@@ -91,7 +91,7 @@ public class TechTreePanel : PopupPanel
         {
             GameObject building = unlockBuilding.GetBuildingPrefab();
 
-            _descriptionText.text = building.GetComponent<Description>().Text;
+            _descriptionText.text = NameManager.RenamePlaceholders(building.GetComponent<Description>().Text);
 
             _capabilitySection.SetTargetObject(building.GetComponent<SelectableObject>());
         }

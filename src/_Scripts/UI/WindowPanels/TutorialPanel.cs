@@ -22,7 +22,7 @@ public class TutorialPanel : MonoBehaviour
 
     public void Show(int tutIndex)
     {
-        _forcedTut = false;
+        _forcedTut &= transform.parent.gameObject.activeSelf;
 
         _tutImage.sprite = SingletonBehaviour<TutorialManager>.Instance.GetSpriteForStep(tutIndex);
         if (_tutImage.sprite == null)
@@ -33,8 +33,6 @@ public class TutorialPanel : MonoBehaviour
         
         _hightlightImage.SetPositionAndRotation(new Vector2(-100f, -100f), Quaternion.identity);
         _tutorialText.text = SingletonBehaviour<TutorialManager>.Instance.GetMessageForStep(tutIndex);
-
-        SingletonBehaviour<TutorialManager>.Instance.OnShowTutorialPanel();
 
         Sound.Play(22);
 
