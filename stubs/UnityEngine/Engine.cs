@@ -295,6 +295,22 @@ namespace UnityEngine
 		}
 
 		// Input, pending Starts, Update, coroutines, LateUpdate, end-of-frame destroys, then a scene load if one was asked for.
+		// Start before a component's first Update, and before the event system hands it any pointer event.
+		internal static void RunPendingStarts()
+		{
+			foreach (GameObject gameObject in SceneObjects.ToArray())
+			{
+				foreach (Component component in gameObject._components.ToArray())
+				{
+					if (component._awoken && !component._started && !component._destroyed && IsEnabled(component) && gameObject.activeInHierarchy)
+					{
+						component._started = true;
+						Send(component, "Start");
+					}
+				}
+			}
+		}
+
 		internal static void RunFrame(float step)
 		{
 			Busy++;
@@ -306,17 +322,7 @@ namespace UnityEngine
 				Time.unscaledTime += step;
 				Time.time += Time.deltaTime;
 				Input.NextFrame();
-				foreach (GameObject gameObject in SceneObjects.ToArray())
-				{
-					foreach (Component component in gameObject._components.ToArray())
-					{
-						if (component._awoken && !component._started && !component._destroyed && IsEnabled(component) && gameObject.activeInHierarchy)
-						{
-							component._started = true;
-							Send(component, "Start");
-						}
-					}
-				}
+				RunPendingStarts();
 				SendToStarted("Update");
 				foreach (Coroutine coroutine in Coroutines.ToArray())
 				{

@@ -144,6 +144,7 @@ namespace UnityEngine
 			MousePosition = Vector3.zero;
 			PointerOver = null;
 			QuitRequested = false;
+			IsDebugBuild = false;
 		}
 
 		// Calls `handle` on the active, enabled components of `target` (or, bubbling, of the first object up that handles the event).
@@ -153,6 +154,7 @@ namespace UnityEngine
 			Engine.Busy++;
 			try
 			{
+				Engine.RunPendingStarts();
 				for (Transform t = target._transform; t != null; t = bubble ? t._parent : null)
 				{
 					bool handled = false;

@@ -116,7 +116,6 @@ public class SaveLoadTests : GameTest
 	{
 		Run("click NewGameButton", "wait 5", "click CloseTutorialButton", "wait 5", "click CloseTutorialButton", "wait 2");
 		int step = TutorialManager.Instance.TutorialStepIndex;
-System.Console.WriteLine("DBG0 placed " + ScoutManager.Instance.NumIslandsPlaced);
 		string hud = Run("show");
 		Save(1);
 		Run("click BackButton", "click MainMenuButton", "wait 2", "click TutorialToggle", "click SandboxButton", "wait 2");
@@ -128,8 +127,7 @@ System.Console.WriteLine("DBG0 placed " + ScoutManager.Instance.NumIslandsPlaced
 		Assert.True(GameSession.Instance.IsShowingTutorial);
 		Assert.Equal(2, step);
 		Assert.Equal(step, TutorialManager.Instance.TutorialStepIndex);
-		for (int k = 0; k < 12; k++) { string t = Run("wait 0.5", "show"); System.Console.WriteLine("DBG " + k + " " + TutorialManager.Instance.TutorialStepIndex + " " + t.Contains("Well placed") + " " + ScoutManager.Instance.NumIslandsPlaced + " " + GameSession.Instance.IsShowingTutorial); } string dbg = Run("wait 5", "show"); System.Console.WriteLine("DBG placed " + ScoutManager.Instance.NumIslandsPlaced + " idx " + TutorialManager.Instance.TutorialStepIndex);
-		Assert.Equal(hud, dbg);
+		Assert.Equal(hud, Run("wait 5", "show"));
 		Assert.Single(UnityEngine.Object.FindObjectsOfType<Capital>());
 		AssertNoErrors();
 	}

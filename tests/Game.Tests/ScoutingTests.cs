@@ -34,10 +34,10 @@ public class ScoutingTests : GameTest
 		return "point " + c.X + " " + c.Y + " " + c.Z;
 	}
 
-	private string PlaceFirstIsland()
+	private void PlaceFirstIsland()
 	{
 		Run("click Island Tool(Clone)");
-		return Run(Point(Target(0)), "press left", "wait 0.1");
+		Run(Point(Target(0)), "press left", "wait 0.1");
 	}
 
 	private static void Research(params string[] names)
@@ -57,8 +57,10 @@ public class ScoutingTests : GameTest
 		Assert.NotEmpty(Object.FindObjectsOfType<Scout>());
 		Run("click IslandDisplayButton", "click FastestSpeedButton", "wait 1");
 		Assert.Empty(Object.FindObjectsOfType<Scout>());
-		Assert.Contains("Notification(Clone)/Text: New Island Found", Run("wait 14", "show"));
-		Assert.Contains("Notification(Clone)/Text: Island Pool Full", Run("wait 19", "show"));
+		Assert.Contains("Notification(Clone)/Text: New Island Found", Run("wait 15", "show"));
+		string screen = Run("wait 20", "show");
+		Assert.Contains("Notification(Clone)/Text: Island Pool Full", screen);
+		Assert.DoesNotContain("IslandDisplay/", screen);
 		Assert.Contains("IslandDisplay/Pool: Islands: 5/5", Run("click Island Pool Full", "show"));
 		AssertNoErrors();
 	}
