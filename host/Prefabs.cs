@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.UI.Extensions;
@@ -17,7 +18,7 @@ public static partial class Prefabs
 	private static SoundBank BuildSound;
 	public static GameObject SaveSlotPrefab, NotificationPrefab, StatusIcon, TechnologyButtonPrefab, PlacementGuide, OverviewTabButton, OverviewColumn;
 	public static GameObject StatText, CapabilityRow, FloatingText;
-	public static GameObject BuildingCategoryPrefab, BuildingSubcategoryPrefab, BuildToolPrefab, BuildingPreviewPrefab, IslandPreviewPrefab, IslandToolPrefab;
+	public static GameObject BuildingCategoryPrefab, BuildingPreviewPrefab, IslandToolPrefab;
 
 	// Decorations: name, hangs under the tile.
 	private static readonly (string Name, bool UnderHang)[] DecorationRows =
@@ -141,15 +142,7 @@ public static partial class Prefabs
 		{
 			Make.Label("Text", g.transform, label);
 			build(g);
-		}, Combine(new[] { typeof(Image), typeof(Button) }, components));
-	}
-
-	private static Type[] Combine(Type[] first, Type[] second)
-	{
-		Type[] all = new Type[first.Length + second.Length];
-		first.CopyTo(all, 0);
-		second.CopyTo(all, first.Length);
-		return all;
+		}, new[] { typeof(Image), typeof(Button) }.Concat(components).ToArray());
 	}
 
 	private static void CreateUiElements()
@@ -198,19 +191,19 @@ public static partial class Prefabs
 			Make.Renderer("Top", g.transform, Layer.TileTop);
 			g.AddComponent<TilePreview>().Set("_validColour", new Color(1f, 1f, 1f, 0.6f), "_invalidColour", new Color(1f, 0.2f, 0.2f, 0.6f), "_discardableColour", new Color(1f, 0.6f, 0.2f, 0.6f));
 		});
-		IslandPreviewPrefab = HeadlessHost.CreatePrefab("Island Preview", g => g.AddComponent<IslandPreview>().Set("_tilePreviewPrefab", tilePreview));
+		GameObject islandPreview = HeadlessHost.CreatePrefab("Island Preview", g => g.AddComponent<IslandPreview>().Set("_tilePreviewPrefab", tilePreview));
 		BuildingPreviewPrefab = HeadlessHost.CreatePrefab("Building Preview", g => g.AddComponent<BuildingPreview>().Set("_validColour", new Color(1f, 1f, 1f, 0.6f), "_invalidColour", new Color(1f, 0.2f, 0.2f, 0.6f)));
-		BuildToolPrefab = ButtonPrefab("Build Tool", "", g =>
+		GameObject buildTool = ButtonPrefab("Build Tool", "", g =>
 		{
 			g.Get<BuildTool>().Set("_buildingPreviewPrefab", BuildingPreviewPrefab, "_iconImage", Make.Img("Icon", g.transform));
 			g.Get<SelectableObject>().Set("_applicableTabs", Tabs(false));
 		}, typeof(BuildTool), typeof(BuildToolSelectableObject), typeof(Description), typeof(Tooltip));
-		BuildingSubcategoryPrefab = UiPrefab("Building Subcategory", g => g.Get<BuildingSubcategoryDisplay>().Set(
-			"_headerText", Make.Label("Header", g.transform, ""), "_toolParent", Make.Ui("Tools", g.transform).transform, "_buildToolPrefab", BuildToolPrefab), typeof(BuildingSubcategoryDisplay));
-		BuildingCategoryPrefab = UiPrefab("Building Category", g => g.Get<BuildingCategoryDisplay>().Set("_subcategoryDisplayPrefab", BuildingSubcategoryPrefab), typeof(BuildingCategoryDisplay));
+		GameObject subcategory = UiPrefab("Building Subcategory", g => g.Get<BuildingSubcategoryDisplay>().Set(
+			"_headerText", Make.Label("Header", g.transform, ""), "_toolParent", Make.Ui("Tools", g.transform).transform, "_buildToolPrefab", buildTool), typeof(BuildingSubcategoryDisplay));
+		BuildingCategoryPrefab = UiPrefab("Building Category", g => g.Get<BuildingCategoryDisplay>().Set("_subcategoryDisplayPrefab", subcategory), typeof(BuildingCategoryDisplay));
 		IslandToolPrefab = ButtonPrefab("Island Tool", "Island", g =>
 		{
-			g.Get<IslandTool>().Set("_islandPreviewPrefab", IslandPreviewPrefab);
+			g.Get<IslandTool>().Set("_islandPreviewPrefab", islandPreview);
 			g.Get<SelectableObject>().Set("_displayName", "Island", "_applicableTabs", EnumMask.Create(InfoPanelTabType.Info));
 			g.Get<Description>().Set("_text", "Place this island: click the map; Space or the rotate buttons turn it.");
 		}, typeof(IslandTool), typeof(SelectableObject), typeof(Description), typeof(Tooltip));

@@ -129,9 +129,8 @@ public class ScriptPlayer
 	// several (from 1, in creation order).
 	public GameObject Find(string name)
 	{
-		int index = 1;
 		int hash = name.LastIndexOf('#');
-		if (hash > 0 && int.TryParse(name.Substring(hash + 1), out index))
+		if (hash > 0 && int.TryParse(name.Substring(hash + 1), out int index))
 		{
 			name = name.Substring(0, hash);
 		}

@@ -80,7 +80,7 @@ public static partial class Prefabs
 			Provider(g, Service.Power, 3);
 			Consumer(g, Commodity.DistilledGoop);
 		}),
-		(typeof(GreenHouse), C.Services, Level2, new[] { Plains }, 80, "Slowly grows Forests on watered Plains nearby.", g => g.AddComponent<TreeGrower>().Set("_growthRadius", 2, "_totalGrowthTime", 300f, "_saplingStartPercentage", 0.25f, "_growableTileTypes", Mask(Plains, Saplings))),
+		(typeof(GreenHouse), C.Services, Level2, new[] { Plains }, 80, "Slowly grows Forests on watered Plains nearby.", g => g.AddComponent<TreeGrower>().Set("_growthRadius", 2, "_totalGrowthTime", 300f, "_saplingStartPercentage", 0.25f, "_growableTileTypes", EnumMask.Create(Plains, Saplings))),
 		(typeof(MatterSilo), C.Services, Level1, new[] { Plains }, 50, "Stores 50 more Matter.", g => g.AddComponent<IncreasesMatterCap>().Set("_matterCapIncrease", 50)),
 		(typeof(MatterExtractor), C.Services, Level2, new[] { Plains }, 100, "Extracts Matter from neighbouring Mountains.", g =>
 		{
@@ -95,19 +95,24 @@ public static partial class Prefabs
 	{
 		(typeof(ConstructionMonolith), typeof(BuildingCostBonus), "_buildingCostReductions", new[] { 0.05f, 0.1f, 0.2f, 0.25f }, "Building cost -", 0),
 		(typeof(ProductionMonolith), typeof(GlobalProductionBonus), "_productionRateBonuses", new[] { 0.1f, 0.2f, 0.25f, 0.35f }, "Production +", 0),
-		(typeof(DustProductionMonolith), typeof(CommodityProductionBonus), "_productionRateBonuses", new[] { 0.2f, 0.25f, 0.4f, 0.5f }, "{0} production +", Commodity.Dust),
-		(typeof(GoopProductionMonolith), typeof(CommodityProductionBonus), "_productionRateBonuses", new[] { 0.2f, 0.25f, 0.4f, 0.5f }, "{0} production +", Commodity.Goop),
-		(typeof(MineralProductionMonolith), typeof(CommodityProductionBonus), "_productionRateBonuses", new[] { 0.2f, 0.25f, 0.4f, 0.5f }, "{0} production +", Commodity.Minerals),
-		(typeof(FruitProductionMonolith), typeof(CommodityProductionBonus), "_productionRateBonuses", new[] { 0.2f, 0.25f, 0.4f, 0.5f }, "{0} production +", Commodity.Fruit),
+		CommodityZardim(typeof(DustProductionMonolith), Commodity.Dust),
+		CommodityZardim(typeof(GoopProductionMonolith), Commodity.Goop),
+		CommodityZardim(typeof(MineralProductionMonolith), Commodity.Minerals),
+		CommodityZardim(typeof(FruitProductionMonolith), Commodity.Fruit),
 		(typeof(MatterMonolith), typeof(MatterGainBonus), "_matterGainBonuses", new[] { 1f, 2, 3, 5 }, "Matter per delivery +", 0),
 		(typeof(StorageMonolith), typeof(MatterCapBonus), "_matterCapBonus", new[] { 25f, 50, 75, 100 }, "Matter storage +", 0),
 		(typeof(SpeedMonolith), typeof(WorkerSpeedBonus), "_bonusSpeeds", new[] { 0.1f, 0.2f, 0.25f, 0.35f }, "Worker speed +", 0),
 		(typeof(ScoutingMonolith), typeof(ScoutingTimeBonus), "_scoutTimeBonuses", new[] { 5f, 10, 15, 20 }, "Scouting time (s) -", 0),
-		(typeof(AdvancedDustProductionMonolith), typeof(CommodityProductionBonus), "_productionRateBonuses", new[] { 0.2f, 0.25f, 0.4f, 0.5f }, "{0} production +", Commodity.RefinedDust),
-		(typeof(AdvancedGoopProductionMonolith), typeof(CommodityProductionBonus), "_productionRateBonuses", new[] { 0.2f, 0.25f, 0.4f, 0.5f }, "{0} production +", Commodity.DistilledGoop),
-		(typeof(AdvancedMineralProductionMonolith), typeof(CommodityProductionBonus), "_productionRateBonuses", new[] { 0.2f, 0.25f, 0.4f, 0.5f }, "{0} production +", Commodity.Metal),
-		(typeof(AdvancedFruitProductionMonolith), typeof(CommodityProductionBonus), "_productionRateBonuses", new[] { 0.2f, 0.25f, 0.4f, 0.5f }, "{0} production +", Commodity.CompactFruit),
+		CommodityZardim(typeof(AdvancedDustProductionMonolith), Commodity.RefinedDust),
+		CommodityZardim(typeof(AdvancedGoopProductionMonolith), Commodity.DistilledGoop),
+		CommodityZardim(typeof(AdvancedMineralProductionMonolith), Commodity.Metal),
+		CommodityZardim(typeof(AdvancedFruitProductionMonolith), Commodity.CompactFruit),
 	};
+
+	private static (Type, Type, string, float[], string, Commodity) CommodityZardim(Type type, Commodity commodity)
+	{
+		return (type, typeof(CommodityProductionBonus), "_productionRateBonuses", new[] { 0.2f, 0.25f, 0.4f, 0.5f }, "{0} production +", commodity);
+	}
 
 	private static GameObject BuildingPrefab(Type type, BuildingCategory category, BuildingSubcategory level, TileType[] on, int cost, string text, Action<GameObject> parts)
 	{
@@ -119,7 +124,7 @@ public static partial class Prefabs
 				g.AddComponent<ReactiveSelectableObject>();
 			}
 			g.AddComponent(type);
-			g.Get<Building>().Set("_category", category, "_subcategory", level, "_canBuildOn", Mask(on), "_matterCost", cost);
+			g.Get<Building>().Set("_category", category, "_subcategory", level, "_canBuildOn", EnumMask.Create(on), "_matterCost", cost);
 			g.Get<Description>().Set("_text", text);
 			g.Get<SelectableObject>().Set("_icon", Make.Spr(name), "_applicableTabs", Prefabs.Tabs(typeof(Monolith).IsAssignableFrom(type)));
 			g.AddComponent<ConnectsToRoad>();
@@ -148,11 +153,6 @@ public static partial class Prefabs
 			}
 			AddSprite(g, typeof(ZardimSprite)).Set("_activeSprite", Make.Spr("Zardim Active"));
 		});
-	}
-
-	private static TileType Mask(params TileType[] types)
-	{
-		return EnumMask.Create(types);
 	}
 
 	private static BuildingSprite AddSprite(GameObject building, Type type)

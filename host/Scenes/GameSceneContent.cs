@@ -9,17 +9,17 @@ public static class GameSceneContent
 {
 	public static void Build()
 	{
-		Transform tileParent = Make.Go("TileParent", null).transform;
-		Transform buildingParent = Make.Go("BuildingParent", null).transform;
-		AddManagers(tileParent, buildingParent);
+		AddManagers();
 		AddTechTree();
 		AddCameraRig();
 		GameUiContent.Build();
 		AddStartingIsland();
 	}
 
-	private static void AddManagers(Transform tileParent, Transform buildingParent)
+	private static void AddManagers()
 	{
+		Transform tileParent = Make.Go("TileParent", null).transform;
+		Transform buildingParent = Make.Go("BuildingParent", null).transform;
 		GameObject m = Make.Go("Managers", null, typeof(WorldManager), typeof(Player), typeof(TileManager), typeof(BuildingManager), typeof(WorkerManager),
 			typeof(RegionManager), typeof(ServiceManager), typeof(Pathfinder), typeof(MonolithManager), typeof(ScoutManager), typeof(IslandGenerator),
 			typeof(LoadedIslandGenerator), typeof(TechManager), typeof(TutorialManager), typeof(TutorialStepsManager), typeof(KingdomHistoryManager),

@@ -83,14 +83,14 @@ public static class GameUiContent
 
 		ui.Get<UIManager>().Set("_hudParent", hud, "_placementGuideDisplayPrefab", Prefabs.PlacementGuide, "_tileSelector", selector,
 			"_goodColour", new HCLColour(Color.green), "_badColour", new HCLColour(Color.red), "_HUDElements", hudElements);
-		Material radius = new Material(Shader.Find("Overlay"));
-		radius.SetColor("_fillColour", Color.white);
-		ui.Get<VisualizationManager>().Set("_constructionRadiusMaterial", radius, "_serviceOverlays", Make.Each(ServiceColours.Length, i =>
+		Func<Color, Material> overlay = colour =>
 		{
 			Material material = new Material(Shader.Find("Overlay"));
-			material.SetColor("_fillColour", ServiceColours[i]);
-			return new Overlay().Set("_name", ((Service)i).ToString(), "_material", material);
-		}));
+			material.SetColor("_fillColour", colour);
+			return material;
+		};
+		ui.Get<VisualizationManager>().Set("_constructionRadiusMaterial", overlay(Color.white), "_serviceOverlays",
+			Make.Each(ServiceColours.Length, i => new Overlay().Set("_name", ((Service)i).ToString(), "_material", overlay(ServiceColours[i]))));
 	}
 
 	private static GameObject AddTechTreeButton(string name, Transform parent, bool onPanel)

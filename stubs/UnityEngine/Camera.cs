@@ -6,7 +6,7 @@ namespace UnityEngine
 	{
 		[SerializeField] private float _orthographicSize = 5f;
 		[SerializeField] private int _cullingMask = -1;
-		[SerializeField] private CameraClearFlags _clearFlags = CameraClearFlags.Skybox;
+		[SerializeField] private CameraClearFlags _clearFlags;
 		private RenderTexture _targetTexture;
 		private Shader _replacementShader;
 

@@ -4,7 +4,6 @@ namespace UnityEngine
 	[System.Flags]
 	public enum EventModifiers
 	{
-		None = 0
 	}
 
 	public enum CursorMode
@@ -14,7 +13,6 @@ namespace UnityEngine
 
 	public enum CameraClearFlags
 	{
-		Skybox = 1,
 		Nothing = 4
 	}
 

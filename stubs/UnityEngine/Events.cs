@@ -20,7 +20,7 @@ namespace UnityEngine.Events
 			_listeners.Add(call);
 		}
 
-		public void Invoke()
+		internal void Invoke()
 		{
 			foreach (UnityAction call in _listeners.ToArray())
 			{

@@ -1,24 +1,17 @@
-// Stand-in for the Unity engine: UnityEngine.KeyCode (Unity's numeric values).
+// Stand-in for the Unity engine: UnityEngine.KeyCode (Unity's numeric values; the keys the game reads).
 namespace UnityEngine
 {
 	public enum KeyCode
 	{
-		None = 0,
-		Tab = 9,
-		Return = 13,
 		Escape = 27,
 		Space = 32,
-		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
+		A = 97, C = 99, F = 102, G, I = 105, M = 109, N, O, Q = 113, S = 115, T, U, Y = 121, Z,
 		UpArrow = 273,
 		DownArrow = 274,
 		RightArrow = 275,
 		LeftArrow = 276,
 		Home = 278,
-		RightShift = 303,
 		LeftShift = 304,
-		Mouse0 = 323,
-		Mouse1 = 324,
-		Mouse2 = 325
+		Mouse0 = 323
 	}
 }

@@ -5,7 +5,6 @@ namespace UnityEngine
 	{
 		public const float PI = 3.14159274f;
 		public const float Infinity = float.PositiveInfinity;
-		public const float Deg2Rad = PI / 180f;
 		public const float Rad2Deg = 180f / PI;
 		public static readonly float Epsilon = float.Epsilon;
 
@@ -23,12 +22,12 @@ namespace UnityEngine
 		public static int CeilToInt(float f) { return (int)System.Math.Ceiling(f); }
 		public static int RoundToInt(float f) { return (int)System.Math.Round(f); }
 
-		public static float Clamp(float value, float min, float max)
+		internal static float Clamp(float value, float min, float max)
 		{
 			return value < min ? min : value > max ? max : value;
 		}
 
-		public static int Clamp(int value, int min, int max)
+		internal static int Clamp(int value, int min, int max)
 		{
 			return value < min ? min : value > max ? max : value;
 		}

@@ -3,12 +3,12 @@ namespace UnityEngine
 {
 	public struct Quaternion
 	{
-		public float x;
-		public float y;
-		public float z;
-		public float w;
+		internal float x;
+		internal float y;
+		internal float z;
+		internal float w;
 
-		public Quaternion(float x, float y, float z, float w)
+		internal Quaternion(float x, float y, float z, float w)
 		{
 			this.x = x;
 			this.y = y;
@@ -21,22 +21,22 @@ namespace UnityEngine
 		// Unity's order: rotate about z, then x, then y (all in degrees).
 		public static Quaternion Euler(float x, float y, float z)
 		{
-			return Axis(0f, 1f, 0f, y) * Axis(1f, 0f, 0f, x) * Axis(0f, 0f, 1f, z);
+			return Multiply(Multiply(Axis(0f, 1f, 0f, y), Axis(1f, 0f, 0f, x)), Axis(0f, 0f, 1f, z));
 		}
 
 		private static Quaternion Axis(float ax, float ay, float az, float degrees)
 		{
-			double half = degrees * Mathf.Deg2Rad * 0.5;
+			double half = degrees * (Mathf.PI / 180f) * 0.5;
 			float s = (float)System.Math.Sin(half);
 			return new Quaternion(ax * s, ay * s, az * s, (float)System.Math.Cos(half));
 		}
 
-		public static Quaternion Inverse(Quaternion q)
+		internal static Quaternion Inverse(Quaternion q)
 		{
 			return new Quaternion(-q.x, -q.y, -q.z, q.w);
 		}
 
-		public static Quaternion operator *(Quaternion a, Quaternion b)
+		internal static Quaternion Multiply(Quaternion a, Quaternion b)
 		{
 			return new Quaternion(
 				a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
@@ -45,7 +45,7 @@ namespace UnityEngine
 				a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
 		}
 
-		public static Vector3 operator *(Quaternion q, Vector3 v)
+		internal static Vector3 Rotate(Quaternion q, Vector3 v)
 		{
 			float tx = 2f * (q.y * v.z - q.z * v.y);
 			float ty = 2f * (q.z * v.x - q.x * v.z);

@@ -30,7 +30,7 @@ namespace UnityEngine
 			_height = height;
 		}
 
-		public float width { get { return _width; } }
-		public float height { get { return _height; } }
+		internal float width { get { return _width; } }
+		internal float height { get { return _height; } }
 	}
 }

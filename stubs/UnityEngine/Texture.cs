@@ -6,7 +6,7 @@ namespace UnityEngine
 		private readonly int _width;
 		private readonly int _height;
 
-		protected Texture(int width, int height)
+		internal Texture(int width, int height)
 		{
 			_width = width;
 			_height = height;

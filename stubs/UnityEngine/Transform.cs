@@ -26,8 +26,8 @@ namespace UnityEngine
 
 		public Quaternion rotation
 		{
-			get { return _parent == null ? _localRotation : _parent.rotation * _localRotation; }
-			set { _localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value; }
+			get { return _parent == null ? _localRotation : Quaternion.Multiply(_parent.rotation, _localRotation); }
+			set { _localRotation = _parent == null ? value : Quaternion.Multiply(Quaternion.Inverse(_parent.rotation), value); }
 		}
 
 		public Transform parent
@@ -98,14 +98,14 @@ namespace UnityEngine
 
 		internal Vector3 TransformPoint(Vector3 point)
 		{
-			Vector3 inParent = _localPosition + _localRotation * Multiply(_localScale, point);
+			Vector3 inParent = _localPosition + Quaternion.Rotate(_localRotation, Multiply(_localScale, point));
 			return _parent == null ? inParent : _parent.TransformPoint(inParent);
 		}
 
 		internal Vector3 InverseTransformPoint(Vector3 point)
 		{
 			Vector3 inParent = _parent == null ? point : _parent.InverseTransformPoint(point);
-			return Divide(Quaternion.Inverse(_localRotation) * (inParent - _localPosition), _localScale);
+			return Divide(Quaternion.Rotate(Quaternion.Inverse(_localRotation), inParent - _localPosition), _localScale);
 		}
 
 		// Hands the hierarchy place and local values over to `replacement` (a RectTransform replacing a Transform).

@@ -6,14 +6,10 @@ using UnityEngine;
 public class HexGrid<T> : IEnumerable
 {
 	private T[,] _cells;
-	private int _width;
-	private int _height;
 	private HexCoordinate _offset;
 
 	public HexGrid(int width, int height)
 	{
-		_width = width;
-		_height = height;
 		_cells = new T[width, height];
 		_offset = HexCoordinate.FromCartesian(-new Vector2(width * 0.5f, 0.66f * height * 0.5f));
 	}
@@ -22,7 +18,7 @@ public class HexGrid<T> : IEnumerable
 	{
 		int row = GetRow(coordinate);
 		int column = GetColumn(coordinate);
-		return row >= 0 && row < _height && column >= 0 && column < _width;
+		return row >= 0 && row < _cells.GetLength(1) && column >= 0 && column < _cells.GetLength(0);
 	}
 
 	public T GetCell(HexCoordinate coordinate)
@@ -47,21 +43,18 @@ public class HexGrid<T> : IEnumerable
 
 	public List<T> GetNeighbours(HexCoordinate coordinate)
 	{
-		List<T> neighbours = new List<T>();
-		foreach (HexCoordinate neighbour in coordinate.GetNeighbours())
-		{
-			if (!IsCellEmpty(neighbour))
-			{
-				neighbours.Add(GetCell(neighbour));
-			}
-		}
-		return neighbours;
+		return GetCells(coordinate.GetNeighbours());
 	}
 
 	public List<T> GetCellsInRadius(HexCoordinate center, int radius)
 	{
+		return GetCells(center.GetCoordinatesInRadius(radius));
+	}
+
+	private List<T> GetCells(IEnumerable<HexCoordinate> coordinates)
+	{
 		List<T> cells = new List<T>();
-		foreach (HexCoordinate coordinate in center.GetCoordinatesInRadius(radius))
+		foreach (HexCoordinate coordinate in coordinates)
 		{
 			if (!IsCellEmpty(coordinate))
 			{

@@ -13,8 +13,6 @@ public class ScriptableObjectSingleton<T> : ScriptableObject where T : Scriptabl
 		{
 			if (_instance == null)
 				_instance = Resources.Load<T>(typeof(T).Name);
-			if (_instance == null)
-				_instance = Resources.LoadAll<T>(string.Empty)[0];
 			return _instance;
 		}
 	}

@@ -5,18 +5,23 @@ using System.Text.Json;
 public abstract class JSONField
 {
 	private string _name;
+	protected object _value;
 
 	public string Name
 	{
 		get { return _name; }
 	}
 
-	protected JSONField(string name)
+	protected JSONField(string name, object value)
 	{
 		_name = name;
+		_value = value;
 	}
 
-	public abstract object GetValue();
+	public virtual object GetValue()
+	{
+		return _value;
+	}
 
 	protected abstract void WriteValue(Utf8JsonWriter writer);
 
@@ -32,86 +37,62 @@ public abstract class JSONField
 
 public class JSONStringField : JSONField
 {
-	private string _value;
-
 	public string Value
 	{
-		get { return _value; }
+		get { return (string)_value; }
 	}
 
-	public JSONStringField(string name, string value) : base(name)
+	public JSONStringField(string name, string value) : base(name, value)
 	{
-		_value = value;
-	}
-
-	public override object GetValue()
-	{
-		return _value;
 	}
 
 	protected override void WriteValue(Utf8JsonWriter writer)
 	{
-		writer.WriteStringValue(_value);
+		writer.WriteStringValue(Value);
 	}
 }
 
 public class JSONObjectField : JSONField
 {
-	private JSONObject _value;
-
 	public JSONObject Value
 	{
-		get { return _value; }
+		get { return (JSONObject)_value; }
 	}
 
-	public JSONObjectField(string name, JSONObject value) : base(name)
+	public JSONObjectField(string name, JSONObject value) : base(name, value)
 	{
-		_value = value;
-	}
-
-	public override object GetValue()
-	{
-		return _value;
 	}
 
 	protected override void WriteValue(Utf8JsonWriter writer)
 	{
-		_value.Write(writer);
+		Value.Write(writer);
 	}
 }
 
 public class JSONArrayField : JSONField
 {
-	private JSONField[] _items;
-
 	public JSONField[] Items
 	{
-		get { return _items; }
+		get { return (JSONField[])_value; }
 	}
 
 	public JSONObject[] Elements
 	{
-		get { return Array.ConvertAll(_items, item => ((JSONObjectField)item).Value); }
+		get { return Array.ConvertAll(Items, item => ((JSONObjectField)item).Value); }
 	}
 
 	public JSONArrayField(string name, JSONObject[] elements) : this(name, Array.ConvertAll(elements, element => (JSONField)new JSONObjectField(null, element)))
 	{
 	}
 
-	public JSONArrayField(string name, JSONField[] items) : base(name)
+	public JSONArrayField(string name, JSONField[] items) : base(name, items)
 	{
-		_items = items;
-	}
-
-	public override object GetValue()
-	{
-		return _items;
 	}
 
 	protected override void WriteValue(Utf8JsonWriter writer)
 	{
 		writer.WriteStartArray();
-		foreach (JSONField item in _items)
+		foreach (JSONField item in Items)
 		{
 			item.Write(writer);
 		}

@@ -7,58 +7,42 @@ namespace Serialization
 	// Keeps the number's text so that a float is read back from its own digits, not through a double.
 	public class JSONNumberField : JSONField
 	{
-		private string _value;
-
 		public string Value
 		{
-			get { return _value; }
+			get { return (string)_value; }
 		}
 
-		public JSONNumberField(string name, string value) : base(name)
+		public JSONNumberField(string name, string value) : base(name, value)
 		{
-			_value = value;
 		}
 
 		public override object GetValue()
 		{
-			return double.Parse(_value, CultureInfo.InvariantCulture);
+			return double.Parse(Value, CultureInfo.InvariantCulture);
 		}
 
 		protected override void WriteValue(Utf8JsonWriter writer)
 		{
-			writer.WriteNumberValue(double.Parse(_value, CultureInfo.InvariantCulture));
+			writer.WriteNumberValue((double)GetValue());
 		}
 	}
 
 	public class JSONBoolField : JSONField
 	{
-		private bool _value;
-
-		public JSONBoolField(string name, bool value) : base(name)
+		public JSONBoolField(string name, bool value) : base(name, value)
 		{
-			_value = value;
-		}
-
-		public override object GetValue()
-		{
-			return _value;
 		}
 
 		protected override void WriteValue(Utf8JsonWriter writer)
 		{
-			writer.WriteBooleanValue(_value);
+			writer.WriteBooleanValue((bool)_value);
 		}
 	}
 
 	public class JSONNullField : JSONField
 	{
-		public JSONNullField(string name) : base(name)
+		public JSONNullField(string name) : base(name, null)
 		{
-		}
-
-		public override object GetValue()
-		{
-			return null;
 		}
 
 		protected override void WriteValue(Utf8JsonWriter writer)

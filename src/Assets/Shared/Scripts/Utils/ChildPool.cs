@@ -47,18 +47,17 @@ public class ChildPool<T> where T : Component
 		return element;
 	}
 
-	public bool Remove(T element)
+	public void Remove(T element)
 	{
 		int index = _elements.IndexOf(element);
 		if (index < 0 || index >= _elementCount)
 		{
-			return false;
+			return;
 		}
 		_elements.RemoveAt(index);
 		_elements.Add(element);
 		_elementCount--;
 		element.gameObject.SetActive(false);
-		return true;
 	}
 
 	public void Clear()

@@ -1,8 +1,7 @@
-using System.Collections;
 using System.Collections.Generic;
 
 // List kept in ascending order by a comparer; equal items keep their insertion order. Resort after the items' keys change.
-public class SortedList<T> : IEnumerable<T>
+public class SortedList<T>
 {
 	private List<T> _items = new List<T>();
 	private IComparer<T> _comparer;
@@ -26,9 +25,9 @@ public class SortedList<T> : IEnumerable<T>
 		_items.Insert(index, item);
 	}
 
-	public bool Remove(T item)
+	public void Remove(T item)
 	{
-		return _items.Remove(item);
+		_items.Remove(item);
 	}
 
 	public void RemoveAt(int index)
@@ -48,15 +47,5 @@ public class SortedList<T> : IEnumerable<T>
 			}
 			_items[j] = item;
 		}
-	}
-
-	public IEnumerator<T> GetEnumerator()
-	{
-		return _items.GetEnumerator();
-	}
-
-	IEnumerator IEnumerable.GetEnumerator()
-	{
-		return GetEnumerator();
 	}
 }

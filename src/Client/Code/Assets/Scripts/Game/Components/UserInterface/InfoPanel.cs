@@ -88,14 +88,7 @@ public class InfoPanel : MonoBehaviour
 
 		for (int i = 0; i < _tabButtons.Length; i++)
 		{
-			bool isCurrentTab = _tabButtons[i].Tab == _currentTab;
-			if (_tabButtons[i].IsSelected != isCurrentTab)
-			{
-				if (isCurrentTab)
-					_tabButtons[i].OnSelected();
-				else
-					_tabButtons[i].OnDeselected();
-			}
+			_tabButtons[i].SetSelected(_tabButtons[i].Tab == _currentTab);
 		}
 
 		_stats.Clear();
