@@ -83,6 +83,11 @@ public class ScriptPlayer
 					HeadlessHost.SetMouseButton(button < 0 ? throw new ArgumentException("unknown mouse button " + rest) : button, true);
 					Frames(1);
 					HeadlessHost.SetMouseButton(button, false);
+					// As Unity's event system: releasing a button over the hovered UI object clicks it with that button
+					if (_hovered != null)
+					{
+						HeadlessHost.PointerClick(_hovered, (PointerEventData.InputButton)button);
+					}
 					Frames(1);
 					break;
 				case "key":

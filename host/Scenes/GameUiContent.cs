@@ -64,7 +64,8 @@ public static class GameUiContent
 		hudElements[(int)HUDElement.InfoPanel] = AddInfoPanel(hud);
 		AddIslandDisplay(hud);
 
-		GameObject notifications = Make.Ui("NotificationDisplay", hud, typeof(NotificationDisplay));
+		// Outside the HUD: a notification raised while a popup hides the HUD (e.g. "Research Complete") shows and times out
+		GameObject notifications = Make.Ui("NotificationDisplay", canvas, typeof(NotificationDisplay));
 		((RectTransform)notifications.transform).sizeDelta = new Vector2(300f, 400f);
 		notifications.Get<NotificationDisplay>().Set("_notificationPrefab", Prefabs.NotificationPrefab);
 		Make.Ui("BuildingStatusDisplay", hud, typeof(BuildingStatusDisplay)).Get<BuildingStatusDisplay>().Set("_iconRadiusRange", new FloatRange(20f, 50f), "_minCameraSize", 1f, "_statusIconPrefab", Prefabs.StatusIcon);

@@ -33,6 +33,12 @@ public class GameSession : AutoSingletonBehaviour<GameSession>
 		GameSettings.EnsureInstanceExists();
 	}
 
+	// Time stands still while a menu shows over the game
+	private void Update()
+	{
+		Time.timeScale = IsPaused && UIManager.HasInstance ? 0f : _timeScales[(int)_gameSpeed];
+	}
+
 	public void SetGameMode(GameMode mode)
 	{
 		_gameMode = mode;

@@ -74,9 +74,9 @@ public class CameraTests : GameTest
 	public void ClicksOverTheUiDoNotActOnTheWorld()
 	{
 		StartNewGame();
-		Run("point 0 0 0", "hover Overview", "press left");
+		Run("point 0 0 0", "hover MatterText", "press left");
 		Assert.Null(UIManager.Instance.SelectedObject);
-		Run("click ResourcesButton", "wait 0.2", "click Dust Tree (Build Tool)", "point -1 0 1", "hover Overview", "press left");
+		Run("click ResourcesButton", "wait 0.2", "click Dust Tree (Build Tool)", "point -1 0 1", "hover MatterText", "press left");
 		Assert.False(TileManager.Instance.GetTileAtPosition(new HexCoordinate(-1, 0, 1)).HasBuilding);
 		Run("press right", "press right", "point 0 0 0", "press left");
 		Assert.Equal("Collegium", UIManager.Instance.SelectedObject.DisplayName);

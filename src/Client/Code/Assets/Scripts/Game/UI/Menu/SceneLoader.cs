@@ -39,11 +39,11 @@ public class SceneLoader : AutoSingletonBehaviour<SceneLoader>
 	{
 		bool loadingSave = saveFileName != null;
 
-		// The fade runs on game time
+		// The fade runs on game time, which stands still while a menu shows over the game
 		GameSession.Instance.SetGameSpeed(GameSpeed.Normal);
+		MenuManager.Instance.HideMenu();
 		yield return MenuManager.Instance.FadeToBlack();
 
-		MenuManager.Instance.HideMenu();
 		if (sceneName == GAME_SCENE)
 			GameSession.Instance.IsNewGame = !loadingSave;
 		// The game scene's Start methods read the session (mode, tutorial), so it is restored before the scene loads
