@@ -1,6 +1,5 @@
 using System.Linq;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using Xunit;
 
 // What the player sees (JOBS §8): info panel, tooltips, status icons, notifications, overview, visualizations, overlays, hiding the UI.
@@ -106,8 +105,7 @@ public class InfoTests : GameTest
 		Vector3 zardim = BuildingManager.Instance.AllBuildings.Last().transform.position;
 		Assert.True(Vector2.Distance(GameCamera.Instance.transform.position, zardim) < 0.2f);
 
-		HeadlessHost.PointerClick(shown[0].gameObject, PointerEventData.InputButton.Right);
-		Run("wait 1");
+		Run("hover Notification(Clone)", "press right", "wait 1");
 		Assert.Single(UIManager.Instance.NotificationDisplay.GetComponentsInChildren<Notification>());
 		Run("wait 4");
 		Assert.DoesNotContain("Zardim Found", Run("show"));
@@ -131,7 +129,11 @@ public class InfoTests : GameTest
 		Assert.DoesNotContain("Urgent news", screen);
 		Assert.Contains("Text: News 8", screen);
 		UIManager.Instance.ShowNotification("Urgent news", NotificationPriority.Urgent);
-		screen = Run("wait 6", "show");
+		Run("key T");
+		UIManager.Instance.ShowNotification("Behind a popup", NotificationPriority.Informative);
+		Run("wait 6", "key T");
+		screen = Run("show");
+		Assert.DoesNotContain("Behind a popup", screen);
 		Assert.DoesNotContain("News 8", screen);
 		Assert.Contains("Text: Urgent news", screen);
 		Assert.DoesNotContain("Urgent news", Run("wait 7", "show"));

@@ -42,6 +42,9 @@ public class MenuTests : GameTest
 		Assert.Contains("PauseMenu/Title: Paused", screen);
 		Assert.DoesNotContain("HUD/", screen);
 		Assert.True(GameSession.Instance.IsPaused);
+		float stability = MonolithManager.Instance.StabilityTimeRemaining;
+		Run("wait 2");
+		Assert.Equal(stability, MonolithManager.Instance.StabilityTimeRemaining);
 		// A menu opened from the pause menu goes back to it
 		Assert.Contains("PauseMenu/ResumeButton", Run("click OptionsButton", "click BackButton", "show"));
 		screen = Run("click ResumeButton", "show");
