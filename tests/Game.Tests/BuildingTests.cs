@@ -9,8 +9,6 @@ public class BuildingTests : GameTest
 {
 	private const string DustTreeTool = "click Dust Tree (Build Tool)";
 
-	private static int Matter { get { return global::Player.Instance.Matter; } }
-
 	private static T At<T>(int x, int y, int z) where T : Component
 	{
 		Tile tile = TileManager.Instance.GetTileAtPosition(new HexCoordinate(x, y, z));

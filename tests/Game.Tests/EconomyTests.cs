@@ -6,18 +6,10 @@ using Xunit;
 // and 1,0,-1, Plains at 0,1,-1, 0,-1,1 and 1,-1,0.
 public class EconomyTests : GameTest
 {
-	private static int Matter { get { return global::Player.Instance.Matter; } }
-
 	private static T At<T>(int x, int y, int z) where T : Component
 	{
 		Tile tile = TileManager.Instance.GetTileAtPosition(new HexCoordinate(x, y, z));
 		return tile.GetComponent<T>() ?? (tile.HasBuilding ? tile.Building.GetComponent<T>() : null);
-	}
-
-	// Opens the category (none for roads), builds the tool's building at the tile, then puts tool and category away.
-	private void Build(string category, string building, string at)
-	{
-		Run(category == null ? "wait 0" : "click " + category + "Button", "wait 0.1", "click " + building + " (Build Tool)", "point " + at, "press left", "press right", "press right");
 	}
 
 	private static void Unlock<T>() where T : Building

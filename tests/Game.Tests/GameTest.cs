@@ -42,6 +42,14 @@ public abstract class GameTest : IDisposable
 		Assert.True(TileManager.HasInstance);
 	}
 
+	protected static int Matter { get { return global::Player.Instance.Matter; } }
+
+	// Opens the category (none for roads), builds the tool's building at hex "X Y Z", then puts tool and category away.
+	protected void Build(string category, string building, string at)
+	{
+		Run(category == null ? "wait 0" : "click " + category + "Button", "wait 0.1", "click " + building + " (Build Tool)", "point " + at, "press left", "press right", "press right");
+	}
+
 	// Nothing the run printed is an exception or an error.
 	protected void AssertNoErrors()
 	{

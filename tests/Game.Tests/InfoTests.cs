@@ -5,12 +5,6 @@ using Xunit;
 // What the player sees (JOBS §8): info panel, tooltips, status icons, notifications, overview, visualizations, overlays, hiding the UI.
 public class InfoTests : GameTest
 {
-	// Places a building with its build tool, then closes the tool and the category.
-	private void Build(string category, string building, string hex)
-	{
-		Run("click " + category + "Button", "wait 0.2", "click " + building + " (Build Tool)", "point " + hex, "press left", "press right", "press right");
-	}
-
 	private static string[] StatusIcons()
 	{
 		return UIManager.Instance.BuildingStatusDisplay.GetComponentsInChildren<Tooltip>().Select(t => t.Text).ToArray();
