@@ -206,7 +206,7 @@ public class UIManager : SingletonBehaviour<UIManager> {
 		_toolbar.HideBuildingCategory();
 
 		if (GameSession.Instance.IsShowingTutorial) {
-			_tutorialPanel.Show(Mathf.Max(0, TutorialManager.Instance.TutorialStepIndex - 1));
+			_tutorialPanel.Show(TutorialManager.Instance.TutorialStepIndex - 1);
 		} else {
 			_tutorialPanel.Show(0);
 		}
@@ -260,7 +260,7 @@ public class UIManager : SingletonBehaviour<UIManager> {
 			_techTreePanel.Show();
 		}
 
-		if (Input.GetKeyDown(KeyCode.Escape) && !IsAnyToolSelected) {
+		if (Input.GetKeyDown(KeyCode.Escape)) {
 			MenuManager.Instance.ShowMenu(MenuType.PauseMenu);
 		}
 

@@ -122,14 +122,14 @@ public class BuildingTests : GameTest
 	}
 
 	[Theory]
-	[InlineData("press right")]
-	[InlineData("key Escape")]
-	public void RightClickOrEscapeCancelsTool(string cancel)
+	[InlineData("press right", false)]
+	[InlineData("key Escape", true)]
+	public void RightClickOrEscapeCancelsTool(string cancel, bool pauseMenuShows)
 	{
 		Open();
 		Run(DustTreeTool, "point -1 0 1", cancel);
 		Assert.False(UIManager.Instance.IsAnyToolSelected);
-		Assert.False(MenuManager.Instance.IsMenuShowing);
+		Assert.Equal(pauseMenuShows, MenuManager.Instance.IsMenuShowing);
 		Assert.DoesNotContain("InfoPanel/", Run("show"));
 		Run("press left");
 		Assert.Equal(100, Matter);

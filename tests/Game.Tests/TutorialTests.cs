@@ -121,7 +121,7 @@ public class TutorialTests : GameTest
 	{
 		StartNewGame(tutorial: true);
 		UIManager.Instance.ShowHUDElement(HUDElement.Advisor);
-		Run("wait 3", "click AdvisorButton");
+		Run("wait 3");
 		Assert.Equal(Step(0), Message());
 		Run("click CloseTutorialButton", "wait 4");
 		Assert.Equal(Step(1), Message());

@@ -32,7 +32,14 @@ public static class SaveSystem
         {
             char character = fileContents[i];
 
-            sb.Append(character);
+            if (character == ' ' || character == '\n' || character == '\t')
+            {
+                continue;
+            }
+            else
+            {
+                sb.Append(character);
+            }
 
             if (character == '{')
                 ++scopeLevel;

@@ -164,7 +164,7 @@ public class BuildingHistory : BuildingComponent, INonSavable
 		{
 			result += _commodityRequestDistanceSamples[i];
 		}
-		return result / Mathf.Max(1, _commodityRequestDistanceSamples.Count);
+		return result / _commodityRequestDistanceSamples.Count;
 	}
 
 	public float GetAverageEfficiency()
@@ -179,7 +179,7 @@ public class BuildingHistory : BuildingComponent, INonSavable
 		{
 			result += _efficiencySamples[i];
 		}
-		return result / Mathf.Max(1, _efficiencySamples.Count);
+		return result / _efficiencySamples.Count;
 	}
 
 	public float GetAverageProduction()
@@ -191,7 +191,7 @@ public class BuildingHistory : BuildingComponent, INonSavable
 			{
 				result += _productionSamples[i] ? 1 : 0;
 			}
-			return result / Mathf.Max(1, _productionSamples.Count);
+			return result / _productionSamples.Count;
 		}
 		else
 		{
@@ -210,7 +210,7 @@ public class BuildingHistory : BuildingComponent, INonSavable
 				{
 					result += _consumptionSamples[i][j] ? 1 : 0;
 				}
-				return result / Mathf.Max(1, _consumptionSamples[i].Count);
+				return result / _consumptionSamples[i].Count;
 			}
 		}
 

@@ -171,7 +171,7 @@ public class KingdomHistoryManager : SingletonBehaviour<KingdomHistoryManager>
 			averageRequestDistance += _commodityRequestDistanceStack[i];
 		}
 
-		return averageRequestDistance / Mathf.Max(1, _commodityRequestDistanceStack.Count);
+		return averageRequestDistance / _commodityRequestDistanceStack.Count;
 	}
 
 	public void AddCommodityDistanceSample(Commodity commodity, int distance)
@@ -197,7 +197,7 @@ public class KingdomHistoryManager : SingletonBehaviour<KingdomHistoryManager>
 			commodityOverviewData._avgTravelDistance += _avgTravelDistance[(int)commodity][i];
 		}
 
-		commodityOverviewData._avgTravelDistance /= Mathf.Max(1, _avgTravelDistance[(int)commodity].Count);
+		commodityOverviewData._avgTravelDistance /= _avgTravelDistance[(int)commodity].Count;
 
 		commodityOverviewData._avgPercentProducerUptime = _avgProducerUptime[(int)commodity];
 		commodityOverviewData._avgPercentConsumerUptime = _avgConsumerUptime[(int)commodity];

@@ -39,7 +39,7 @@ public class ConnectsToRoad: MonoBehaviour {
    }
 
    public void DeregisterRoad(HexCoordinate.Direction direction) {
-      _isConnected = _isConnected && direction != _direction;
+      _isConnected = false;
       if (!_fullRoadConnection) {
          BuildingManager.Instance.RefreshSurroundingRoads(TileManager.Instance.GetTileAtPosition(_myCoord));
       }
