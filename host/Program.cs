@@ -2,14 +2,18 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 
-// dotnet run --project host -- SCRIPT   (the script comes from standard input without an argument)
+// dotnet run --project host -- [--development] SCRIPT   (the script comes from standard input without a file;
+// --development starts a development build)
 public static class Program
 {
+	private const string DevelopmentOption = "--development";
+
 	public static void Main(string[] args)
 	{
-		ScriptPlayer player = new ScriptPlayer(Console.Out);
+		int script = args.Length > 0 && args[0] == DevelopmentOption ? 1 : 0;
+		ScriptPlayer player = new ScriptPlayer(Console.Out, script == 1);
 		player.Start();
-		player.RunScript(args.Length > 0 ? File.ReadLines(args[0]) : StandardInput());
+		player.RunScript(args.Length > script ? File.ReadLines(args[script]) : StandardInput());
 	}
 
 	private static IEnumerable<string> StandardInput()

@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
-// Plays a script of player input, one command a line (DESIGN.md "The host"), and prints what the screen shows.
+// Plays a script of player input, one command a line, and prints what the screen shows.
 public class ScriptPlayer
 {
 	public const float Step = 0.05f;
@@ -15,10 +15,12 @@ public class ScriptPlayer
 	private readonly TextWriter _output;
 	private GameObject _hovered;
 
-	public ScriptPlayer(TextWriter output)
+	// A development build (Debug.isDebugBuild) lets Left Shift + Z unlock the developer cheats.
+	public ScriptPlayer(TextWriter output, bool developmentBuild = false)
 	{
 		_output = output;
 		HeadlessHost.Output = output;
+		HeadlessHost.IsDebugBuild = developmentBuild;
 	}
 
 	// Registers everything, loads the menu scene and runs its first frames (the main menu shows from the second).
@@ -91,10 +93,16 @@ public class ScriptPlayer
 					Frames(1);
 					break;
 				case "key":
-					KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), args[0], true);
-					HeadlessHost.SetKey(key, true);
+					KeyCode[] keys = Array.ConvertAll(args[0].Split('+'), k => (KeyCode)Enum.Parse(typeof(KeyCode), k, true));
+					Array.ForEach(keys, k => HeadlessHost.SetKey(k, true));
 					Frames(Math.Max(1, args.Length > 1 ? (int)Math.Round(Number(args[1]) / Step) : 1));
-					HeadlessHost.SetKey(key, false);
+					Array.ForEach(keys, k => HeadlessHost.SetKey(k, false));
+					Frames(1);
+					break;
+				case "type":
+					InputField field = Find(allButLast).GetComponent<InputField>();
+					field.text = args[args.Length - 1];
+					field.onEndEdit.Invoke(field.text);
 					Frames(1);
 					break;
 				case "scroll":

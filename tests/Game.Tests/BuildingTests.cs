@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Building and destroying from the toolbar (JOBS §3, C1-C5) on the starting island: Collegium at 0,0,0, Pasture at
+// Building and destroying from the toolbar on the starting island: Collegium at 0,0,0, Pasture at
 // -1,1,0, Dust Fields at -1,0,1 and 1,0,-1, Plains at 0,1,-1, 0,-1,1 and 1,-1,0.
 public class BuildingTests : GameTest
 {

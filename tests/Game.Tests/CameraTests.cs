@@ -1,28 +1,13 @@
 using System.Linq;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
-// Camera and input (JOBS §9): pan, zoom, jump home, world vs UI pointing, developer cheats and the testing panel.
+// Camera and input: pan, zoom, jump home, world vs UI pointing, developer cheats and the testing panel.
 public class CameraTests : GameTest
 {
 	private static Vector3 CameraPosition { get { return GameCamera.Instance.transform.position; } }
 
 	private static float CameraSize { get { return Camera.main.orthographicSize; } }
-
-	private void ShiftZ()
-	{
-		HeadlessHost.SetKey(KeyCode.LeftShift, true);
-		Run("key Z");
-		HeadlessHost.SetKey(KeyCode.LeftShift, false);
-		Run("wait 0.1");
-	}
-
-	public override void Dispose()
-	{
-		HeadlessHost.IsDebugBuild = false;
-		base.Dispose();
-	}
 
 	[Fact]
 	public void ArrowKeysAndMiddleDragPanAndHomeReturnsToTheCentre()
@@ -87,18 +72,35 @@ public class CameraTests : GameTest
 	public void ShiftZUnlocksNoCheatsOutsideADebugRun()
 	{
 		StartNewGame();
-		ShiftZ();
-		Run("key G");
+		Run("key LeftShift+Z", "key G");
 		Assert.False(global::Player.Instance.IsAbilityUnlocked(Ability.DeveloperCheats));
 		Assert.Equal(100, global::Player.Instance.Matter);
 	}
 
 	[Fact]
+	public void TestingPanelFieldsSetTheBackgroundZoomAndParallax()
+	{
+		StartNewGame();
+		BackgroundLayer background = GameCamera.Instance.GetComponentInChildren<BackgroundLayer>();
+		Run("type ZoomInput 3.5", "type ParallaxInput 0.25", "wait 0.1");
+		Assert.Equal(3.5f, background.ZoomModifier);
+		Assert.Equal(0.25f, background.ParallaxModifier);
+		AssertNoErrors();
+	}
+}
+
+// The developer cheats of a development build (the host started with --development).
+public class DeveloperCheatTests : GameTest
+{
+	public DeveloperCheatTests() : base(developmentBuild: true)
+	{
+	}
+
+	[Fact]
 	public void DeveloperCheatsDoWhatPlayerInputSays()
 	{
-		HeadlessHost.IsDebugBuild = true;
 		StartNewGame();
-		ShiftZ();
+		Run("key LeftShift+Z");
 		Assert.True(global::Player.Instance.IsAbilityUnlocked(Ability.DeveloperCheats));
 		Run("key G");
 		Assert.Equal(200, global::Player.Instance.Matter);
@@ -139,23 +141,6 @@ public class CameraTests : GameTest
 		int step = TutorialManager.Instance.TutorialStepIndex;
 		Run("key Y");
 		Assert.Equal(step + 1, TutorialManager.Instance.TutorialStepIndex);
-		AssertNoErrors();
-	}
-
-	[Fact]
-	public void TestingPanelFieldsSetTheBackgroundZoomAndParallax()
-	{
-		StartNewGame();
-		BackgroundLayer background = GameCamera.Instance.GetComponentInChildren<BackgroundLayer>();
-		foreach (string field in new[] { "ZoomInput", "ParallaxInput" })
-		{
-			InputField input = Player.Find(field).GetComponent<InputField>();
-			input.text = "3.5";
-			input.onEndEdit.Invoke(input.text);
-		}
-		Run("wait 0.1");
-		Assert.Equal(3.5f, background.ZoomModifier);
-		Assert.Equal(3.5f, background.ParallaxModifier);
 		AssertNoErrors();
 	}
 }

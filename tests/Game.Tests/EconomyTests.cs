@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The economy (JOBS §4, D1-D6) on the starting island: Collegium at 0,0,0, Pasture at -1,1,0, Dust Fields at -1,0,1
+// The economy on the starting island: Collegium at 0,0,0, Pasture at -1,1,0, Dust Fields at -1,0,1
 // and 1,0,-1, Plains at 0,1,-1, 0,-1,1 and 1,-1,0.
 public class EconomyTests : GameTest
 {

@@ -5,19 +5,20 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Each test starts the program as the host does (menu scene first) in a fresh engine, with its own save folder.
+// Each test starts the program as the host does (menu scene first; a development build if asked) in a fresh engine, with its
+// own save folder.
 public abstract class GameTest : IDisposable
 {
 	protected readonly StringWriter Output = new StringWriter();
 	protected readonly ScriptPlayer Player;
 	private readonly string _dataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 
-	protected GameTest()
+	protected GameTest(bool developmentBuild = false)
 	{
 		HeadlessHost.Reset();
 		Directory.CreateDirectory(_dataPath);
 		HeadlessHost.PersistentDataPath = _dataPath;
-		Player = new ScriptPlayer(Output);
+		Player = new ScriptPlayer(Output, developmentBuild);
 		Player.Start();
 	}
 

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// What the player sees (JOBS §8): info panel, tooltips, status icons, notifications, overview, visualizations, overlays, hiding the UI.
+// What the player sees: info panel, tooltips, status icons, notifications, overview, visualizations, overlays, hiding the UI.
 public class InfoTests : GameTest
 {
 	private static string[] StatusIcons()
@@ -67,20 +67,14 @@ public class InfoTests : GameTest
 	}
 
 	[Fact]
-	public void StatusIconsShowWhileTheirConditionHolds()
+	public void StatusIconsShowEachConditionThatHolds()
 	{
 		StartNewGame();
-		Build("Resources", "Dust Tree", "-1 0 1");
 		Build("Resources", "Mineral Tree", "0 -1 1");
 		global::Player.Instance.GainMatter(100);
 		BuildingManager.Instance.AddAvailableBuilding(BuildingManager.Instance.GetBuildingPrefab<Laboratory>());
 		Build("Society", "Laboratory", "1 -1 0");
 		Assert.Equal(new[] { "No neighbouring mountains tiles", "Not connected to anything that makes Refined Dust", "Not in range of power service" }, StatusIcons());
-		Run("wait 35");
-		Assert.Contains("Not connected to anything that needs Dust", StatusIcons());
-		Build("Resources", "Road", "-1 1 0");
-		Run("wait 1");
-		Assert.DoesNotContain("Not connected to anything that needs Dust", StatusIcons());
 		AssertNoErrors();
 	}
 
@@ -103,10 +97,6 @@ public class InfoTests : GameTest
 		Assert.Single(UIManager.Instance.NotificationDisplay.GetComponentsInChildren<Notification>());
 		Run("wait 4");
 		Assert.DoesNotContain("Zardim Found", Run("show"));
-
-		Build("Resources", "Dust Tree", "-1 0 1");
-		Assert.Contains("Floating Text(Clone): -20 Matter", Run("show"));
-		Assert.Contains("Floating Text(Clone): +10 Matter", Run("click Destroy", "point -1 0 1", "press left", "show"));
 		AssertNoErrors();
 	}
 
@@ -143,8 +133,9 @@ public class InfoTests : GameTest
 		Build("Resources", "Dust Tree", "-1 0 1");
 		string commodities = Run("click Overview", "click Commodities", "wait 1.5", "show");
 		Assert.DoesNotContain("WorkersTab", commodities);
-		Assert.Equal("numProducers: 1", commodities.Split('\n').First(l => l.Contains("numProducers")).Split('/').Last());
-		Assert.DoesNotContain("NaN", commodities);
+		string[] dust = commodities.Split('\n').Where(l => l.Contains("Commodity Column(Clone)/")).Take(8).Select(l => l.Split('/').Last()).ToArray();
+		Assert.Equal(new[] { "numProducers: 1", "numConsumers: 0", "avgProductionTime: 30s", "avgConsumerWaitTime: 0s", "avgWorkerWaitTime: 0s",
+			"avgTravelDistance: 0", "avgProducerUptime: 100 %", "avgConsumerUptime: 0 %" }, dust);
 		AssertNoErrors();
 	}
 

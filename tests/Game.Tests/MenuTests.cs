@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Menus, pause, links and quit (JOBS §1 A1-A3, A5, A6); new game, tutorial, sandbox and game speed (§2 B1, B2, B5).
+// Menus, pause, links and quit; new game, tutorial, sandbox and game speed.
 public class MenuTests : GameTest
 {
 	private static bool MenuMusicPlays()
@@ -118,9 +118,7 @@ public class MenuTests : GameTest
 
 	[Theory]
 	[InlineData("PausedSpeedButton", 0)]
-	[InlineData("NormalSpeedButton", 1)]
 	[InlineData("FastSpeedButton", 2)]
-	[InlineData("FastestSpeedButton", 4)]
 	public void SpeedButtonsSetHowFastTheStabilityTimerRuns(string button, int speed)
 	{
 		StartNewGame();

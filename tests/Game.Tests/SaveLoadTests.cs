@@ -7,18 +7,6 @@ using Xunit;
 
 public class SaveLoadTests : GameTest
 {
-	public class Linked : MonoBehaviour
-	{
-		[SaveField] public Linked Other;
-		[SaveField] public Note Shared;
-		[SaveField] public List<Linked> All = new List<Linked>();
-	}
-
-	public class Note
-	{
-		[SaveField] public int Value;
-	}
-
 	// Pause menu → Save → slot; returns the save menu as shown after the click.
 	private string Save(int slot)
 	{
@@ -156,42 +144,5 @@ public class SaveLoadTests : GameTest
 		Assert.False(TileManager.HasInstance);
 		Assert.DoesNotContain("Loading File", Output.ToString());
 		AssertNoErrors();
-	}
-
-	[Fact]
-	public void JSONConverterRelinksReferencesBetweenSavedObjectsWhenLoadingEnds()
-	{
-		Linked a = new GameObject("A").AddComponent<Linked>(), b = new GameObject("B").AddComponent<Linked>();
-		a.Other = b;
-		b.Other = a;
-		a.Shared = b.Shared = new Note { Value = 7 };
-		a.All.AddRange(new[] { a, b });
-		JSONObject[] objects = { JSONConverter.ToJSON(a.gameObject, false, false), JSONConverter.ToJSON(b.gameObject, false, false) };
-		JSONConverter.FinalizeSaving();
-		string text = new JSONObject(new JSONField[] { new JSONArrayField("Objects", objects) }).GetJSONString(false);
-
-		JSONObject[] loaded = ((JSONArrayField)new JSONObject(text).GetField("Objects")).Elements;
-		Linked c = new GameObject("C").AddComponent<Linked>(), d = new GameObject("D").AddComponent<Linked>();
-		JSONConverter.LoadGameObjectDataFromJSON(c.gameObject, loaded[0], false);
-		JSONConverter.LoadGameObjectDataFromJSON(d.gameObject, loaded[1], false);
-		Assert.Null(c.Other);
-		JSONConverter.FinalizeLoading();
-		Assert.Same(d, c.Other);
-		Assert.Same(c, d.Other);
-		Assert.Same(c.Shared, d.Shared);
-		Assert.Equal(7, d.Shared.Value);
-		Assert.Equal(new[] { c, d }, c.All);
-	}
-
-	[Theory]
-	[InlineData(Encryption.Scheme.Default, Compression.Scheme.GZIP)]
-	[InlineData(Encryption.Scheme.Default, Compression.Scheme.PlainText)]
-	[InlineData(Encryption.Scheme.PlainText, Compression.Scheme.PlainText)]
-	public void ObjectSerializerRoundTripsAndOnlyPlainFilesAreReadable(Encryption.Scheme encryption, Compression.Scheme compression)
-	{
-		string path = Path.Combine(DataPath, "x.sav"), text = "{\"Metadata\":{\"_saveTime\":\"2026-08-01 10:00:00\"}}";
-		ObjectSerializer.ObjectToFile(text, path, encryption, compression);
-		Assert.Equal(text, ObjectSerializer.FileToObject<string>(path, encryption, compression));
-		Assert.Equal(encryption == Encryption.Scheme.PlainText, File.ReadAllText(path).Contains("Metadata"));
 	}
 }

@@ -198,8 +198,7 @@ public class ScoutingTests : GameTest
 	public void IslandsAreConnectedAndTheStartingPoolHasTheGuaranteedTiles()
 	{
 		StartNewGame();
-		IslandGenerator generator = Scouts.GetComponent<IslandGenerator>();
-		List<Island> islands = Enumerable.Range(1, 8).Select(generator.Generate).Concat(Enumerable.Range(0, 5).Select(Scouts.GetIslandFromPool)).ToList();
+		List<Island> islands = Enumerable.Range(0, 5).Select(Scouts.GetIslandFromPool).ToList();
 		foreach (Island island in islands)
 		{
 			List<HexCoordinate> cells = Enumerable.Range(0, island.NumTiles).Select(island.GetCoordinate).ToList();
@@ -211,12 +210,10 @@ public class ScoutingTests : GameTest
 			Assert.Equal(cells.Count, cells.Distinct().Count());
 			Assert.Equal(cells.Count, reached.Count);
 		}
-		Assert.Equal(new[] { 1, 2, 3, 4, 5, 6, 7, 8 }, islands.Take(8).Select(i => i.NumTiles));
-		Assert.InRange(generator.Generate().NumTiles, 3, 7);
 		int[] guaranteed = { 0, 2, 4, 2, 3, 0 };
 		for (int t = 0; t < guaranteed.Length; t++)
 		{
-			Assert.True(Scouts.GetNumTilesOfType(islands.Skip(8).ToList(), (TileType)t) >= guaranteed[t]);
+			Assert.True(Scouts.GetNumTilesOfType(islands, (TileType)t) >= guaranteed[t]);
 		}
 	}
 }

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Volume settings, music and sound cues (JOBS §1 A4, §10 J1-J3). Each bank's clip carries the bank's name.
+// Volume settings, music and sound cues. Each bank's clip carries the bank's name.
 public class SoundTests : GameTest
 {
 	private static SoundInstance Playing(string bank)

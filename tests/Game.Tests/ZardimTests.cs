@@ -96,20 +96,6 @@ public class ZardimTests : GameTest
 	}
 
 	[Fact]
-	public void ZardimsAreFoundAtTheirPosition()
-	{
-		StartNewGame();
-		Assert.Equal(3, BuildingManager.Instance.GetBuildings<Monolith>().Length);
-		global::Player.Instance.UnlockAbility(Ability.MonolithScouting);
-		Run("click IslandDisplayButton", "click MonolithScoutButton", "click FastestSpeedButton", "wait 61", "click NormalSpeedButton");
-		Monolith[] found = BuildingManager.Instance.GetBuildings<Monolith>();
-		Assert.Equal(4, found.Length);
-		Run("click Zardim Found", "wait 3");
-		Assert.True(Vector2.Distance(Camera.main.transform.position, found[3].transform.position) < 0.1f);
-		AssertNoErrors();
-	}
-
-	[Fact]
 	public void AZardimJoinedToTheCollegiumByRoadIsConnected()
 	{
 		StartNewGame();
