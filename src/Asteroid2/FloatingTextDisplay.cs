@@ -2,13 +2,15 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-// Short texts ("+10 Matter") that rise from a point of the world and fade out.
 public class FloatingTextDisplay : MonoBehaviour
 {
-	[SerializeField] private GameObject _floatingTextPrefab;
-	[SerializeField] private float _duration = 1.5f;
+	[SerializeField]
+	private GameObject _floatingTextPrefab;
+	[SerializeField]
+	private float _duration = 1.5f;
 	// World units per second
-	[SerializeField] private float _riseSpeed = 0.5f;
+	[SerializeField]
+	private float _riseSpeed = 0.5f;
 
 	private class FloatingText
 	{

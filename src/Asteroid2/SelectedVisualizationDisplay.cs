@@ -1,10 +1,10 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-// Names the visualization currently colouring the map.
 public class SelectedVisualizationDisplay : MonoBehaviour
 {
-	[SerializeField] private Text _nameText;
+	[SerializeField]
+	private Text _nameText;
 
 	public void Show(Visualization visualization)
 	{

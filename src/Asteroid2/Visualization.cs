@@ -1,6 +1,5 @@
 using UnityEngine;
 
-// A way of colouring the map by some metric; VisualizationManager renders the current one each frame.
 public abstract class Visualization
 {
 	private string _name;

@@ -2,16 +2,15 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Analytics;
 
-/// <summary>
-/// State of the current play session: chosen mode, tutorial and game speed. Saved with the game.
-/// </summary>
 public class GameSession : AutoSingletonBehaviour<GameSession>
 {
 	// Time.timeScale for each GameSpeed
 	private static readonly float[] _timeScales = { 0f, 1f, 2f, 4f };
 
-	[SaveField] private GameMode _gameMode = GameMode.Normal;
-	[SaveField] private bool _isShowingTutorial = true;
+	[SaveField]
+	private GameMode _gameMode = GameMode.Normal;
+	[SaveField]
+	private bool _isShowingTutorial = true;
 
 	private GameSpeed _gameSpeed = GameSpeed.Normal;
 	private bool _isNewGame = true;

@@ -1,5 +1,5 @@
 // Exists only for the headless host (not Unity API): the entry points through which host/ and tests/ do what Unity's editor,
-// player loop, input system and screen would do. Contract: notes/headless_host_contract.md.
+// player loop, input system and screen would do.
 using System;
 using System.Collections.Generic;
 using System.IO;

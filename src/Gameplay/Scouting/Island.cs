@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-// A floating island found by scouting: its tiles as parallel lists of coordinates and tile types.
 public class Island : ISavable
 {
 	[SaveField]

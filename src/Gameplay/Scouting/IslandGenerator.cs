@@ -1,12 +1,14 @@
 using UnityEngine;
 
-// Makes random islands for scouting: a connected blob of tiles grown from one hex.
 public class IslandGenerator : MonoBehaviour
 {
-	[SerializeField] private int _minTiles = 3;
-	[SerializeField] private int _maxTiles = 7;
+	[SerializeField]
+	private int _minTiles = 3;
+	[SerializeField]
+	private int _maxTiles = 7;
 	// Each tile is one of these at random; list a type more than once to make it more likely
-	[SerializeField] private TileType[] _tileTypes;
+	[SerializeField]
+	private TileType[] _tileTypes;
 
 	public Island Generate()
 	{

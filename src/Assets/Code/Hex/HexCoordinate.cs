@@ -1,13 +1,12 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-// Pointy-top hex in cube coordinates (X + Y + Z = 0); Z is the row, growing upwards.
 public struct HexCoordinate : ISavable
 {
 	public enum Direction { East, SouthEast, SouthWest, West, NorthWest, NorthEast }
 
-	private const float CellWidth = 1f;
-	private const float RowHeight = 0.5716f;
+	private const float CELL_WIDTH = 1f;
+	private const float ROW_HEIGHT = 0.5716f;
 
 	public static readonly HexCoordinate East = new HexCoordinate(1, -1, 0);
 	public static readonly HexCoordinate SouthEast = new HexCoordinate(1, 0, -1);
@@ -35,8 +34,8 @@ public struct HexCoordinate : ISavable
 
 	public static HexCoordinate FromCartesian(Vector2 cartesian)
 	{
-		float z = cartesian.y / RowHeight;
-		float x = cartesian.x / CellWidth - z * 0.5f;
+		float z = cartesian.y / ROW_HEIGHT;
+		float x = cartesian.x / CELL_WIDTH - z * 0.5f;
 		float y = -x - z;
 
 		int rx = Mathf.RoundToInt(x);
@@ -65,7 +64,7 @@ public struct HexCoordinate : ISavable
 
 	public Vector2 GetCartesian()
 	{
-		return new Vector2((_x + _z * 0.5f) * CellWidth, _z * RowHeight);
+		return new Vector2((_x + _z * 0.5f) * CELL_WIDTH, _z * ROW_HEIGHT);
 	}
 
 	public int DistanceTo(HexCoordinate other)

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-// Grid of width x height hexes around the origin, stored by row (Z) and offset column; enumerates the occupied cells.
 public class HexGrid<T> : IEnumerable
 {
 	private T[,] _cells;

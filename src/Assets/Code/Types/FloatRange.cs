@@ -4,8 +4,10 @@ using UnityEngine;
 [Serializable]
 public struct FloatRange
 {
-	[SerializeField] private float _min;
-	[SerializeField] private float _max;
+	[SerializeField]
+	private float _min;
+	[SerializeField]
+	private float _max;
 
 	public float Min { get { return _min; } }
 	public float Max { get { return _max; } }

@@ -1,12 +1,13 @@
 using System;
 using UnityEngine;
 
-// An inspector-editable (prefab, weight) pair.
 [Serializable]
 public class GameObjectFloatPair
 {
-	[SerializeField] private GameObject _gameObject;
-	[SerializeField] private float _float;
+	[SerializeField]
+	private GameObject _gameObject;
+	[SerializeField]
+	private float _float;
 
 	public GameObject GameObject { get { return _gameObject; } }
 	public float Float { get { return _float; } }

@@ -1,23 +1,29 @@
 using System;
 using UnityEngine;
 
-// A colour as CIE LCh (hue in degrees, chroma, lightness), so blends keep their saturation instead of passing through grey.
 [Serializable]
 public struct HCLColour
 {
-	private const double Xn = 0.95047, Yn = 1.0, Zn = 1.08883, Delta = 6.0 / 29.0;
+	private const double X_N = 0.95047;
+	private const double Y_N = 1.0;
+	private const double Z_N = 1.08883;
+	private const double DELTA = 6.0 / 29.0;
 
-	[SerializeField] private float _hue;
-	[SerializeField] private float _chroma;
-	[SerializeField] private float _lightness;
-	[SerializeField] private float _alpha;
+	[SerializeField]
+	private float _hue;
+	[SerializeField]
+	private float _chroma;
+	[SerializeField]
+	private float _lightness;
+	[SerializeField]
+	private float _alpha;
 
 	public HCLColour(Color colour)
 	{
 		double r = ToLinear(colour.r), g = ToLinear(colour.g), b = ToLinear(colour.b);
-		double fx = LabF((0.4124 * r + 0.3576 * g + 0.1805 * b) / Xn);
-		double fy = LabF((0.2126 * r + 0.7152 * g + 0.0722 * b) / Yn);
-		double fz = LabF((0.0193 * r + 0.1192 * g + 0.9505 * b) / Zn);
+		double fx = LabF((0.4124 * r + 0.3576 * g + 0.1805 * b) / X_N);
+		double fy = LabF((0.2126 * r + 0.7152 * g + 0.0722 * b) / Y_N);
+		double fz = LabF((0.0193 * r + 0.1192 * g + 0.9505 * b) / Z_N);
 		double labA = 500 * (fx - fy);
 		double labB = 200 * (fy - fz);
 		_lightness = (float)(116 * fy - 16);
@@ -44,7 +50,7 @@ public struct HCLColour
 		double fy = (_lightness + 16) / 116.0;
 		double fx = fy + _chroma * Math.Cos(hueRadians) / 500;
 		double fz = fy - _chroma * Math.Sin(hueRadians) / 200;
-		double x = Xn * LabFInverse(fx), y = Yn * LabFInverse(fy), z = Zn * LabFInverse(fz);
+		double x = X_N * LabFInverse(fx), y = Y_N * LabFInverse(fy), z = Z_N * LabFInverse(fz);
 		return new Color(
 			ToSRGB(3.2406 * x - 1.5372 * y - 0.4986 * z),
 			ToSRGB(-0.9689 * x + 1.8758 * y + 0.0415 * z),
@@ -65,11 +71,11 @@ public struct HCLColour
 
 	private static double LabF(double t)
 	{
-		return t > Delta * Delta * Delta ? Math.Cbrt(t) : t / (3 * Delta * Delta) + 4.0 / 29.0;
+		return t > DELTA * DELTA * DELTA ? Math.Cbrt(t) : t / (3 * DELTA * DELTA) + 4.0 / 29.0;
 	}
 
 	private static double LabFInverse(double t)
 	{
-		return t > Delta ? t * t * t : 3 * Delta * Delta * (t - 4.0 / 29.0);
+		return t > DELTA ? t * t * t : 3 * DELTA * DELTA * (t - 4.0 / 29.0);
 	}
 }

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-// A colour as hue, saturation, value (all 0..1) and alpha.
 public struct HSVColour
 {
 	public float H;

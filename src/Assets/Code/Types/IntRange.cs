@@ -4,8 +4,10 @@ using UnityEngine;
 [Serializable]
 public struct IntRange
 {
-	[SerializeField] private int _min;
-	[SerializeField] private int _max;
+	[SerializeField]
+	private int _min;
+	[SerializeField]
+	private int _max;
 
 	public int Min { get { return _min; } }
 

@@ -1,7 +1,6 @@
 using System.Collections;
 using UnityEngine;
 
-// Lets the sprite of a crumbled tile (with whatever was on it) fall away and fade, then removes it.
 public class TileSpriteCrumbler : MonoBehaviour
 {
 	[SerializeField] private float _fallDuration = 2f;

@@ -1,4 +1,3 @@
-// Sound cues (indices of the sound banks in Resources) for UI clicks.
 public static class GameSound
 {
 	public const int ButtonPress = 0;

@@ -5,8 +5,13 @@ using UnityEngine;
 /// </summary>
 public static class Sound
 {
-	public const int DeniedPurchase = 4, SockMonolith = 5;
-	public static class Sfx { public const int ResearchComplete = 6; }
+    public const int DeniedPurchase = 4;
+    public const int SockMonolith = 5;
+
+    public static class Sfx
+    {
+        public const int ResearchComplete = 6;
+    }
 
     /// <summary>
     /// Initializes the sound system. Turns the 'SoundManager' into a 'AutoSingletonBehaviour'.

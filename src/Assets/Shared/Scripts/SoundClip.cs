@@ -1,4 +1,3 @@
-// Sound cues (indices of the sound banks in Resources) for island placement.
 public enum SoundClip
 {
 	Click = 2,

@@ -1,4 +1,3 @@
-// Sound cues (indices of the sound banks in Resources) for the menu music.
 public static class SoundMenuLayer
 {
 	public const int CustomFaketro = 7;

@@ -2,7 +2,6 @@ using System;
 using System.Security.Cryptography;
 using System.Text;
 
-// Save files are scrambled with AES under a key fixed in code: it keeps saves from being edited by hand, it is not security.
 public static class Encryption
 {
 	public enum Scheme

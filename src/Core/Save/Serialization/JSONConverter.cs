@@ -6,9 +6,6 @@ using System.Reflection;
 using Serialization;
 using UnityEngine;
 
-// Converts the [SaveField]s of GameObjects' components, and plain savable values, to JSON and back.
-// Every saved GameObject, component and plain class instance gets an "id"; a reference to an object is written as its id
-// (a plain object is written in full where it is first met) and is re-linked in FinalizeLoading, once every object exists.
 public static class JSONConverter
 {
 	private static Dictionary<object, long> _savedIds = new Dictionary<object, long>(ReferenceEqualityComparer.Instance);

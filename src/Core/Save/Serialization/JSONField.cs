@@ -1,7 +1,6 @@
 using System;
 using System.Text.Json;
 
-// A named JSON value; array items are fields without a name.
 public abstract class JSONField
 {
 	private string _name;

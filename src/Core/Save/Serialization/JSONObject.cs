@@ -6,7 +6,6 @@ using System.Text.Encodings.Web;
 using System.Text.Json;
 using Serialization;
 
-// An ordered list of named JSON fields; parses and writes JSON text.
 public class JSONObject
 {
 	private JSONField[] _fields;

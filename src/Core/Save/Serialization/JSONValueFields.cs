@@ -1,10 +1,8 @@
 using System.Globalization;
 using System.Text.Json;
 
-// The JSON value kinds only the library itself creates and reads; game code uses the global JSON field types.
 namespace Serialization
 {
-	// Keeps the number's text so that a float is read back from its own digits, not through a double.
 	public class JSONNumberField : JSONField
 	{
 		public string Value

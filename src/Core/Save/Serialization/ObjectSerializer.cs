@@ -3,7 +3,6 @@ using System.Globalization;
 using System.IO;
 using System.Text;
 
-// Writes an object's text form (the game writes JSON strings) to a file, compressed and then encrypted as asked, and reads it back.
 public static class ObjectSerializer
 {
 	public static void ObjectToFile(object obj, string path, Encryption.Scheme encryption, Compression.Scheme compression)

@@ -1,10 +1,9 @@
 using UnityEngine;
 
-// The camera that puts the picture on screen: it draws nothing itself but shows the frame the RenderCamera composed,
-// through the image effects on its object (blur, desaturation). UI code converts world points to screen points with it.
 public class EffectsCamera : MonoBehaviour
 {
-	[SerializeField] private Material _blitMaterial;
+	[SerializeField]
+	private Material _blitMaterial;
 
 	private Camera _camera;
 

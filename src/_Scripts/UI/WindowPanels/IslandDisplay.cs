@@ -1,14 +1,18 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-// The scouting panel: one island tool per island in the scouting pool, the pool's fill and the scouting progress.
 public class IslandDisplay : MonoBehaviour
 {
-	[SerializeField] private GameObject _islandToolPrefab;
-	[SerializeField] private Transform _islandToolParent;
-	[SerializeField] private Text _poolText;
-	[SerializeField] private Text _scoutingText;
-	[SerializeField] private Image _scoutingProgressImage;
+	[SerializeField]
+	private GameObject _islandToolPrefab;
+	[SerializeField]
+	private Transform _islandToolParent;
+	[SerializeField]
+	private Text _poolText;
+	[SerializeField]
+	private Text _scoutingText;
+	[SerializeField]
+	private Image _scoutingProgressImage;
 
 	private ChildPool<IslandTool> _islandTools;
 

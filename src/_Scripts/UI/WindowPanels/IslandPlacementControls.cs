@@ -1,11 +1,12 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-// On-screen buttons that rotate the island being placed.
 public class IslandPlacementControls : MonoBehaviour
 {
-	[SerializeField] private Button _rotateLeftButton;
-	[SerializeField] private Button _rotateRightButton;
+	[SerializeField]
+	private Button _rotateLeftButton;
+	[SerializeField]
+	private Button _rotateRightButton;
 
 	private IslandPreview _islandPreview;
 

@@ -2,9 +2,6 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>
-/// A selectable button that can pulse to draw attention, until it is clicked or selected.
-/// </summary>
 public abstract class PulsingSelectableButtonBehaviour : SelectableButtonBehaviour
 {
 	private const float PULSE_RATE = 3f;

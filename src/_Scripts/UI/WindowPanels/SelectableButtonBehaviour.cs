@@ -1,7 +1,3 @@
-/// <summary>
-/// A button that can be shown as selected. Selection is driven by its owner (tools, tabs, speed display),
-/// through 'OnSelected'/'OnDeselected' or 'SetSelected'.
-/// </summary>
 public abstract class SelectableButtonBehaviour : ButtonBehaviour
 {
 	protected bool _isSelected;

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-// Toolbar button that opens and closes the build tools of one building category.
 public class BuildingCategoryButton : PulsingSelectableButtonBehaviour
 {
 	[SerializeField] private BuildingCategory _category;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-// Prefab instances kept under one parent; the first ElementCount are active, the rest wait inactive for reuse.
 public class ChildPool<T> where T : Component
 {
 	private Transform _parentTransform;
@@ -65,7 +64,6 @@ public class ChildPool<T> where T : Component
 		SetElementCount(0);
 	}
 
-	// Awake runs as the clone is made, as in Unity; the element then waits inactive for its first use.
 	private void CreateElement()
 	{
 		GameObject instance = Object.Instantiate(_elementPrefab);

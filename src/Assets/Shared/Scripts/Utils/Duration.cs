@@ -1,6 +1,5 @@
 using UnityEngine;
 
-// A span of time that starts when created (or Reset) and has elapsed once its length has passed, in game or unscaled time.
 public class Duration
 {
 	private float _duration;

@@ -1,7 +1,5 @@
 using UnityEngine;
 
-// Easing curves mapping t in [0, 1] to progress (0 at t = 0, 1 at t = 1; elastic curves overshoot in between).
-// Each EasingType after Linear is a curve family followed by its In, Out and InOut forms.
 public static class Easing
 {
 	public static float Ease(float t, EasingType easingType)

@@ -1,6 +1,5 @@
 using System;
 
-// Masks stored in the enum type itself: member value n is bit (1 << n) of the mask.
 public static class EnumMask
 {
 	public const int Nothing = 0;

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-// A stopwatch towards a duration that must be started and can be paused and resumed.
 public class GameTimer
 {
 	private float _duration;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 
-// Dequeue returns the smallest item according to the comparer at the time of the call, so items' keys may change while queued.
 public class PriorityQueue<T>
 {
 	private List<T> _items = new List<T>();

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-// Items with relative weights; Choose picks one at random in proportion to its weight.
 public class ProbabilitySet<T>
 {
 	private List<T> _items = new List<T>();

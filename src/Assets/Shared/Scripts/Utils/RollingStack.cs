@@ -1,4 +1,3 @@
-// Fixed-capacity stack of the most recent values; pushing onto a full stack drops the oldest. Index 0 is the newest.
 public class RollingStack<T>
 {
 	private T[] _items;

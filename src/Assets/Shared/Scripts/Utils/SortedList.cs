@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 
-// List kept in ascending order by a comparer; equal items keep their insertion order. Resort after the items' keys change.
 public class SortedList<T>
 {
 	private List<T> _items = new List<T>();

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-// Instances grouped by their runtime type, so all instances of a type (and optionally its subtypes) can be fetched.
 public class TypeInstanceCollection<T>
 {
 	private Dictionary<Type, List<T>> _instancesByType = new Dictionary<Type, List<T>>();

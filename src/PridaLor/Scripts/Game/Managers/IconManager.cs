@@ -1,8 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// The icons the UI shows for game concepts.
-/// </summary>
 public class IconManager : SingletonBehaviour<IconManager>
 {
 	[SerializeField] private Sprite _consumerIconSprite;

@@ -1,6 +1,5 @@
 using System;
 
-// A hand-made island in cube coordinates: one entry per tile in each array.
 [Serializable]
 public class IslandData
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-// A hint shown over a tile while placing something (e.g. the matter cost of a discarded tile, a missing service).
 public class PlacementGuideDisplay : MonoBehaviour
 {
 	[SerializeField] private Text _text;

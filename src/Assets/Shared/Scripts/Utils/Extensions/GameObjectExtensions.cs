@@ -2,7 +2,7 @@ using UnityEngine;
 
 public static class GameObjectExtensions
 {
-	// The name without Unity's "(Clone)" suffixes, i.e. the name of the prefab it was instantiated from.
+	// The name without the "(Clone)" suffixes, i.e. the name of the prefab it was instantiated from.
 	public static string GetSanitisedName(this GameObject gameObject)
 	{
 		return gameObject.name.Replace("(Clone)", string.Empty).Trim();

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-// Layout helpers; the screen-space ones assume a screen-space overlay canvas, where world units are screen pixels.
 public static class RectTransformExtensions
 {
 	private static readonly Vector3[] _corners = new Vector3[4];
@@ -24,7 +23,7 @@ public static class RectTransformExtensions
 		rectTransform.localPosition = new Vector3(localPosition.x, y, localPosition.z);
 	}
 
-	// Distance of the left edge from the left anchor (Unity's offsetMin.x), keeping the right edge.
+	// Distance of the left edge from the left anchor (offsetMin.x), keeping the right edge.
 	public static void SetLeftMargin(this RectTransform rectTransform, float margin)
 	{
 		Vector2 sizeDelta = rectTransform.sizeDelta;
@@ -34,7 +33,7 @@ public static class RectTransformExtensions
 		rectTransform.anchoredPosition = new Vector2(anchoredPosition.x + change * (1f - rectTransform.pivot.x), anchoredPosition.y);
 	}
 
-	// Distance of the right edge from the right anchor (Unity's -offsetMax.x), keeping the left edge.
+	// Distance of the right edge from the right anchor (-offsetMax.x), keeping the left edge.
 	public static void SetRightMargin(this RectTransform rectTransform, float margin)
 	{
 		Vector2 sizeDelta = rectTransform.sizeDelta;

@@ -1,4 +1,3 @@
-// Averages over all producers and consumers of one commodity, for the overview panel.
 public class CommodityOverviewData
 {
 	public int _numProducers;

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-// Activates the selected Zardim once it is connected to the Collegium by road.
 public class ActivateMonolithButton : ButtonBehaviour
 {
 	private Monolith _monolith;

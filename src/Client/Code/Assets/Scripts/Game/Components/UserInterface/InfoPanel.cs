@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-// Shows the selected (or hovered) object: name, icon, description, and one page per tab the object allows
-// (the Info page holds the capability section, the Stats page the live stats, the Zardim page the Zardim section).
 public class InfoPanel : MonoBehaviour
 {
 	[SerializeField] private Text _nameText;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-// Lists what the target can do, one row per capability (refreshed every frame, as some capabilities change).
 public class InfoPanelCapabilitySection : InfoPanelSection
 {
 	// Row: a Text for the capability, with a child Image (and Tooltip) for its sprite.

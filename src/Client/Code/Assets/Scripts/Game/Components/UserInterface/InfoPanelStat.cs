@@ -1,6 +1,5 @@
 using UnityEngine;
 
-// One line of the info panel: a name, optionally a value, and optionally a 0..1 proportion or a colour for the value.
 public struct InfoPanelStat
 {
 	private string _name;

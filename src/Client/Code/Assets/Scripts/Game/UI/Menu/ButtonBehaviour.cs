@@ -1,9 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>
-/// Base for a UI button: reacts to clicks of the Button on the same GameObject.
-/// </summary>
 public abstract class ButtonBehaviour : MonoBehaviour
 {
 	protected Button _button;

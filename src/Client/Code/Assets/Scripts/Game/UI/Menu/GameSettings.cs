@@ -2,9 +2,6 @@ using System.Globalization;
 using System.IO;
 using UnityEngine;
 
-/// <summary>
-/// Player settings (volumes), applied to the sound system as they change and kept in a file between runs.
-/// </summary>
 public class GameSettings : AutoSingletonBehaviour<GameSettings>
 {
 	private const string SETTINGS_FILE_NAME = "settings.txt";

@@ -2,9 +2,6 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-/// <summary>
-/// Moves between the menu and the game scene behind a fade to black, and loads saved games into the game scene.
-/// </summary>
 public class SceneLoader : AutoSingletonBehaviour<SceneLoader>
 {
 	public const string MENU_SCENE = "Menu";

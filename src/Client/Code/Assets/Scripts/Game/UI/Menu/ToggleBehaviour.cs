@@ -1,9 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>
-/// Base for a UI toggle: reacts to changes of the Toggle on the same GameObject.
-/// </summary>
 public abstract class ToggleBehaviour : MonoBehaviour
 {
 	protected Toggle _toggle;
