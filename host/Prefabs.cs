@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using UnityEngine.UI.Extensions;
 using static TileType;
 
-// Every prefab the scenes' serialized fields name: tiles (JOBS §12.3), decorations, buildings and Zardims, workers,
+// Every prefab the scenes' serialized fields name: tiles, decorations, buildings and Zardims, workers,
 // the scout, and the UI elements that pools and panels instantiate.
 public static partial class Prefabs
 {
@@ -53,7 +53,7 @@ public static partial class Prefabs
 		Decorations = Array.ConvertAll(DecorationRows, row => HeadlessHost.CreatePrefab(row.Name, g =>
 		{
 			g.layer = Layer.TileTop;
-			g.AddComponent<SpriteRenderer>().sprite = Make.Spr(row.Name);
+			g.AddComponent<SpriteRenderer>().sprite = Make.Sprite(row.Name);
 			g.AddComponent<TileDecoration>().Set("_underHang", row.UnderHang);
 		}));
 		Tiles = Make.Each(TileRows.Length, i => TilePrefab((TileType)i));
@@ -83,11 +83,11 @@ public static partial class Prefabs
 		return HeadlessHost.CreatePrefab(type.ToString(), g =>
 		{
 			g.AddComponent<Tile>().Set("_tileType", type);
-			g.Get<SelectableObject>().Set("_icon", Make.Spr(row.Name), "_displayName", row.Name, "_applicableTabs", Tabs(false));
+			g.Get<SelectableObject>().Set("_icon", Make.Sprite(row.Name), "_displayName", row.Name, "_applicableTabs", Tabs(false));
 			g.Get<Description>().Set("_text", row.Text);
-			GameObject sprite = Make.Go("Sprite", g.transform, typeof(SpriteRenderer));
+			GameObject sprite = Make.GameObject("Sprite", g.transform, typeof(SpriteRenderer));
 			sprite.layer = Layer.Tile;
-			sprite.Get<SpriteRenderer>().sprite = Make.Spr(row.Name);
+			sprite.Get<SpriteRenderer>().sprite = Make.Sprite(row.Name);
 			sprite.AddComponent<TileSprite>().Set("_topSpriteRenderer", Make.Renderer("Top", sprite.transform, Layer.TileTop, row.Name + " Top"));
 			sprite.AddComponent<TileSpriteCrumbler>();
 			if (row.Bundles > 0)
@@ -110,7 +110,7 @@ public static partial class Prefabs
 			g.layer = Layer.Actor;
 			g.AddComponent<Worker>();
 			g.Get<PathFollower>().Set("_moveSpeed", speed);
-			Transform sprite = Make.Go("Sprite", g.transform).transform;
+			Transform sprite = Make.GameObject("Sprite", g.transform).transform;
 			sprite.gameObject.AddComponent<WorkerSprite>().Set(
 				"_workerSprite", Make.Renderer("Worker", sprite, Layer.Actor),
 				"_cartSprite", Make.Renderer("Cart", sprite, Layer.Actor),
@@ -165,20 +165,20 @@ public static partial class Prefabs
 		}, typeof(CanvasGroup), typeof(Tooltip), typeof(Notification));
 		StatusIcon = UiPrefab("Status Icon", g =>
 		{
-			Image icon = Make.Img("Icon", g.transform);
+			Image icon = Make.Image("Icon", g.transform);
 			icon.gameObject.AddComponent<Tooltip>();
 			g.AddComponent<BuildingStatusIconDisplay>().Set("_iconImage", icon);
 		});
 		GameObject dependencyLine = UiPrefab("Dependency Line", g => { }, typeof(UILineRenderer));
 		TechnologyButtonPrefab = ButtonPrefab("Technology Button", "", g => g.Get<TechnologyButton>().Set(
-			"_dependencyLinePrefab", dependencyLine, "_progressFillImage", Make.Img("Progress", g.transform), "_selectedBorderImage", Make.Img("Border", g.transform),
-			"_iconBackgroundImage", Make.Img("Icon Background", g.transform), "_iconImage", Make.Img("Icon", g.transform), "_typeIconImage", Make.Img("Type Icon", g.transform),
+			"_dependencyLinePrefab", dependencyLine, "_progressFillImage", Make.Image("Progress", g.transform), "_selectedBorderImage", Make.Image("Border", g.transform),
+			"_iconBackgroundImage", Make.Image("Icon Background", g.transform), "_iconImage", Make.Image("Icon", g.transform), "_typeIconImage", Make.Image("Type Icon", g.transform),
 			"_nameText", g.GetComponentInChildren<Text>(), "_costText", Make.Label("Cost", g.transform, ""),
 			"_completeColour", new Color(0.4f, 0.8f, 0.4f), "_disabledTextColour", Color.gray, "_typeColours", HostData.TechTypeColours), typeof(TechnologyButton));
 		OverviewTabButton = ButtonPrefab("Overview Tab Button", "", g => { }, typeof(OverviewPanelTabButton));
 		OverviewColumn = UiPrefab("Commodity Column", g =>
 		{
-			Image icon = Make.Img("Icon", g.transform);
+			Image icon = Make.Image("Icon", g.transform);
 			g.Get<CommodityOverviewColoumn>().Set("_image", icon, "_tooltip", icon.gameObject.AddComponent<Tooltip>());
 			foreach (string field in new[] { "_numProducersText", "_numConsumersText", "_avgProductionTimeText", "_avgConsumerWaitTimeText", "_avgWorkerWaitTimeText", "_avgTravelDistanceText", "_avgProducerUptimeText", "_avgConsumerUptimeText" })
 			{
@@ -195,7 +195,7 @@ public static partial class Prefabs
 		BuildingPreviewPrefab = HeadlessHost.CreatePrefab("Building Preview", g => g.AddComponent<BuildingPreview>().Set("_validColour", new Color(1f, 1f, 1f, 0.6f), "_invalidColour", new Color(1f, 0.2f, 0.2f, 0.6f)));
 		GameObject buildTool = ButtonPrefab("Build Tool", "", g =>
 		{
-			g.Get<BuildTool>().Set("_buildingPreviewPrefab", BuildingPreviewPrefab, "_iconImage", Make.Img("Icon", g.transform));
+			g.Get<BuildTool>().Set("_buildingPreviewPrefab", BuildingPreviewPrefab, "_iconImage", Make.Image("Icon", g.transform));
 			g.Get<SelectableObject>().Set("_applicableTabs", Tabs(false));
 		}, typeof(BuildTool), typeof(BuildToolSelectableObject), typeof(Description), typeof(Tooltip));
 		GameObject subcategory = UiPrefab("Building Subcategory", g => g.Get<BuildingSubcategoryDisplay>().Set(
@@ -209,10 +209,10 @@ public static partial class Prefabs
 		}, typeof(IslandTool), typeof(SelectableObject), typeof(Description), typeof(Tooltip));
 		PlacementGuide = UiPrefab("Placement Guide", g =>
 		{
-			g.Get<PlacementGuideDisplay>().Set("_text", Make.Label("Text", g.transform, ""), "_iconImage", Make.Img("Icon", g.transform), "_invalidIcon", Make.Img("Invalid", g.transform));
+			g.Get<PlacementGuideDisplay>().Set("_text", Make.Label("Text", g.transform, ""), "_iconImage", Make.Image("Icon", g.transform), "_invalidIcon", Make.Image("Invalid", g.transform));
 		}, typeof(PlacementGuideDisplay));
 		StatText = UiPrefab("Stat", g => { }, typeof(Text));
 		FloatingText = UiPrefab("Floating Text", g => { }, typeof(Text));
-		CapabilityRow = UiPrefab("Capability", g => Make.Img("Sprite", g.transform).gameObject.AddComponent<Tooltip>(), typeof(Text));
+		CapabilityRow = UiPrefab("Capability", g => Make.Image("Sprite", g.transform).gameObject.AddComponent<Tooltip>(), typeof(Text));
 	}
 }

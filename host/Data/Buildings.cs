@@ -6,7 +6,7 @@ using static TileType;
 using Rule = DepletesNearbyTile.DepletionRule;
 using Mode = RequiresTileForProductivity.Mode;
 
-// Building prefabs (JOBS §12.2) and Zardim prefabs (§12.5): one row each, functional parts added by the helpers below.
+// Building prefabs and Zardim prefabs: one row each, functional parts added by the helpers below.
 public static partial class Prefabs
 {
 	private static readonly (Type Type, BuildingCategory Category, BuildingSubcategory Level, TileType[] On, int Cost, string Text, Action<GameObject> Parts)[] BuildingRows =
@@ -27,8 +27,8 @@ public static partial class Prefabs
 			g.AddComponent<Traversable>();
 			g.Get<ConnectsToRoad>().Set("_fullRoadConnection", true);
 			Transform sprite = AddSprite(g, typeof(RoadSprite)).transform;
-			Func<string, SpriteRenderer[]> six = n => Make.Each(6, i => Make.Renderer(n + i, sprite, 10, n));
-			sprite.GetComponent<RoadSprite>().Set("_roadConnectionSprites", six("Road"), "_buildingConnectionSprites", six("Link"), "_noConnectionSprite", Make.Renderer("Alone", sprite, 10, "Alone"));
+			Func<string, SpriteRenderer[]> six = n => Make.Each(6, i => Make.Renderer(n + i, sprite, Layer.Building, n));
+			sprite.GetComponent<RoadSprite>().Set("_roadConnectionSprites", six("Road"), "_buildingConnectionSprites", six("Link"), "_noConnectionSprite", Make.Renderer("Alone", sprite, Layer.Building, "Alone"));
 		}),
 		(typeof(DustTree), C.Resources, Level1, new[] { DustFields }, 20, "Grows !<Dust>! on Dust Fields, which it slowly uses up.", g =>
 		{
@@ -126,7 +126,7 @@ public static partial class Prefabs
 			g.AddComponent(type);
 			g.Get<Building>().Set("_category", category, "_subcategory", level, "_canBuildOn", EnumMask.Create(on), "_matterCost", cost);
 			g.Get<Description>().Set("_text", text);
-			g.Get<SelectableObject>().Set("_icon", Make.Spr(name), "_applicableTabs", Prefabs.Tabs(typeof(Monolith).IsAssignableFrom(type)));
+			g.Get<SelectableObject>().Set("_icon", Make.Sprite(name), "_applicableTabs", Prefabs.Tabs(typeof(Monolith).IsAssignableFrom(type)));
 			g.AddComponent<ConnectsToRoad>();
 			if (cost > 0)
 			{
@@ -151,15 +151,15 @@ public static partial class Prefabs
 			{
 				g.Get<CommodityProductionBonus>().Set("_commodityType", row.Commodity);
 			}
-			AddSprite(g, typeof(ZardimSprite)).Set("_activeSprite", Make.Spr("Zardim Active"));
+			AddSprite(g, typeof(ZardimSprite)).Set("_activeSprite", Make.Sprite("Zardim Active"));
 		});
 	}
 
 	private static BuildingSprite AddSprite(GameObject building, Type type)
 	{
-		GameObject sprite = Make.Go("Sprite", building.transform, typeof(SpriteRenderer), type);
-		sprite.layer = 10;
-		sprite.Get<SpriteRenderer>().sprite = Make.Spr(building.name);
+		GameObject sprite = Make.GameObject("Sprite", building.transform, typeof(SpriteRenderer), type);
+		sprite.layer = Layer.Building;
+		sprite.Get<SpriteRenderer>().sprite = Make.Sprite(building.name);
 		return sprite.Get<BuildingSprite>().Set("_buildingSpriteRenderer", sprite.Get<SpriteRenderer>());
 	}
 
@@ -167,7 +167,7 @@ public static partial class Prefabs
 	{
 		g.AddComponent<CommodityProducer>().Set("_commodityProduced", commodity, "_productionTime", time);
 		BuildingSprite sprite = AddSprite(g, typeof(CommodityProducerSprite));
-		sprite.Set("_producedCommoditySprite", Make.Renderer("Commodity", sprite.transform, 10),
+		sprite.Set("_producedCommoditySprite", Make.Renderer("Commodity", sprite.transform, Layer.Building),
 			"_growthSpriteAnimation", Make.Animation("Growth", 3),
 			"_productionSpriteAnimation", Make.Animation("Production", 3));
 	}
@@ -190,7 +190,7 @@ public static partial class Prefabs
 	{
 		g.AddComponent<WorkerHome>().Set("_workerPrefab", worker);
 		Consumer(g, food);
-		AddSprite(g, typeof(WorkerHomeSprite)).Set("_workerInSprite", Make.Spr("Worker In"), "_workerOutSprite", Make.Spr("Worker Out"));
+		AddSprite(g, typeof(WorkerHomeSprite)).Set("_workerInSprite", Make.Sprite("Worker In"), "_workerOutSprite", Make.Sprite("Worker Out"));
 	}
 
 	private static void Provider(GameObject g, Service service, int radius)

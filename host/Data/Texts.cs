@@ -3,8 +3,8 @@ using UnityEngine;
 using H = HUDElement;
 using T = TechnologyType;
 
-// Game data of JOBS §12.4 (tech tree), §12.7 (tutorial, advice), §12.8 (tutorial islands), §12.9 (sound banks),
-// §12.10 (build info) and §12.11 (names).
+// Game data: the tech tree, the tutorial and advice texts, the tutorial islands, the sound banks, the build info and the
+// commodity names.
 public static class HostData
 {
 	public static readonly string[] CommodityNames = { "Dust", "Goop", "Minerals", "Fruit", "Refined Dust", "Distilled Goop", "Metal", "Compact Fruit" };

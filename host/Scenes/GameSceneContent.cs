@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityStandardAssets.ImageEffects;
 
-// The game scene (JOBS §0.5): the "Managers" unit, the tech tree, the camera rig, the UI (GameUiContent) and the starting
-// island. Created in this order so that the Awakes that need another object's Awake (0.3 "order!") find it done.
+// The game scene: the "Managers" unit, the tech tree, the camera rig, the UI (GameUiContent) and the starting
+// island. Created in this order so that the Awakes that need another object's Awake find it done.
 public static class GameSceneContent
 {
 	public static void Build()
@@ -18,42 +18,42 @@ public static class GameSceneContent
 
 	private static void AddManagers()
 	{
-		Transform tileParent = Make.Go("TileParent", null).transform;
-		Transform buildingParent = Make.Go("BuildingParent", null).transform;
-		GameObject m = Make.Go("Managers", null, typeof(WorldManager), typeof(Player), typeof(TileManager), typeof(BuildingManager), typeof(WorkerManager),
+		Transform tileParent = Make.GameObject("TileParent", null).transform;
+		Transform buildingParent = Make.GameObject("BuildingParent", null).transform;
+		GameObject managers = Make.GameObject("Managers", null, typeof(WorldManager), typeof(Player), typeof(TileManager), typeof(BuildingManager), typeof(WorkerManager),
 			typeof(RegionManager), typeof(ServiceManager), typeof(Pathfinder), typeof(MonolithManager), typeof(ScoutManager), typeof(IslandGenerator),
 			typeof(LoadedIslandGenerator), typeof(TechManager), typeof(TutorialManager), typeof(TutorialStepsManager), typeof(KingdomHistoryManager),
 			typeof(MusicManager), typeof(NameManager), typeof(IconManager), typeof(PlayerInput));
-		m.Get<TileManager>().Set("_tilePrefabs", Prefabs.Tiles, "_tileDecorationPrefabs", Prefabs.Decorations, "_tileParent", tileParent);
-		m.Get<BuildingManager>().Set("_buildingPrefabs", Prefabs.Buildings, "_initialAvailableBuildings", new GameObject[0], "_buildingParent", buildingParent);
-		m.Get<WorkerManager>().Set("_workerPrefab", Prefabs.WorkerPrefab, "_advancedworkerPrefab", Prefabs.AdvancedWorkerPrefab);
-		m.Get<MonolithManager>().Set("_monolithPrefabs", Prefabs.Monoliths.GetRange(0, 10), "_numMonolithsRequired", 10, "_numStartingMonoliths", 3,
+		managers.Get<TileManager>().Set("_tilePrefabs", Prefabs.Tiles, "_tileDecorationPrefabs", Prefabs.Decorations, "_tileParent", tileParent);
+		managers.Get<BuildingManager>().Set("_buildingPrefabs", Prefabs.Buildings, "_initialAvailableBuildings", new GameObject[0], "_buildingParent", buildingParent);
+		managers.Get<WorkerManager>().Set("_workerPrefab", Prefabs.WorkerPrefab, "_advancedworkerPrefab", Prefabs.AdvancedWorkerPrefab);
+		managers.Get<MonolithManager>().Set("_monolithPrefabs", Prefabs.Monoliths.GetRange(0, 10), "_numMonolithsRequired", 10, "_numStartingMonoliths", 3,
 			"_monolithDistanceFromLand", new IntRange(3, 6), "_minutesOfStability", 20f, "_notificationPercentages", new[] { 0.5f, 0.25f, 0.1f });
-		m.Get<ScoutManager>().Set("_scoutPrefab", Prefabs.ScoutPrefab, "_scoutingTime", 60f, "_scoutingTimeIncrease", 15f, "_specialScoutingTime", new[] { 90f, 240f },
+		managers.Get<ScoutManager>().Set("_scoutPrefab", Prefabs.ScoutPrefab, "_scoutingTime", 60f, "_scoutingTimeIncrease", 15f, "_specialScoutingTime", new[] { 90f, 240f },
 			"_guaranteedStartingTileCounts", new[] { 0, 2, 4, 2, 3, 0 });
-		m.Get<IslandGenerator>().Set("_tileTypes", new[] { TileType.Plains, TileType.Plains, TileType.Plains, TileType.Pasture, TileType.Pasture,
+		managers.Get<IslandGenerator>().Set("_tileTypes", new[] { TileType.Plains, TileType.Plains, TileType.Plains, TileType.Pasture, TileType.Pasture,
 			TileType.DustFields, TileType.DustFields, TileType.Mountains, TileType.Forest, TileType.Forest });
-		m.Get<LoadedIslandGenerator>().Set("_islandData", Array.ConvertAll(HostData.TutorialIslands, IslandDataOf));
-		m.Get<TutorialManager>().Set("_adviceText", HostData.Advice, "_scienceExplanationText", HostData.ScienceExplanation, "_UnlockedWhenSkipping",
+		managers.Get<LoadedIslandGenerator>().Set("_islandData", Array.ConvertAll(HostData.TutorialIslands, IslandDataOf));
+		managers.Get<TutorialManager>().Set("_adviceText", HostData.Advice, "_scienceExplanationText", HostData.ScienceExplanation, "_UnlockedWhenSkipping",
 			Array.ConvertAll(new[] { typeof(DustTree), typeof(GoopTree), typeof(MineralTree), typeof(FruitTree), typeof(House), typeof(Alchemist) }, Prefabs.Find));
-		m.Get<TutorialStepsManager>().Set("TutorialStepList", Array.ConvertAll(HostData.TutorialSteps, step => new TutorialStepsManager.TutorialStepClass
+		managers.Get<TutorialStepsManager>().Set("TutorialStepList", Array.ConvertAll(HostData.TutorialSteps, step => new TutorialStepsManager.TutorialStepClass
 		{
 			message = step.Message,
 			HUDEnabled = step.Hud ?? new HUDElement[0],
 			BuildingCategoryEnabled = step.Categories ?? new BuildingCategory[0],
 			UnlockedBuildings = Array.ConvertAll(step.Buildings ?? new Type[0], Prefabs.Find),
 		}));
-		m.Get<MusicManager>().Set("_isPlaying", true, "_secondsBetweenJaunts", 60, "_musicDaytimeBank", GameSetup.Bank("MusicDaytime", 90f),
+		managers.Get<MusicManager>().Set("_isPlaying", true, "_secondsBetweenJaunts", 60, "_musicDaytimeBank", GameSetup.Bank("MusicDaytime", 90f),
 			"_musicWindsweptBank", GameSetup.Bank("MusicWindswept", 90f), "_musicCrumblingBank", GameSetup.Bank("MusicCrumbling", 90f), "_ambienceBank", GameSetup.Bank("Ambience", 60f));
-		m.Get<NameManager>().Set("_commodityNames", HostData.CommodityNames);
-		m.Get<IconManager>().Set("_consumerIconSprite", Make.Spr("Consumer"), "_producerIconSprite", Make.Spr("Producer"), "_matterIconSprite", Make.Spr("Matter"),
-			"_questionMarkIconSprite", Make.Spr("Question Mark"), "_scienceIconSprite", Make.Spr("Science"), "_destroyToolMouseCursorSprite", new Texture2D(32, 32),
+		managers.Get<NameManager>().Set("_commodityNames", HostData.CommodityNames);
+		managers.Get<IconManager>().Set("_consumerIconSprite", Make.Sprite("Consumer"), "_producerIconSprite", Make.Sprite("Producer"), "_matterIconSprite", Make.Sprite("Matter"),
+			"_questionMarkIconSprite", Make.Sprite("Question Mark"), "_scienceIconSprite", Make.Sprite("Science"), "_destroyToolMouseCursorSprite", new Texture2D(32, 32),
 			"_commoditySprites", Icons<Commodity>(), "_serviceSprites", Icons<Service>(), "_technologyTypeSprites", Icons<TechnologyType>(), "_tileIconSprites", Icons<TileType>());
 	}
 
 	private static Sprite[] Icons<T>() where T : struct, Enum
 	{
-		return Array.ConvertAll(Enum.GetNames(typeof(T)), Make.Spr);
+		return Array.ConvertAll(Enum.GetNames(typeof(T)), Make.Sprite);
 	}
 
 	private static IslandData IslandDataOf(int[] tiles)
@@ -64,11 +64,11 @@ public static class GameSceneContent
 
 	private static void AddTechTree()
 	{
-		GameObject tree = Make.Go("TechTree", null, typeof(TechTree));
+		GameObject tree = Make.GameObject("TechTree", null, typeof(TechTree));
 		Dictionary<string, Technology> made = new Dictionary<string, Technology>();
 		foreach (var row in HostData.Technologies)
 		{
-			GameObject go = Make.Go(row.Name, tree.transform, typeof(Technology));
+			GameObject go = Make.GameObject(row.Name, tree.transform, typeof(Technology));
 			go.transform.localPosition = new Vector3(0.15f + 0.8f * row.Column, -0.75f * row.Row, 0f);
 			Technology tech = go.Get<Technology>();
 			Technology[] needs = Array.ConvertAll(row.Needs ?? new string[0], n => made[n]);
@@ -100,13 +100,13 @@ public static class GameSceneContent
 
 	private static void AddCameraRig()
 	{
-		GameObject rig = Make.Go("GameCamera", null, typeof(GameCamera), typeof(CameraMousePan), typeof(CameraMouseWheelZoom));
+		GameObject rig = Make.GameObject("GameCamera", null, typeof(GameCamera), typeof(CameraMousePan), typeof(CameraMouseWheelZoom));
 		rig.transform.position = new Vector3(0f, 0f, -10f);
 		rig.Get<CameraMousePan>().Set("_keyboardPanSpeed", 2f, "_edgeScrollSpeed", 10f, "_edgeScrollMargin", 10f);
-		GameObject render = Make.Go("RenderCamera", rig.transform, typeof(Camera), typeof(RenderCamera), typeof(OverlayRenderer));
+		GameObject render = Make.GameObject("RenderCamera", rig.transform, typeof(Camera), typeof(RenderCamera), typeof(OverlayRenderer));
 		render.Get<RenderCamera>().Set("_stencilShader", Shader.Find("Stencil"));
-		Make.Go("Background", render.transform, typeof(MeshRenderer), typeof(BackgroundLayer)).Get<MeshRenderer>().Set("_material", new Material(Shader.Find("Clouds")));
-		GameObject effects = Make.Go("EffectsCamera", rig.transform, typeof(Camera), typeof(EffectsCamera), typeof(BlurOptimized), typeof(DesaturationFilter));
+		Make.GameObject("Background", render.transform, typeof(MeshRenderer), typeof(BackgroundLayer)).Get<MeshRenderer>().Set("_material", new Material(Shader.Find("Clouds")));
+		GameObject effects = Make.GameObject("EffectsCamera", rig.transform, typeof(Camera), typeof(EffectsCamera), typeof(BlurOptimized), typeof(DesaturationFilter));
 		effects.Get<EffectsCamera>().Set("_blitMaterial", new Material(Shader.Find("Composite")));
 		effects.Get<DesaturationFilter>().Set("_blitMaterial", new Material(Shader.Find("Desaturate")));
 	}

@@ -2,15 +2,15 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 
-// UIManager with VisualizationManager, and its Canvas: HUD, tooltip, popups and the tutorial panel (JOBS §0.5).
+// UIManager with VisualizationManager, and its Canvas: HUD, tooltip, popups and the tutorial panel.
 public static class GameUiContent
 {
 	private static readonly Color[] ServiceColours = { new Color(0.3f, 0.6f, 1f), new Color(0.6f, 0.4f, 0.2f), new Color(0.6f, 0.9f, 1f), new Color(1f, 0.9f, 0.3f) };
 
 	public static void Build()
 	{
-		GameObject ui = Make.Go("UIManager", null, typeof(UIManager), typeof(VisualizationManager));
-		Make.Go("PathDisplay", ui.transform, typeof(PathDisplay)).Get<PathDisplay>().Set("_pathSegmentPrefab", Prefabs.PathSegment);
+		GameObject ui = Make.GameObject("UIManager", null, typeof(UIManager), typeof(VisualizationManager));
+		Make.GameObject("PathDisplay", ui.transform, typeof(PathDisplay)).Get<PathDisplay>().Set("_pathSegmentPrefab", Prefabs.PathSegment);
 		SpriteRenderer selector = Make.Renderer("TileSelector", ui.transform, Layer.TileTop, "Tile Selector");
 		Transform canvas = Make.Ui("Canvas", ui.transform, typeof(Canvas)).transform;
 		((RectTransform)canvas).sizeDelta = new Vector2(Screen.width, Screen.height);
@@ -21,22 +21,22 @@ public static class GameUiContent
 		Transform toolbar = Make.Ui("Toolbar", hud, typeof(ToolbarDisplay)).transform;
 		foreach (BuildingCategory category in Enum.GetValues(typeof(BuildingCategory)))
 		{
-			Make.Btn(category + "Button", toolbar, category.ToString(), typeof(BuildingCategoryButton), typeof(Tooltip)).Get<BuildingCategoryButton>().Set("_category", category);
+			Make.Button(category + "Button", toolbar, category.ToString(), typeof(BuildingCategoryButton), typeof(Tooltip)).Get<BuildingCategoryButton>().Set("_category", category);
 		}
-		GameObject road = Make.Btn("RoadTool", toolbar, "Road", typeof(BuildTool), typeof(BuildToolSelectableObject), typeof(Description), typeof(Tooltip));
-		road.Get<BuildTool>().Set("_buildingPreviewPrefab", Prefabs.BuildingPreviewPrefab, "_iconImage", Make.Img("Icon", road.transform));
+		GameObject road = Make.Button("RoadTool", toolbar, "Road", typeof(BuildTool), typeof(BuildToolSelectableObject), typeof(Description), typeof(Tooltip));
+		road.Get<BuildTool>().Set("_buildingPreviewPrefab", Prefabs.BuildingPreviewPrefab, "_iconImage", Make.Image("Icon", road.transform));
 		road.Get<SelectableObject>().Set("_applicableTabs", Prefabs.Tabs(false));
-		GameObject destroy = Make.Btn("DestroyTool", toolbar, "Destroy", typeof(DestroyTool), typeof(SelectableObject), typeof(Description), typeof(Tooltip));
+		GameObject destroy = Make.Button("DestroyTool", toolbar, "Destroy", typeof(DestroyTool), typeof(SelectableObject), typeof(Description), typeof(Tooltip));
 		destroy.Get<Description>().Set("_text", "Destroys a building and refunds half of its cost. The Collegium and Zardims cannot be destroyed.");
 		destroy.Get<Tooltip>().Set("_text", "Destroy buildings");
-		destroy.Get<SelectableObject>().Set("_icon", Make.Spr("Destroy"), "_applicableTabs", EnumMask.Create(InfoPanelTabType.Info));
-		hudElements[(int)HUDElement.IslandTools] = Make.Btn("IslandDisplayButton", toolbar, "Islands", typeof(IslandDisplayButton), typeof(Tooltip));
+		destroy.Get<SelectableObject>().Set("_icon", Make.Sprite("Destroy"), "_applicableTabs", EnumMask.Create(InfoPanelTabType.Info));
+		hudElements[(int)HUDElement.IslandTools] = Make.Button("IslandDisplayButton", toolbar, "Islands", typeof(IslandDisplayButton), typeof(Tooltip));
 		toolbar.GetComponent<ToolbarDisplay>().Set("_buildingCategoryPrefab", Prefabs.BuildingCategoryPrefab, "_buildingCategoryParent", Make.Ui("Categories", toolbar), "_roadTool", road);
 		hudElements[(int)HUDElement.RoadTool] = road;
 		hudElements[(int)HUDElement.DestroyTool] = destroy;
 
 		GameObject resources = Make.Ui("ResourceDisplay", hud, typeof(ResourceDisplay));
-		Image matterIcon = Make.Img("MatterIcon", resources.transform);
+		Image matterIcon = Make.Image("MatterIcon", resources.transform);
 		GameObject workers = Make.Ui("WorkerDisplay", resources.transform);
 		resources.Get<ResourceDisplay>().Set("_matterText", Make.Label("MatterText", resources.transform, ""), "_workerText", Make.Label("WorkerText", workers.transform, ""),
 			"_matterIcon", matterIcon, "_matterTooltip", matterIcon.gameObject.AddComponent<Tooltip>(), "_workerDisplay", workers);
@@ -46,15 +46,15 @@ public static class GameUiContent
 		GameObject speeds = Make.Ui("SpeedControls", hud);
 		foreach (GameSpeed speed in Enum.GetValues(typeof(GameSpeed)))
 		{
-			Make.Btn(speed + "SpeedButton", speeds.transform, speed.ToString(), typeof(SetGameSpeedButton)).Get<SetGameSpeedButton>().Set("_gameSpeed", speed);
+			Make.Button(speed + "SpeedButton", speeds.transform, speed.ToString(), typeof(SetGameSpeedButton)).Get<SetGameSpeedButton>().Set("_gameSpeed", speed);
 		}
 		hudElements[(int)HUDElement.SpeedControls] = speeds;
-		GameObject monoliths = Make.Btn("MonolithDisplayButton", hud, "", typeof(MonolithDisplayButton), typeof(Tooltip));
-		monoliths.Get<MonolithDisplayButton>().Set("_fillImage", Make.Img("Fill", monoliths.transform), "_numMonolithsText", monoliths.GetComponentInChildren<Text>());
+		GameObject monoliths = Make.Button("MonolithDisplayButton", hud, "", typeof(MonolithDisplayButton), typeof(Tooltip));
+		monoliths.Get<MonolithDisplayButton>().Set("_fillImage", Make.Image("Fill", monoliths.transform), "_numMonolithsText", monoliths.GetComponentInChildren<Text>());
 		hudElements[(int)HUDElement.MonolithDisplay] = monoliths;
-		hudElements[(int)HUDElement.Overview] = Make.Btn("OverviewButton", hud, "Overview", typeof(OpenOverviewPanelButton));
+		hudElements[(int)HUDElement.Overview] = Make.Button("OverviewButton", hud, "Overview", typeof(OpenOverviewPanelButton));
 		GameObject advisor = Make.Ui("Advisor", hud);
-		Make.Btn("AdvisorButton", advisor.transform, "Help", typeof(OpenAdvisorPanelButton));
+		Make.Button("AdvisorButton", advisor.transform, "Help", typeof(OpenAdvisorPanelButton));
 		hudElements[(int)HUDElement.Advisor] = advisor;
 		GameObject visualizations = Make.Ui("Visualizations", hud);
 		Make.Ui("VisualizationDropdown", visualizations.transform, typeof(Dropdown), typeof(VisualizationDropdown));
@@ -79,7 +79,7 @@ public static class GameUiContent
 
 		AddPopups(Make.Ui("Popups", canvas).transform);
 		// The scene's click list joins the advisor button to AdvisorPanel.Show, which no script calls.
-		Make.Btn("AdvisorPanelButton", advisor.transform, "Advisor").Get<Button>().onClick.AddListener(canvas.GetComponentInChildren<AdvisorPanel>(true).Show);
+		Make.Button("AdvisorPanelButton", advisor.transform, "Advisor").Get<Button>().onClick.AddListener(canvas.GetComponentInChildren<AdvisorPanel>(true).Show);
 		AddTutorialPanel(canvas);
 
 		ui.Get<UIManager>().Set("_hudParent", hud, "_placementGuideDisplayPrefab", Prefabs.PlacementGuide, "_tileSelector", selector,
@@ -96,8 +96,8 @@ public static class GameUiContent
 
 	private static GameObject AddTechTreeButton(string name, Transform parent, bool onPanel)
 	{
-		GameObject button = Make.Btn(name, parent, "Tech Tree", typeof(TechTreeDisplay), typeof(Tooltip));
-		button.Get<TechTreeDisplay>().Set("_isOnTechTreePanel", onPanel, "_fillImage", Make.Img("Fill", button.transform), "_iconImage", Make.Img("Icon", button.transform));
+		GameObject button = Make.Button(name, parent, "Tech Tree", typeof(TechTreeDisplay), typeof(Tooltip));
+		button.Get<TechTreeDisplay>().Set("_isOnTechTreePanel", onPanel, "_fillImage", Make.Image("Fill", button.transform), "_iconImage", Make.Image("Icon", button.transform));
 		return button;
 	}
 
@@ -105,11 +105,11 @@ public static class GameUiContent
 	{
 		GameObject panel = Make.Ui("InfoPanel", hud, typeof(InfoPanel));
 		Text name = Make.Label("Name", panel.transform, "");
-		Image icon = Make.Img("Icon", panel.transform);
+		Image icon = Make.Image("Icon", panel.transform);
 		Text description = Make.Label("Description", panel.transform, "");
 		foreach (InfoPanelTabType tab in Enum.GetValues(typeof(InfoPanelTabType)))
 		{
-			Make.Btn(tab + "TabButton", panel.transform, tab.ToString(), typeof(InfoPanelTabButton));
+			Make.Button(tab + "TabButton", panel.transform, tab.ToString(), typeof(InfoPanelTabButton));
 		}
 		GameObject[] pages = Array.ConvertAll(Enum.GetNames(typeof(InfoPanelTabType)), tab => Make.Ui(tab + "Page", panel.transform));
 		AddCapabilitySection(pages[0].transform);
@@ -120,7 +120,7 @@ public static class GameUiContent
 		zardim.Get<InfoPanelZardimSection>().Set("_bonusText", Make.Label("Bonus", zardim.transform, ""),
 			"_bonusNumbers", Array.ConvertAll(Enum.GetNames(typeof(MonolithBonusLevel)), level => Make.Label(level + "Bonus", zardim.transform, "")),
 			"_bonusLockText", Make.Label("LockedBonus", zardim.transform, ""), "_activeDisplay", active, "_inactiveDisplay", inactive,
-			"_button", Make.Btn("ActivateZardimButton", inactive.transform, "Activate", typeof(ActivateMonolithButton)));
+			"_button", Make.Button("ActivateZardimButton", inactive.transform, "Activate", typeof(ActivateMonolithButton)));
 		panel.Get<InfoPanel>().Set("_nameText", name, "_iconImage", icon, "_descriptionText", description, "_tabPages", pages,
 			"_statPrefab", Prefabs.StatText, "_statParent", pages[1].transform);
 		return panel;
@@ -134,23 +134,23 @@ public static class GameUiContent
 	private static void AddIslandDisplay(Transform hud)
 	{
 		GameObject display = Make.Ui("IslandDisplay", hud, typeof(IslandDisplay));
-		Image progress = Make.Img("ScoutingProgress", display.transform);
+		Image progress = Make.Image("ScoutingProgress", display.transform);
 		display.Get<IslandDisplay>().Set("_islandToolPrefab", Prefabs.IslandToolPrefab, "_islandToolParent", Make.Ui("Islands", display.transform),
 			"_poolText", Make.Label("Pool", display.transform, ""), "_scoutingText", Make.Label("Scouting", display.transform, ""), "_scoutingProgressImage", progress);
-		Make.Btn("QuickScoutButton", display.transform, "Quick Scouting", typeof(QuickScoutButton));
-		Make.Btn("SingleTileScoutButton", display.transform, "Scout a Tile", typeof(SingleTileScoutButton));
-		Make.Btn("MonolithScoutButton", display.transform, "Scout a Zardim", typeof(MonolithScoutButton));
-		GameObject pause = Make.Btn("SpecialScoutingPauseButton", display.transform, "", typeof(SpecialScoutingPauseButton));
-		pause.Get<SpecialScoutingPauseButton>().Set("_playSprite", Make.Spr("Play"), "_pauseSprite", Make.Spr("Pause"), "_myImage", pause.Get<Image>());
+		Make.Button("QuickScoutButton", display.transform, "Quick Scouting", typeof(QuickScoutButton));
+		Make.Button("SingleTileScoutButton", display.transform, "Scout a Tile", typeof(SingleTileScoutButton));
+		Make.Button("MonolithScoutButton", display.transform, "Scout a Zardim", typeof(MonolithScoutButton));
+		GameObject pause = Make.Button("SpecialScoutingPauseButton", display.transform, "", typeof(SpecialScoutingPauseButton));
+		pause.Get<SpecialScoutingPauseButton>().Set("_playSprite", Make.Sprite("Play"), "_pauseSprite", Make.Sprite("Pause"), "_myImage", pause.Get<Image>());
 		GameObject controls = Make.Ui("IslandPlacementControls", hud, typeof(IslandPlacementControls));
-		controls.Get<IslandPlacementControls>().Set("_rotateLeftButton", Make.Btn("RotateLeftButton", controls.transform, "Rotate Left"),
-			"_rotateRightButton", Make.Btn("RotateRightButton", controls.transform, "Rotate Right"));
+		controls.Get<IslandPlacementControls>().Set("_rotateLeftButton", Make.Button("RotateLeftButton", controls.transform, "Rotate Left"),
+			"_rotateRightButton", Make.Button("RotateRightButton", controls.transform, "Rotate Right"));
 	}
 
 	private static Transform AddPopup(Transform parent, string name, Type type)
 	{
 		Transform panel = Make.Ui(name, parent, type).transform;
-		Make.Btn("CloseButton", panel, "Close", typeof(HidePopupPanelButton));
+		Make.Button("CloseButton", panel, "Close", typeof(HidePopupPanelButton));
 		return panel;
 	}
 
@@ -167,8 +167,8 @@ public static class GameUiContent
 		foreach (TechnologyType type in Enum.GetValues(typeof(TechnologyType)))
 		{
 			GameObject key = Make.Ui(type + "Key", tree, typeof(TechTreeKeyItem));
-			key.Get<TechTreeKeyItem>().Set("_techType", type, "_typeName", Make.Label("Name", key.transform, ""), "_colorImage", Make.Img("Colour", key.transform),
-				"_typeIconImage", Make.Img("Icon", key.transform), "_techColors", HostData.TechTypeColours);
+			key.Get<TechTreeKeyItem>().Set("_techType", type, "_typeName", Make.Label("Name", key.transform, ""), "_colorImage", Make.Image("Colour", key.transform),
+				"_typeIconImage", Make.Image("Icon", key.transform), "_techColors", HostData.TechTypeColours);
 		}
 		AddTechTreeButton("CurrentResearchButton", tree, true);
 
@@ -185,20 +185,20 @@ public static class GameUiContent
 			"_tabs", new[] { workersTab, commoditiesTab });
 
 		Transform research = AddPopup(popups, "ResearchCompletePanel", typeof(ResearchCompletePanel));
-		research.GetComponent<ResearchCompletePanel>().Set("_researchIcon", Make.Img("Icon", research), "_researchName", Make.Label("Name", research, ""),
+		research.GetComponent<ResearchCompletePanel>().Set("_researchIcon", Make.Image("Icon", research), "_researchName", Make.Label("Name", research, ""),
 			"_researchDescription", Make.Label("Description", research, ""));
-		Make.Btn("OpenTechTreeButton", research, "Tech Tree", typeof(ResearchCompleteButton));
+		Make.Button("OpenTechTreeButton", research, "Tech Tree", typeof(ResearchCompleteButton));
 
 		Transform advisor = AddPopup(popups, "AdvisorPanel", typeof(AdvisorPanel));
 		Transform zardims = Make.Ui("Zardims", advisor).transform;
 		GameObject bar = Make.Ui("StabilityBar", zardims, typeof(Slider), typeof(MonolithStabilityBar));
-		bar.Get<MonolithStabilityBar>().Set("_fillImage", Make.Img("Fill", bar.transform), "_timeText", Make.Label("Time", bar.transform, ""));
+		bar.Get<MonolithStabilityBar>().Set("_fillImage", Make.Image("Fill", bar.transform), "_timeText", Make.Label("Time", bar.transform, ""));
 		advisor.GetComponent<AdvisorPanel>().Set("_adviceText", Make.Label("Advice", advisor, ""), "_crumbleTimerText", Make.Label("CrumbleTimer", zardims, ""),
 			"_connectedMonolithsText", Make.Label("ActivatedZardims", zardims, ""), "_monolithParent", zardims);
 
 		GameObject dialog = Make.Ui("ChoiceDialog", popups, typeof(ChoiceDialog));
 		dialog.Get<ChoiceDialog>().Set("_messageText", Make.Label("Message", dialog.transform, ""),
-			"_buttonText", Make.Btn("CloseButton", dialog.transform, "", typeof(HidePopupPanelButton)).GetComponentInChildren<Text>());
+			"_buttonText", Make.Button("CloseButton", dialog.transform, "", typeof(HidePopupPanelButton)).GetComponentInChildren<Text>());
 	}
 
 	// The scene's end-edit lists join the two fields to the panel's setters.
@@ -216,11 +216,11 @@ public static class GameUiContent
 	{
 		GameObject container = Make.Ui("TutorialContainer", canvas);
 		GameObject panel = Make.Ui("TutorialPanel", container.transform, typeof(TutorialPanel));
-		Make.Btn("CloseTutorialButton", panel.transform, "Continue", typeof(HideTutorialPanelButton));
+		Make.Button("CloseTutorialButton", panel.transform, "Continue", typeof(HideTutorialPanelButton));
 		panel.Get<TutorialPanel>().Set("_hightlightImage", Make.Ui("Highlight", container.transform, typeof(Image)).transform, "_tutorialText", Make.Label("TutorialText", panel.transform, ""),
-			"_tutImage", Make.Img("Image", panel.transform), "_defaultSprite", Make.Spr("Advisor"),
-			"_prevButton", Make.Btn("PreviousPageButton", panel.transform, "Previous", typeof(TutorialPageButton)),
-			"_nextButton", Make.Btn("NextPageButton", panel.transform, "Next", typeof(TutorialPageButton)));
+			"_tutImage", Make.Image("Image", panel.transform), "_defaultSprite", Make.Sprite("Advisor"),
+			"_prevButton", Make.Button("PreviousPageButton", panel.transform, "Previous", typeof(TutorialPageButton)),
+			"_nextButton", Make.Button("NextPageButton", panel.transform, "Next", typeof(TutorialPageButton)));
 		container.SetActive(false);
 	}
 }

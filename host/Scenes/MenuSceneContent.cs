@@ -3,41 +3,41 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
-// The menu scene (JOBS §0.5): MenuManager (kept across scenes) with its EventSystem and one Menu per MenuType, and MenuScene.
+// The menu scene: MenuManager (kept across scenes) with its EventSystem and one Menu per MenuType, and MenuScene.
 public static class MenuSceneContent
 {
 	public static void Build()
 	{
-		GameObject manager = Make.Go("MenuManager", null, typeof(MenuManager));
-		Make.Go("EventSystem", manager.transform, typeof(EventSystem));
+		GameObject manager = Make.GameObject("MenuManager", null, typeof(MenuManager));
+		Make.GameObject("EventSystem", manager.transform, typeof(EventSystem));
 		Transform canvas = Make.Ui("MenuCanvas", manager.transform, typeof(Canvas)).transform;
-		Image fade = Make.Img("ScreenFade", canvas);
+		Image fade = Make.Image("ScreenFade", canvas);
 		fade.color = new Color(0f, 0f, 0f, 0f);
 		manager.Get<MenuManager>().Set("_screenFadeImage", fade);
 
 		Transform main = AddMenu(canvas, "MainMenu", typeof(MainMenu), MenuType.MainMenu, "Floating Islands");
 		main.GetComponent<MainMenu>().Set("_versionText", Make.Label("VersionText", main, ""));
-		Make.Btn("NewGameButton", main, "New Game", typeof(StartNewGameButton));
-		Make.Btn("SandboxButton", main, "Sandbox", typeof(StartSandboxGameButton));
+		Make.Button("NewGameButton", main, "New Game", typeof(StartNewGameButton));
+		Make.Button("SandboxButton", main, "Sandbox", typeof(StartSandboxGameButton));
 		GameObject toggle = Make.Ui("TutorialToggle", main, typeof(Toggle), typeof(TutorialToggle));
 		toggle.Get<Toggle>().Set("_isOn", true);
 		Make.Label("Text", toggle.transform, "Tutorial");
 		ShowMenu(main, "LoadButton", "Load Game", MenuType.LoadMenu);
 		ShowMenu(main, "OptionsButton", "Options", MenuType.OptionsMenu);
-		Make.Btn("AboutButton", main, "About", typeof(AboutButton));
-		Make.Btn("CreditsButton", main, "Credits", typeof(CreditsButton));
-		Make.Btn("FeedbackButton", main, "Give Feedback", typeof(GiveFeedbackButton));
-		Make.Btn("MailingListButton", main, "Join Mailing List", typeof(JoinMailingListButton));
-		Make.Btn("IWouldBuyThisButton", main, "I Would Buy This", typeof(IWouldBuyThisButton));
-		Make.Btn("QuitButton", main, "Quit", typeof(QuitGameButton));
+		Make.Button("AboutButton", main, "About", typeof(AboutButton));
+		Make.Button("CreditsButton", main, "Credits", typeof(CreditsButton));
+		Make.Button("FeedbackButton", main, "Give Feedback", typeof(GiveFeedbackButton));
+		Make.Button("MailingListButton", main, "Join Mailing List", typeof(JoinMailingListButton));
+		Make.Button("IWouldBuyThisButton", main, "I Would Buy This", typeof(IWouldBuyThisButton));
+		Make.Button("QuitButton", main, "Quit", typeof(QuitGameButton));
 
 		Transform pause = AddMenu(canvas, "PauseMenu", typeof(Menu), MenuType.PauseMenu, "Paused");
-		Make.Btn("ResumeButton", pause, "Resume", typeof(HideMenuButton));
+		Make.Button("ResumeButton", pause, "Resume", typeof(HideMenuButton));
 		ShowMenu(pause, "SaveButton", "Save Game", MenuType.SaveMenu);
 		ShowMenu(pause, "LoadButton", "Load Game", MenuType.LoadMenu);
 		ShowMenu(pause, "OptionsButton", "Options", MenuType.OptionsMenu);
-		Make.Btn("MainMenuButton", pause, "Main Menu", typeof(MainMenuButton));
-		Make.Btn("QuitButton", pause, "Quit", typeof(QuitGameButton));
+		Make.Button("MainMenuButton", pause, "Main Menu", typeof(MainMenuButton));
+		Make.Button("QuitButton", pause, "Quit", typeof(QuitGameButton));
 
 		foreach (MenuType type in new[] { MenuType.SaveMenu, MenuType.LoadMenu })
 		{
@@ -55,7 +55,7 @@ public static class MenuSceneContent
 			Make.Label("Text", slider.transform, name + " Volume");
 			options.GetComponent<OptionsMenu>().Set("_" + name.ToLower() + "Slider", slider.Get<Slider>());
 		}
-		Make.Btn("SaveSettingsButton", options, "Save", typeof(SaveSettingsButton));
+		Make.Button("SaveSettingsButton", options, "Save", typeof(SaveSettingsButton));
 		Back(options);
 
 		Transform about = AddMenu(canvas, "AboutMenu", typeof(AboutMenu), MenuType.AboutMenu, "About");
@@ -65,7 +65,7 @@ public static class MenuSceneContent
 		Make.Label("CreditsText", credits, "Made by the Floating Islands team.");
 		Back(credits);
 
-		Make.Go("MenuScene", null, typeof(MenuScene));
+		Make.GameObject("MenuScene", null, typeof(MenuScene));
 	}
 
 	private static Transform AddMenu(Transform canvas, string name, Type type, MenuType menuType, string title)
@@ -78,11 +78,11 @@ public static class MenuSceneContent
 
 	private static void ShowMenu(Transform parent, string name, string label, MenuType menu)
 	{
-		Make.Btn(name, parent, label, typeof(ShowMenuButton)).Get<ShowMenuButton>().Set("_menu", menu);
+		Make.Button(name, parent, label, typeof(ShowMenuButton)).Get<ShowMenuButton>().Set("_menu", menu);
 	}
 
 	private static void Back(Transform menu)
 	{
-		Make.Btn("BackButton", menu, "Back", typeof(GoBackButton));
+		Make.Button("BackButton", menu, "Back", typeof(GoBackButton));
 	}
 }
