@@ -130,4 +130,15 @@ public class SoundTests : GameTest
 		Assert.Contains("Disaster", Heard("wait 0.5"));
 		AssertNoErrors();
 	}
+
+	[Fact]
+	public void AGameStartedAfterTheMenuMusicEndedPlaysAmbienceAndMusicOnTheirOwnInstances()
+	{
+		Run("wait 121", "click TutorialToggle", "click NewGameButton", "wait 2");
+		SoundInstance[] playing = Object.FindObjectsOfType<SoundInstance>().Where(s => s.IsPlaying).ToArray();
+		Assert.Equal(new[] { "Ambience", "MusicDaytime" }, playing.Select(s => s.AudioSource.clip.name).OrderBy(n => n));
+		Stack<SoundInstance> pool = (Stack<SoundInstance>)typeof(SoundManager).GetField("_inactiveInstances", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(SoundManager.Instance);
+		Assert.Equal(pool.Count, pool.Distinct().Count());
+		AssertNoErrors();
+	}
 }

@@ -96,6 +96,9 @@ public class SoundManager : AutoSingletonBehaviour<SoundManager>
 
 	public void ReturnToPool(SoundInstance sound)
 	{
+		if (sound.IsPooled)
+			return;
+
 		_activeInstances.Remove(sound);
 
 		sound.OnReturnedToPool();

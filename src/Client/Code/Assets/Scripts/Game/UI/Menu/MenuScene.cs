@@ -27,7 +27,7 @@ public class MenuScene : SingletonBehaviour<MenuScene>
 				_menuMusic.Stop();
 				_startFading = false;
 			}
-			else
+			else if (!_menuMusic.IsPooled)
 			{
 				_menuMusic.SetVolumeMultiplier(_fadeOutDuration.ProportionRemaining);
 			}
