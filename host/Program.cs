@@ -10,8 +10,9 @@ public static class Program
 
 	public static void Main(string[] args)
 	{
-		int script = args.Length > 0 && args[0] == DevelopmentOption ? 1 : 0;
-		ScriptPlayer player = new ScriptPlayer(Console.Out, script == 1);
+		bool development = args.Length > 0 && args[0] == DevelopmentOption;
+		int script = development ? 1 : 0;
+		ScriptPlayer player = new ScriptPlayer(Console.Out, development);
 		player.Start();
 		player.RunScript(args.Length > script ? File.ReadLines(args[script]) : StandardInput());
 	}

@@ -131,7 +131,9 @@ public class InfoTests : GameTest
 		Assert.Contains("WorkersTab/TotalWorker: 1", Run("click Overview", "wait 0.5", "show"));
 		Run("click Close");
 		Build("Resources", "Dust Tree", "-1 0 1");
-		string commodities = Run("click Overview", "click Commodities", "wait 1.5", "show");
+		// The tree's history and the kingdom's both sample every second after a random start of up to a second: by 2 s the
+		// kingdom has sampled the tree's first samples
+		string commodities = Run("click Overview", "click Commodities", "wait 2.5", "show");
 		Assert.DoesNotContain("WorkersTab", commodities);
 		string[] dust = commodities.Split('\n').Where(l => l.Contains("Commodity Column(Clone)/")).Take(8).Select(l => l.Split('/').Last()).ToArray();
 		Assert.Equal(new[] { "numProducers: 1", "numConsumers: 0", "avgProductionTime: 30s", "avgConsumerWaitTime: 0s", "avgWorkerWaitTime: 0s",
