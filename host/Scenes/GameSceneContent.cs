@@ -102,7 +102,7 @@ public static class GameSceneContent
 	{
 		GameObject rig = Make.GameObject("GameCamera", null, typeof(GameCamera), typeof(CameraMousePan), typeof(CameraMouseWheelZoom));
 		rig.transform.position = new Vector3(0f, 0f, -10f);
-		rig.Get<CameraMousePan>().Set("_keyboardPanSpeed", 2f, "_edgeScrollSpeed", 10f, "_edgeScrollMargin", 10f);
+		rig.Get<CameraMousePan>().Set("_keyboardPanSpeed", 4f, "_edgeScrollSpeed", 10f, "_edgeScrollMargin", 10f);
 		GameObject render = Make.GameObject("RenderCamera", rig.transform, typeof(Camera), typeof(RenderCamera), typeof(OverlayRenderer));
 		render.Get<RenderCamera>().Set("_stencilShader", Shader.Find("Stencil"));
 		Make.GameObject("Background", render.transform, typeof(MeshRenderer), typeof(BackgroundLayer)).Get<MeshRenderer>().Set("_material", new Material(Shader.Find("Clouds")));

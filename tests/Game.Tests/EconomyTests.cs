@@ -42,6 +42,14 @@ public class EconomyTests : GameTest
 	}
 
 	[Fact]
+	public void APathFromTheMapEdgeLeavesOutTheCellsBeyondIt()
+	{
+		StartNewGame();
+		HexCoordinate corner = (HexCoordinate)typeof(Pathfinder).GetField("_gridOffset", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Pathfinder.Instance);
+		Assert.Equal(new[] { corner, corner + HexCoordinate.East }, Pathfinder.Instance.GetPath(corner, corner + HexCoordinate.East));
+	}
+
+	[Fact]
 	public void WorkerCarriesDustByRoadToCollegiumForMatter()
 	{
 		StartNewGame();

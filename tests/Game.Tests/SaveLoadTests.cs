@@ -120,6 +120,19 @@ public class SaveLoadTests : GameTest
 	}
 
 	[Fact]
+	public void TheTestSaveLoadsTheGameItWroteHumanReadable()
+	{
+		StartNewGame();
+		Build(null, "Road", "1 -1 0");
+		SaveSystem.SaveTestFile();
+		string map = Player.Map();
+		SaveSystem.LoadTestFile();
+		Run("wait 3");
+		Assert.Equal(map, Player.Map());
+		AssertNoErrors();
+	}
+
+	[Fact]
 	public void LoadMenuSummarisesSlotsWithoutLoadingAndKeepsEmptySlotsShut()
 	{
 		StartNewGame();

@@ -77,10 +77,17 @@ public class SoundTests : GameTest
 	public void AmbienceLoopsAndMusicPlaysInJauntsWithSilences()
 	{
 		StartNewGame();
+		// The end fade counts in heard seconds at any pitch: at pitch 2, 0.05 s before the end it has all but reached silence
+		Playing("Ambience").SetPitch(2f);
+		Run("wait 0.05");
+		Playing("Ambience").SetTime(59.9f, false);
+		Assert.InRange(Playing("Ambience").GetCurrentVolume(), 0f, 0.01f);
 		Playing("Ambience").SetTime(59.99f, false);
 		Playing("MusicDaytime").SetTime(89.99f, false);
 		Run("wait 0.2");
 		Assert.InRange(Playing("Ambience").AudioSource.time, 0f, 0.2f);
+		// The beginning fade rises from silence although the ambience also has an end fade
+		Assert.InRange(Playing("Ambience").GetCurrentVolume(), 0f, 0.01f);
 		Assert.Null(Playing("MusicDaytime"));
 		Run("click FastestSpeedButton", "wait 14");
 		Assert.Null(Playing("MusicDaytime"));

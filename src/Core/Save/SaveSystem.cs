@@ -14,7 +14,7 @@ public static class SaveSystem
 
     public static void LoadTestFile()
     {
-        AutoSingletonBehaviour<SceneLoader>.Instance.LoadSceneFromSaveFile("test", false);
+        AutoSingletonBehaviour<SceneLoader>.Instance.LoadSceneFromSaveFile("test", true);
     }
 
     public static bool SaveFileExists(string fileName)

@@ -42,6 +42,10 @@ public class Island : ISavable
 	// The hex nearest to the average position of the island's tiles.
 	public HexCoordinate GetCenter()
 	{
+		if (_coordinates.Count == 0)
+		{
+			return new HexCoordinate();
+		}
 		Vector2 sum = Vector2.zero;
 		for (int i = 0; i < _coordinates.Count; i++)
 		{

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -22,7 +23,9 @@ public class TestingPanel : MonoBehaviour
 	{
 		BackgroundLayer bkLayer = SingletonBehaviour<GameCamera>.Instance.GetComponentInChildren<BackgroundLayer>();
 
-		bkLayer.ZoomModifier = float.Parse(_zoomInput.text);
+		float zoom;
+		if (float.TryParse(_zoomInput.text, NumberStyles.Float, CultureInfo.InvariantCulture, out zoom))
+			bkLayer.ZoomModifier = zoom;
 
 
 	}
@@ -32,7 +35,9 @@ public class TestingPanel : MonoBehaviour
     {
         BackgroundLayer bkLayer = SingletonBehaviour<GameCamera>.Instance.GetComponentInChildren<BackgroundLayer>();
 
-        bkLayer.ParallaxModifier = float.Parse(_paralaxInput.text);
+        float parallax;
+        if (float.TryParse(_paralaxInput.text, NumberStyles.Float, CultureInfo.InvariantCulture, out parallax))
+            bkLayer.ParallaxModifier = parallax;
 
 
     }

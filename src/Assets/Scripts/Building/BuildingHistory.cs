@@ -179,7 +179,7 @@ public class BuildingHistory : BuildingComponent, INonSavable
 		{
 			result += _efficiencySamples[i];
 		}
-		return result / _efficiencySamples.Count;
+		return result / Mathf.Max(1, _efficiencySamples.Count);
 	}
 
 	public float GetAverageProduction()
@@ -191,7 +191,7 @@ public class BuildingHistory : BuildingComponent, INonSavable
 			{
 				result += _productionSamples[i] ? 1 : 0;
 			}
-			return result / _productionSamples.Count;
+			return result / Mathf.Max(1, _productionSamples.Count);
 		}
 		else
 		{
@@ -210,7 +210,7 @@ public class BuildingHistory : BuildingComponent, INonSavable
 				{
 					result += _consumptionSamples[i][j] ? 1 : 0;
 				}
-				return result / _consumptionSamples[i].Count;
+				return result / Mathf.Max(1, _consumptionSamples[i].Count);
 			}
 		}
 

@@ -82,7 +82,7 @@ public class RoadSprite : BuildingSprite
 
 	private void OnDestroy()
 	{
-		if (Game.Exists)
+		if (Game.Exists && _building != null)
 		{
 			HexCoordinate[] neighbours = _building.Tile.Coordinate.GetNeighbours();
 			for (int i = 0; i < neighbours.Length; i++)

@@ -102,7 +102,7 @@ public class MusicManager : SingletonBehaviour<MusicManager> {
 			_skipSegment = false;
 		}
 
-		_wasCrumbling = MonolithManager.Instance.StabilityTimeRemaining < 120f;
+		_wasCrumbling = MonolithManager.HasInstance && MonolithManager.Instance.StabilityTimeRemaining < 120f;
 	}
 
 	public void SkipToNextSegment() {

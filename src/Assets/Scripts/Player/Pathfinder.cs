@@ -113,6 +113,9 @@ public class Pathfinder : SingletonBehaviour<Pathfinder>, IComparer<HexCoordinat
 	public bool GetCachedTraversability(HexCoordinate coordinate, HexCoordinate source, HexCoordinate destination) {
 		int row = GetRow(coordinate);
 		int column = GetColumn(coordinate);
+		if (column < 0 || column >= _traversabilities.GetLength(0) || row < 0 || row >= _traversabilities.GetLength(1)) {
+			return false;
+		}
 		Traversability traversable = _traversabilities[column, row];
 		if (traversable == Traversability.Unchecked) {
 			traversable = IsTraversable(coordinate, source, destination) ? Traversability.Traversable : Traversability.NotTraversable;

@@ -160,8 +160,8 @@ public class SoundInstance : MonoBehaviour
         {
             if (_beginningFade != null && _endFade != null)
             {
-                fadeVolume = (_beginningFade.SampleVolume(_audioSource.time / _audioSource.pitch, _audioSource.clip.length) +
-                              _endFade.SampleVolume(_audioSource.time / _audioSource.pitch, _audioSource.clip.length)) * 0.5f;
+                fadeVolume = _beginningFade.SampleVolume(_audioSource.time / _audioSource.pitch, _audioSource.clip.length / _audioSource.pitch) *
+                             _endFade.SampleVolume(_audioSource.time / _audioSource.pitch, _audioSource.clip.length / _audioSource.pitch);
             }
             else if (_beginningFade != null)
             {
@@ -169,7 +169,7 @@ public class SoundInstance : MonoBehaviour
             }
             else if (_endFade != null)
             {
-                fadeVolume = _endFade.SampleVolume(_audioSource.time / _audioSource.pitch, _audioSource.clip.length);
+                fadeVolume = _endFade.SampleVolume(_audioSource.time / _audioSource.pitch, _audioSource.clip.length / _audioSource.pitch);
             }
         }
 
@@ -226,6 +226,7 @@ public class SoundInstance : MonoBehaviour
             else
             {
                 _state = State.Fetched;
+                _audioSource.spatialBlend = 1.0f;
                 ResetPlayRoutines();
             }
         }

@@ -21,7 +21,7 @@ namespace Serialization
 
 		protected override void WriteValue(Utf8JsonWriter writer)
 		{
-			writer.WriteNumberValue((double)GetValue());
+			writer.WriteRawValue(Value);
 		}
 	}
 

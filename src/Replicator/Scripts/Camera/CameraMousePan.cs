@@ -32,16 +32,16 @@ public class CameraMousePan : MonoBehaviour {
 
       Vector2 translate = Vector2.zero;
       if (Keyboard.GetKey(KeyCode.LeftArrow)) {
-         translate.x -= _keyboardPanSpeed * camSpeedModifier * 0.1f;
+         translate.x -= _keyboardPanSpeed * camSpeedModifier * Time.unscaledDeltaTime;
       }
       if (Keyboard.GetKey(KeyCode.RightArrow)) {
-         translate.x += _keyboardPanSpeed * camSpeedModifier * 0.1f;
+         translate.x += _keyboardPanSpeed * camSpeedModifier * Time.unscaledDeltaTime;
       }
       if (Keyboard.GetKey(KeyCode.UpArrow)) {
-         translate.y += _keyboardPanSpeed * camSpeedModifier * 0.1f;
+         translate.y += _keyboardPanSpeed * camSpeedModifier * Time.unscaledDeltaTime;
       }
       if (Keyboard.GetKey(KeyCode.DownArrow)) {
-         translate.y -= _keyboardPanSpeed * camSpeedModifier * 0.1f;
+         translate.y -= _keyboardPanSpeed * camSpeedModifier * Time.unscaledDeltaTime;
       }
 
       if (Mouse.GetButton(_panButton)) {

@@ -60,6 +60,11 @@ public class RenderCamera : MonoBehaviour {
       _camera.Render();
    }
 
+   private void OnDestroy() {
+      RenderTexture.ReleaseTemporary(_frameTexture);
+      RenderTexture.ReleaseTemporary(_stencilTexture);
+   }
+
    private void ClearTexture(RenderTexture renderTexture, Color colour, bool clearDepth) {
       RenderTexture t = RenderTexture.active;
       RenderTexture.active = renderTexture;

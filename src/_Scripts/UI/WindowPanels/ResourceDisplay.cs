@@ -66,6 +66,7 @@ public class ResourceDisplay : MonoBehaviour
 
         _matterText.transform.localScale = Vector3.one;
         _matterText.color = Color.white;
+        _matterIcon.transform.localScale = Vector3.one;
         _matterIcon.color = Color.white;
     }
 }

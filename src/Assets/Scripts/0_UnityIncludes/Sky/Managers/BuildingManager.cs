@@ -133,12 +133,12 @@ public class BuildingManager : SingletonBehaviour<BuildingManager>
 		}
 		else
 		{
-			if (!_buildingPrefabDictionary.ContainsKey(_buildingAssembly.GetType(typeName)))
+			if (!_buildingPrefabDictionary.ContainsKey(_buildingAssembly.GetType(typeName.Replace(" ", string.Empty))))
 			{
 				Debug.LogError("No prefab assigned for: " + typeName);
 			}
 
-			return _buildingPrefabDictionary[_buildingAssembly.GetType(typeName)];
+			return _buildingPrefabDictionary[_buildingAssembly.GetType(typeName.Replace(" ", string.Empty))];
 		}
 	}
 
