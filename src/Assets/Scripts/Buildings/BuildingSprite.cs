@@ -41,11 +41,11 @@ public class BuildingSprite : MonoBehaviour
 	{
 		if (drawOnStencilLayer)
 		{
-			_buildingSpriteRenderer.gameObject.layer = 14;
+			_buildingSpriteRenderer.gameObject.layer = Layer.Stencil;
 		}
 		else
 		{
-			_buildingSpriteRenderer.gameObject.layer = 10;
+			_buildingSpriteRenderer.gameObject.layer = Layer.Building;
 		}
 	}
 }

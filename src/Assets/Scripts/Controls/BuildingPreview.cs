@@ -24,7 +24,7 @@ public class BuildingPreview : MonoBehaviour
         _prefabSortingLayerID = buildingPrefab.GetComponentInChildren<BuildingSprite>(true).SortingLayerID;
 
         _spriteRenderer = new GameObject("Sprite").AddComponent<SpriteRenderer>();
-        _spriteRenderer.gameObject.layer = 10;
+        _spriteRenderer.gameObject.layer = Layer.Building;
         _spriteRenderer.transform.parent = transform;
         _spriteRenderer.transform.localPosition = Vector3.zero;
         _spriteRenderer.sprite = _prefabSprite;

@@ -37,18 +37,18 @@ public class TileSprite : MonoBehaviour
     {
         if (drawOnStencilLayer)
         {
-            _baseSpriteRenderer.gameObject.layer = 14;
+            _baseSpriteRenderer.gameObject.layer = Layer.Stencil;
             if (_topSpriteRenderer != null)
             {
-                _topSpriteRenderer.gameObject.layer = 14;
+                _topSpriteRenderer.gameObject.layer = Layer.Stencil;
             }
         }
         else
         {
-            _baseSpriteRenderer.gameObject.layer = 9;
+            _baseSpriteRenderer.gameObject.layer = Layer.Tile;
             if (_topSpriteRenderer != null)
             {
-                _topSpriteRenderer.gameObject.layer = 13;
+                _topSpriteRenderer.gameObject.layer = Layer.TileTop;
             }
         }
     }

@@ -59,7 +59,7 @@ public class TilePreview : MonoBehaviour {
                     _spriteRenderers[i].color = _invalidColour;
                 }
                 _spriteRenderers[i].sortingLayerID = 716161841;
-                _spriteRenderers[i].gameObject.layer = 10;
+                _spriteRenderers[i].gameObject.layer = Layer.Building;
             }
 		}
 	}

@@ -6,9 +6,9 @@ using UnityEngine.Audio;
 /// </summary>
 public class SoundBank : ScriptableObject
 {
-    public const int Event16 = 16;
-    public const int Event17 = 17;
-    public const int Event22 = 22;
+    public const int Notification = 16;
+    public const int Disaster = 17;
+    public const int PopupOpen = 22;
 
     [SerializeField] 
     private AudioMixerGroup _outputMixer = null;

@@ -34,7 +34,7 @@ public class TutorialPanel : MonoBehaviour
         _hightlightImage.SetPositionAndRotation(new Vector2(-100f, -100f), Quaternion.identity);
         _tutorialText.text = SingletonBehaviour<TutorialManager>.Instance.GetMessageForStep(tutIndex);
 
-        Sound.Play(22);
+        Sound.Play(SoundBank.PopupOpen);
 
         if (tutIndex <= 0)
         {
@@ -80,7 +80,7 @@ public class TutorialPanel : MonoBehaviour
 
         SingletonBehaviour<TutorialManager>.Instance.OnShowTutorialPanel();
 
-        Sound.Play(22);
+        Sound.Play(SoundBank.PopupOpen);
         _prevButton.gameObject.SetActive(false);
         _nextButton.gameObject.SetActive(false);
     }

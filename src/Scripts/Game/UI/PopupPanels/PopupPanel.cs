@@ -17,7 +17,7 @@ public abstract class PopupPanel : MonoBehaviour
             Sound.Play (_soundOnShow, 0.0f, "AudioSound");
         }
         else {
-            Sound.Play (SoundBank.Event22, 0.0f, "AudioSound");
+            Sound.Play (SoundBank.PopupOpen, 0.0f, "AudioSound");
         }	
     }
 

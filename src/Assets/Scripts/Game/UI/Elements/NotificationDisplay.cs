@@ -64,10 +64,10 @@ public class NotificationDisplay : MonoBehaviour
     private void PlayNotificationSound(NotificationPriority priority)
     {
         if (priority == NotificationPriority.Disastrous || priority == NotificationPriority.BlackwatchPlaid) {
-            Sound.Play (SoundBank.Event17, 0.0f, "AudioSound");
+            Sound.Play (SoundBank.Disaster, 0.0f, "AudioSound");
         }
         else {
-            Sound.Play (SoundBank.Event16, 0.0f, "AudioSound");
+            Sound.Play (SoundBank.Notification, 0.0f, "AudioSound");
         }
     }
 
