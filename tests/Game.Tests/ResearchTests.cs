@@ -101,7 +101,7 @@ public class ResearchTests : GameTest
 		}
 		Assert.True(new[] { Ability.QuickScouting, Ability.SingleTileScouting, Ability.MonolithScouting }.All(global::Player.Instance.IsAbilityUnlocked));
 		Assert.Equal(discardable + 2, ScoutManager.Instance.NumDiscardableTiles);
-		Assert.Contains(((GameObject[])monoliths.GetValue(MonolithManager.Instance)), m => m.GetComponent<AdvancedDustProductionMonolith>() != null);
+		Assert.Contains((GameObject[])monoliths.GetValue(MonolithManager.Instance), m => m.GetComponent<AdvancedDustProductionMonolith>() != null);
 		Assert.False(UIManager.Instance.ResearchCompletePanel.gameObject.activeSelf);
 		string screen = Run("key T", "show");
 		Assert.Contains(": Research Complete", screen);

@@ -112,7 +112,7 @@ public static class SaveSystem
     {
         JSONArrayField components = ((JSONArrayField)jsonObject.GetField("Components"));
         string[] positionData = ((JSONStringField)components.Elements[0].GetField("position")).Value.Split(',');
-        GameObject createdObject = (GameObject)GameObject.Instantiate(prefab, new Vector3(float.Parse(positionData[0]), float.Parse(positionData[1]), float.Parse(positionData[2])), Quaternion.identity);
+        GameObject createdObject = GameObject.Instantiate(prefab, new Vector3(float.Parse(positionData[0]), float.Parse(positionData[1]), float.Parse(positionData[2])), Quaternion.identity);
         JSONConverter.LoadGameObjectDataFromJSON(createdObject, jsonObject, true);
     }
 

@@ -342,7 +342,7 @@ public class ScoutManager : SingletonBehaviour<ScoutManager>
 
     private void LaunchNewScout(bool incoming)
     {
-        Scout scout = ((GameObject)GameObject.Instantiate(_scoutPrefab)).GetComponent<Scout>();
+        Scout scout = GameObject.Instantiate(_scoutPrefab).GetComponent<Scout>();
 
         scout.Setup(incoming);
     }

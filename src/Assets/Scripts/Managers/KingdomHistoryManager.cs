@@ -181,8 +181,7 @@ public class KingdomHistoryManager : SingletonBehaviour<KingdomHistoryManager>
 
 	public CommodityOverviewData GetCommodityOverviewData(Commodity commodity)
 	{
-		CommodityOverviewData commodityOverviewData;
-		commodityOverviewData = new CommodityOverviewData();
+		CommodityOverviewData commodityOverviewData = new CommodityOverviewData();
 
 		commodityOverviewData._numProducers = _numProducers[(int)commodity];
 		commodityOverviewData._numConsumers = _numConsumers[(int)commodity];

@@ -65,7 +65,7 @@ public class BuildingManager : SingletonBehaviour<BuildingManager>
 
 	public void RegisterBuilding(Building building)
 	{
-		Tile tile = SingletonBehaviour<TileManager>.Instance.GetTileAtPosition((Vector2)building.transform.position);
+		Tile tile = SingletonBehaviour<TileManager>.Instance.GetTileAtPosition(building.transform.position);
 		building.AttachToTile(tile);
 		tile.AttachBuilding(building);
 		building.transform.parent = _buildingParent;
