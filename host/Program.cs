@@ -11,10 +11,10 @@ public static class Program
 	public static void Main(string[] args)
 	{
 		bool development = args.Length > 0 && args[0] == DevelopmentOption;
-		int script = development ? 1 : 0;
+		int scriptIndex = development ? 1 : 0;
 		ScriptPlayer player = new ScriptPlayer(Console.Out, development);
 		player.Start();
-		player.RunScript(args.Length > script ? File.ReadLines(args[script]) : StandardInput());
+		player.RunScript(args.Length > scriptIndex ? File.ReadLines(args[scriptIndex]) : StandardInput());
 	}
 
 	private static IEnumerable<string> StandardInput()

@@ -59,9 +59,9 @@ public class Scout : MonoBehaviour
 		_animTimer = new GameTimer(_animTime, false);
 		if (_incoming)
 		{
-			Vector2 vector = -_movementDir.normalized;
-			vector *= _flightDistance;
-			base.transform.position = _homePos + vector;
+			Vector2 startOffset = -_movementDir.normalized;
+			startOffset *= _flightDistance;
+			base.transform.position = _homePos + startOffset;
 		}
 		else
 		{
@@ -74,16 +74,16 @@ public class Scout : MonoBehaviour
 	{
 		if (_speed > 0f)
 		{
-			float num = _lifespan.TimeElapsed;
-			while (num > _animTime)
+			float animProgress = _lifespan.TimeElapsed;
+			while (animProgress > _animTime)
 			{
-				num -= _animTime;
+				animProgress -= _animTime;
 			}
-			num /= _animTime;
-			_renderer.sprite = _animation.GetSprite(num);
+			animProgress /= _animTime;
+			_renderer.sprite = _animation.GetSprite(animProgress);
 			base.transform.position += _movementDir.ToVector3().normalized * _speed * Time.deltaTime;
-			float num2 = Vector2.Distance(base.transform.position, _homePos);
-			_renderer.color = Color.white.WithAlpha(Easing.Ease(1f - num2 / _flightDistance, EasingType.QuinticOut));
+			float distanceFromHome = Vector2.Distance(base.transform.position, _homePos);
+			_renderer.color = Color.white.WithAlpha(Easing.Ease(1f - distanceFromHome / _flightDistance, EasingType.QuinticOut));
 			if (_lifespan.HasElapsed)
 			{
 				Object.Destroy(base.gameObject);

@@ -45,13 +45,13 @@ public class CitizensSprite : MonoBehaviour
 		{
 			return;
 		}
-		bool flag = UseRestSprite();
+		bool useRestSprite = UseRestSprite();
 		if (_timer.HasFinished)
 		{
 			_timer.SetDuration(_spriteLifetime);
 			_timer.Reset();
 			_timer.Start();
-			if (_restingSprite != null && flag)
+			if (_restingSprite != null && useRestSprite)
 			{
 				_renderer.sprite = _restingSprite;
 			}
@@ -65,7 +65,7 @@ public class CitizensSprite : MonoBehaviour
 		{
 			_timer.Pause();
 		}
-		if (!flag && _timer.IsPaused)
+		if (!useRestSprite && _timer.IsPaused)
 		{
 			_timer.Start();
 		}

@@ -28,30 +28,30 @@ public class RoadSprite : BuildingSprite
 		HexCoordinate[] neighbours = _building.Tile.Coordinate.GetNeighbours();
 		for (int i = 0; i < neighbours.Length; i++)
 		{
-			bool flag = false;
-			bool flag2 = false;
+			bool roadConnection = false;
+			bool buildingConnection = false;
 			Tile tileAtPosition = SingletonBehaviour<TileManager>.Instance.GetTileAtPosition(neighbours[i]);
 			if (tileAtPosition != null && tileAtPosition.HasBuilding)
 			{
-				ConnectsToRoad component = tileAtPosition.Building.GetComponent<ConnectsToRoad>();
-				if (component != null)
+				ConnectsToRoad roadConnector = tileAtPosition.Building.GetComponent<ConnectsToRoad>();
+				if (roadConnector != null)
 				{
-					if (component.FullRoadConnection)
+					if (roadConnector.FullRoadConnection)
 					{
-						flag = true;
+						roadConnection = true;
 					}
-					else if (component.IsRoadConnected((HexCoordinate.Direction)i))
+					else if (roadConnector.IsRoadConnected((HexCoordinate.Direction)i))
 					{
-						flag2 = true;
+						buildingConnection = true;
 					}
 					else
 					{
-						flag2 = component.TryRegisterRoad((HexCoordinate.Direction)i);
+						buildingConnection = roadConnector.TryRegisterRoad((HexCoordinate.Direction)i);
 					}
 				}
 			}
-			SetBuildingConnection((HexCoordinate.Direction)i, flag2);
-			SetRoadConnection((HexCoordinate.Direction)i, flag);
+			SetBuildingConnection((HexCoordinate.Direction)i, buildingConnection);
+			SetRoadConnection((HexCoordinate.Direction)i, roadConnection);
 		}
 	}
 
@@ -63,16 +63,16 @@ public class RoadSprite : BuildingSprite
 			_noConnectionSprite.enabled = false;
 			return;
 		}
-		bool enabled = true;
+		bool noRoadConnection = true;
 		for (int i = 0; i < 6; i++)
 		{
 			if (_roadConnectionSprites[i].enabled)
 			{
-				enabled = false;
+				noRoadConnection = false;
 				break;
 			}
 		}
-		_noConnectionSprite.enabled = enabled;
+		_noConnectionSprite.enabled = noRoadConnection;
 	}
 
 	private void SetBuildingConnection(HexCoordinate.Direction direction, bool connection)
@@ -90,10 +90,10 @@ public class RoadSprite : BuildingSprite
 				Tile tileAtPosition = SingletonBehaviour<TileManager>.Instance.GetTileAtPosition(neighbours[i]);
 				if (tileAtPosition != null && tileAtPosition.HasBuilding)
 				{
-					ConnectsToRoad component = tileAtPosition.Building.GetComponent<ConnectsToRoad>();
-					if (component != null)
+					ConnectsToRoad roadConnector = tileAtPosition.Building.GetComponent<ConnectsToRoad>();
+					if (roadConnector != null)
 					{
-						component.DeregisterRoad((HexCoordinate.Direction)i);
+						roadConnector.DeregisterRoad((HexCoordinate.Direction)i);
 					}
 				}
 			}

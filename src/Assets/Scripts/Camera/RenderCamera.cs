@@ -66,10 +66,10 @@ public class RenderCamera : MonoBehaviour {
    }
 
    private void ClearTexture(RenderTexture renderTexture, Color colour, bool clearDepth) {
-      RenderTexture t = RenderTexture.active;
+      RenderTexture previousActive = RenderTexture.active;
       RenderTexture.active = renderTexture;
       GL.Clear(clearDepth, true, colour);
-      RenderTexture.active = t;
+      RenderTexture.active = previousActive;
    }
 
    private void OnPostRender() {

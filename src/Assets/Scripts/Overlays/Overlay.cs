@@ -54,11 +54,11 @@ public class Overlay
 	private Color CalculateTintColour()
 	{
 		Color color = _material.GetColor("_fillColour");
-		HSVColour hSV = color.ToHSV();
-		hSV.S = color.a;
-		hSV.V = 1f;
-		hSV.A = 1f;
-		return hSV.ToRGB();
+		HSVColour hsv = color.ToHSV();
+		hsv.S = color.a;
+		hsv.V = 1f;
+		hsv.A = 1f;
+		return hsv.ToRGB();
 	}
 
 	public void OnHide()

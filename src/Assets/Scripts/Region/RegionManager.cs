@@ -81,12 +81,12 @@ public class RegionManager : SingletonBehaviour<RegionManager> {
 		}
 	}
 
-	private void CombineRegions(Region masterRegion, Region stupidRegion) {
-		for (int i = 0; i < stupidRegion.Tiles.Count; i++) {
-			stupidRegion.Tiles[i].ClearRegions();
-			masterRegion.AddTile(stupidRegion.Tiles[i]);
+	private void CombineRegions(Region masterRegion, Region absorbedRegion) {
+		for (int i = 0; i < absorbedRegion.Tiles.Count; i++) {
+			absorbedRegion.Tiles[i].ClearRegions();
+			masterRegion.AddTile(absorbedRegion.Tiles[i]);
 		}
-		_regions.Remove(stupidRegion);
+		_regions.Remove(absorbedRegion);
 	}
 
 	#endregion Public Methods

@@ -96,16 +96,16 @@ public class Tile : MonoBehaviour {
 		}
 	}
 	private void UpdateLowerDecorationStatus() {
-		bool removeLower = false;
+		bool hasEmptyNeighborBelow = false;
 		HexCoordinate neighborCoord = _coordinate + HexCoordinate.SouthEast;	
 		if (TileManager.Instance.IsPositionEmpty(neighborCoord)) {
-			removeLower = true;
+			hasEmptyNeighborBelow = true;
 		}
 		neighborCoord = _coordinate + HexCoordinate.SouthWest;
 		if (TileManager.Instance.IsPositionEmpty(neighborCoord)) {
-			removeLower = true;
+			hasEmptyNeighborBelow = true;
 		}
-		if (!removeLower) {
+		if (!hasEmptyNeighborBelow) {
 			RemoveLowerDecorations();
 		}
 	}

@@ -95,33 +95,33 @@ public class PathFollower : MonoBehaviour
 				OnDestinationReached();
 				return;
 			}
-			Vector2 vector = _nextCoordinate.GetCartesian() - base.transform.position.ToVector2();
-			float magnitude = vector.magnitude;
-			Vector2 vector2 = vector.normalized * (_moveSpeed + _moveSpeed * _moveSpeedPercentBonus) * Time.deltaTime;
-			float magnitude2 = vector2.magnitude;
+			Vector2 toNextCell = _nextCoordinate.GetCartesian() - base.transform.position.ToVector2();
+			float distToTarget = toNextCell.magnitude;
+			Vector2 moveVector = toNextCell.normalized * (_moveSpeed + _moveSpeed * _moveSpeedPercentBonus) * Time.deltaTime;
+			float distToMove = moveVector.magnitude;
 			if (_debugMode)
 			{
-				UnityEngine.Debug.Log("toNextCell: " + vector + " distToTarget: " + magnitude);
+				UnityEngine.Debug.Log("toNextCell: " + toNextCell + " distToTarget: " + distToTarget);
 			}
 			if (_debugMode)
 			{
-				UnityEngine.Debug.Log("moveVector: " + vector2 + " distToMove: " + magnitude2);
+				UnityEngine.Debug.Log("moveVector: " + moveVector + " distToMove: " + distToMove);
 			}
-			bool flag = false;
-			if (magnitude2 >= magnitude || magnitude < 0.001f)
+			bool reachedNextCell = false;
+			if (distToMove >= distToTarget || distToTarget < 0.001f)
 			{
-				flag = true;
-				vector2 = vector;
+				reachedNextCell = true;
+				moveVector = toNextCell;
 			}
-			base.transform.position += vector2.ToVector3();
+			base.transform.position += moveVector.ToVector3();
 			if (_debugMode)
 			{
-				UnityEngine.Debug.Log("reachedNextCell: " + flag);
+				UnityEngine.Debug.Log("reachedNextCell: " + reachedNextCell);
 			}
-			if (flag)
+			if (reachedNextCell)
 			{
-				HexCoordinate item = _currentPath[_currentPath.Count - 1];
-				if (!SingletonBehaviour<Pathfinder>.Instance.IsTraversable(_nextCoordinate, _currentPath[0], item))
+				HexCoordinate destination = _currentPath[_currentPath.Count - 1];
+				if (!SingletonBehaviour<Pathfinder>.Instance.IsTraversable(_nextCoordinate, _currentPath[0], destination))
 				{
 					if (_debugMode)
 					{
@@ -131,7 +131,7 @@ public class PathFollower : MonoBehaviour
 					_currentPathIndex = 0;
 					for (int i = 0; i < _pathingListeners.Length; i++)
 					{
-						_pathingListeners[i].OnNextCellNotTraversable(_nextCoordinate, item);
+						_pathingListeners[i].OnNextCellNotTraversable(_nextCoordinate, destination);
 					}
 				}
 				else
@@ -162,7 +162,7 @@ public class PathFollower : MonoBehaviour
 
 	private void OnDestinationReached()
 	{
-		HexCoordinate obj = _currentPath[_currentPath.Count - 1];
+		HexCoordinate destination = _currentPath[_currentPath.Count - 1];
 		_currentPath = null;
 		_currentPathIndex = 0;
 		if (_debugMode)
@@ -171,7 +171,7 @@ public class PathFollower : MonoBehaviour
 		}
 		for (int i = 0; i < _pathingListeners.Length; i++)
 		{
-			_pathingListeners[i].OnDestinationReached(obj);
+			_pathingListeners[i].OnDestinationReached(destination);
 		}
 	}
 

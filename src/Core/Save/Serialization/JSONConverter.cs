@@ -28,9 +28,9 @@ public static class JSONConverter
 		{
 			return new JSONStringField(name, time.ToString("o", CultureInfo.InvariantCulture));
 		}
-		if (value is bool flag)
+		if (value is bool boolValue)
 		{
-			return new JSONBoolField(name, flag);
+			return new JSONBoolField(name, boolValue);
 		}
 		if (type.IsPrimitive)
 		{

@@ -3,9 +3,9 @@ using UnityEngine;
 
 public class BuildToolSelectableObject : SelectableObject {
     public override List<ObjectCapability> GetCapabilities() {
-        BuildTool BuildTool = GetComponent<BuildTool>();
-        if (BuildTool != null) {
-            SelectableObject prefabSelectableObject = BuildTool.GetBuildingPrefab().GetComponent<SelectableObject>();
+        BuildTool buildTool = GetComponent<BuildTool>();
+        if (buildTool != null) {
+            SelectableObject prefabSelectableObject = buildTool.GetBuildingPrefab().GetComponent<SelectableObject>();
             if(prefabSelectableObject != null) {
                 return prefabSelectableObject.GetCapabilities();
             }
